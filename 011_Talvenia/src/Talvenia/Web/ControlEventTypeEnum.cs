@@ -1,0 +1,11 @@
+namespace Talvenia.Web
+{
+	/// <summary>
+	/// Lowercase names, so ToString gives "onchange" and "onclick".
+	/// </summary>
+	public enum ControlEventTypeEnum
+	{
+		onchange,
+		onclick
+	}
+}
