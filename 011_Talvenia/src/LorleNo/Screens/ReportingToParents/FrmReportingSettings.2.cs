@@ -1,11 +1,7 @@
 using Talvenia;
-using Talvenia.Core.Utility;
-using Talvenia.CoreReporting;
 using Talvenia.DesktopSecurity;
 using Talvenia.Entities;
 using Talvenia.General;
-using LorleNo.AppUpdater;
-using LorleNo.Screens.BehaviourAndAchievement;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -454,7 +450,7 @@ namespace LorleNo.Screens.ReportingToParents
             &&
             mUV.intUserRole != (int)UserGroup.MultiUserAdmin)
             {
-                General.MessageBox.ShowSimpleAlertBox(this, string.Format("Unfortunately, you do not have permission to {0} Online reporting. " +
+                Talvenia.General.MessageBox.ShowSimpleAlertBox(this, string.Format("Unfortunately, you do not have permission to {0} Online reporting. " +
                     "Please ask your School Administrator user to do this for you.",
                     settings.SchoolEnabledOLR ? "disable" : "enable"));
                 return;
@@ -464,7 +460,7 @@ namespace LorleNo.Screens.ReportingToParents
             {
                 // Answering No leaves everything unchanged. The service is only called after
                 // confirmation.
-                if (General.MessageBox.ShowYesNoAlertBox(this,
+                if (Talvenia.General.MessageBox.ShowYesNoAlertBox(this,
                     "Are you sure that you want to switch OFF Online Reporting? " +
                     "This will revert all of your settings to the defaults.") == DialogResult.No)
                 {
@@ -527,7 +523,7 @@ namespace LorleNo.Screens.ReportingToParents
         {
             mUV.fShowStatusMessage("Talvenia is attempting to log into SYMETRO. This may take a few minutes.", this);
             Cursor.Current = Cursors.WaitCursor;
-            var _symetroGateway = Talvenia.MIS.SymetroGateway.Initialise(Talvenia.SYMETROLinking.FileSharing.SYMETROPath);
+            Talvenia.MIS.SymetroGateway.Initialise(Talvenia.SYMETROLinking.FileSharing.SYMETROPath);
             var loggedIntoSymetro = SYMETROLinking.ImportData.SetUpSYMETROLink(mUV);
             mUV.fHideStatusMessage();
             if (!loggedIntoSymetro)

@@ -7,7 +7,6 @@ using System.Diagnostics;
 
 using Talvenia;
 using Talvenia.Entities;
-using Talvenia.ServiceAccess;
 using LorleNo;
 
 

@@ -5,14 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
-using LorleNo.Controls;
-using LorleNo.Screens.Login;
 using Talvenia;
 using Talvenia.Entities;
-using Talvenia.Forms;
 using Talvenia.General;
 using Talvenia.Settings;
-using CALDEROUserVariables;
 using MessageBox = Talvenia.General.MessageBox;
 
 namespace LorleNo.Screens.ReportingToParents
@@ -287,12 +283,12 @@ namespace LorleNo.Screens.ReportingToParents
         private bool LoadSettings()
         {
             settings =
-                (ReportingToParents)
+                (Talvenia.Settings.ReportingToParents)
                 mUV.SCSerialization.Deserialize(
                     mUV.wsSCMManagement.GetReportingSettings(mUV.Credential.ToObjectArray()));
 
             // Converts bare line feeds so the multi-line text box shows the line breaks.
-            this.settings.SchoolDetailsDescription = this.settings.SchoolDetailsDescription.Replace("\n", Environment.NewLine);
+            this.settings.SchoolDetailsDescription = this.settings.SchoolDetailsDescription?.Replace("\n", Environment.NewLine);
 
             if (settings == null)
             {
@@ -302,7 +298,7 @@ namespace LorleNo.Screens.ReportingToParents
             // A settings dump is written only when a debug path is configured.
             if (!string.IsNullOrEmpty(mUV.DebugPath))
             {
-                new List<ReportingToParents>() { settings }.ToCsv().ToFile(System.IO.Path.Combine(mUV.DebugPath, "olr_settings.csv"));
+                new List<Talvenia.Settings.ReportingToParents>() { settings }.ToCsv().ToFile(System.IO.Path.Combine(mUV.DebugPath, "olr_settings.csv"));
             }
 
             // The login is attempted only when online reporting is on. Its result decides whether
