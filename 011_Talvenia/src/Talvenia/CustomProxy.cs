@@ -4,7 +4,6 @@ using System.Web.Services.Protocols;
 
 using Microsoft.Win32;
 
-using Talvenia.Core;
 using BravoNix.Entities;
 
 using Talvenia.Merge;

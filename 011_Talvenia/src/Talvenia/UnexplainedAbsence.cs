@@ -1,4 +1,3 @@
-using Talvenia.Core;
 using Talvenia.Merge;
 
 namespace Talvenia

@@ -1,6 +1,5 @@
 using System;
 using BravoNix.Entities;
-using Talvenia.Core;
 using Talvenia.General;
 
 namespace Talvenia.Email

@@ -12,7 +12,7 @@ namespace Talvenia.Entities
 	/// </summary>
 	public class DeliveryReceipts
 		{
-        public BravoNix.Entities.DeliveryReceiptType ReceiptType;
+        public DeliveryReceiptType ReceiptType;
 
 		public int SMSSupplierID;
 

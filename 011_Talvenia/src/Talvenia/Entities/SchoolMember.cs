@@ -1,4 +1,3 @@
-using Talvenia.Core;
 
 namespace Talvenia.Entities
 {

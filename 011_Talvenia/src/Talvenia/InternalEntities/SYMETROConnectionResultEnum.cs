@@ -21,6 +21,23 @@ namespace Talvenia.InternalEntities
 		Relaunched,
 		BroughtToForeground,
 		OpenAndResponding,
-		None
+		None,
+		// The names the BravoNix plug-in uses (the web service's sign-in result is cast to them).
+		Successful = Succeeded,
+		InvalidLogin = FailedInvalidCredentials,
+		UserCancelled = FailedUserAborted,
+		DifferentUserAlreadyLoggedIn = FailedLoggedInOtherUser,
+		SetupIncorrect = 16,
+		OtherError,
+		OtherError2,
+		BackgroundSuccess,
+		BackgroundSuccessTalveniaHasNowBeenRaised,
+		BackgroundSuccessCompanionsRequireUpdating,
+		SYMETRORestart,
+		CheckLoginCredentials,
+		ProxyIssue,
+		DemonstrationAccount,
+		DemoServerAccessError,
+		ServerUnavailable
 	}
 }

@@ -10,6 +10,8 @@ namespace Talvenia.Messages
         ExamTimetableUnseated,
         ExamTimetableSeated,
         AmIndividualReportSelected,
-        ProfileReportSelected
+        ProfileReportSelected,
+        AssessmentManagerIndividualReport = AmIndividualReportSelected,
+        SamplerAssessmentReport = ProfileReportSelected
     }
 }

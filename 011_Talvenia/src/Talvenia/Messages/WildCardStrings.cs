@@ -1,7 +1,6 @@
 using System;
 using BravoNix.Entities;
 using System.Web.Services.Protocols;
-using Talvenia.Core;
 using Talvenia.General;
 
 

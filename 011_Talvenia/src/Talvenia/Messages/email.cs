@@ -114,9 +114,8 @@ namespace Talvenia.Messages
 
         public Email(object[] emailObject, System.Data.DataTable attachments, System.Data.DataView recipients)
 		{
-			// Index 0 must be a boxed int here; a boxed long throws an InvalidCastException. The
-			// other array constructor expects a long.
-			_messageID = (int)emailObject[0];
+			// Index 0 may be a boxed int (a DataRowView) or a long (ToObjectArray).
+			_messageID = Convert.ToInt64(emailObject[0]);
 			_subject = (string)emailObject[1];
 			_bodyHTML = (string)emailObject[2];
 			_bodyText = (string)emailObject[3];

@@ -7,6 +7,11 @@ namespace Talvenia.SYMETROLinking
 	{
         Trusted,
         TrustedAuto,
-        SQL
+        SQL,
+        // Names the client's SYMETRO link uses: Fixed always signs in as the Windows user with no
+        // form (TrustedAuto), Flexi may (Trusted); NotSet is no connection type.
+        Fixed = TrustedAuto,
+        Flexi = Trusted,
+        NotSet = 3
 	}
 }

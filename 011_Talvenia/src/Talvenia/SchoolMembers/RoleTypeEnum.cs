@@ -13,5 +13,6 @@ namespace Talvenia.SchoolMembers
 		SchoolBoardMember=5,
 		Other=6,
         NoAdmissionNumber=8,
+        ClassOfStudents=Student,
 	}
 }
