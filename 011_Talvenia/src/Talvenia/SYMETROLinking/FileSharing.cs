@@ -442,7 +442,7 @@ namespace Talvenia.Security
                 throw new ArgumentException();
             }
 
-            string _allowedChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmopqrstuvwxyz0123456789";
+            string _allowedChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
             byte[] randomBytes = new byte[PasswordLength];
 
             System.Security.Cryptography.RNGCryptoServiceProvider rng = new System.Security.Cryptography.RNGCryptoServiceProvider();

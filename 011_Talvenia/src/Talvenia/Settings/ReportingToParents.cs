@@ -22,6 +22,7 @@ namespace Talvenia.Settings
         /// Bound controls subscribe here. The name in the event must match the property name
         /// exactly, or the control bound to that property is not refreshed.
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
@@ -40,6 +41,8 @@ namespace Talvenia.Settings
             // between the null check and the call, the field could become null, but the local
             // still holds the delegate that was checked.
             var handler = PropertyChanged;
+            // Setters that pass their own method name ("set_Xxx") are named by their property.
+            if (info.StartsWith("set_")) info = info.Substring(4);
             // With no subscribers nothing is raised and no event args are allocated.
             if (handler != null) handler(this, new PropertyChangedEventArgs(info));
         }
