@@ -168,6 +168,22 @@ namespace Talvenia.Tests
         }
 
         [Fact]
+        public void ContactsTargetedByTheSymetroLinkCountAsParentalContacts()
+        {
+            LinkedPersonCollection contacts = new LinkedPersonCollection();
+            contacts.Add(new LinkedPerson { SYMETROContactPersonID = 10, Forename = "Amy", Surname = "Lee", target = Targets.TargetPrimaryStudent });
+            contacts.Add(new LinkedPerson { SYMETROContactPersonID = 11, Forename = "Jo", Surname = "Lee", SYMETROContactPriority = 1, target = Targets.TargetParent });
+            contacts.Add(new LinkedPerson { SYMETROContactPersonID = 12, Forename = "Sam", Surname = "Hart", SYMETROContactPriority = 2, target = Targets.TargetGaurdian });
+
+            Assert.Equal(new object[] { 11, 12 }, contacts.ListSYMETROPersonIDsOfParentalContacts().Cast<object>());
+
+            Entities.Int32Collection exclude = new Entities.Int32Collection();
+            exclude.Add(11);
+            DataTable list = contacts.CreateListForComboBox(exclude);
+            Assert.Equal(new object[] { "Amy Lee", "(SYMETRO Priority 2) - Sam Hart" }, list.Rows.Cast<DataRow>().Select(r => r["Text"]));
+        }
+
+        [Fact]
         public void ObjectConversionFallsBackToTheDefault()
         {
             Assert.True(ObjectConversion.ConvertToBool("True", false));

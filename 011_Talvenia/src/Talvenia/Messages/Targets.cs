@@ -8,15 +8,17 @@ namespace Talvenia.Messages
 	[Flags]
 	public enum Targets
 	{
+		// The names the SYMETRO link gives a contact: the pupil (or staff member) themself, the
+		// priority-1 parent and any other contact. Declared before the names they stand for, so
+		// that under Mono ToString gives those names.
+		TargetPrimaryStudent=Self,
+		TargetParent=PrimeParent,
+		TargetGaurdian=AllParents,
 		None=1,
 		PrimeParent=2,
 		AllParents=4,
 		Self=8,
-		// The names the SYMETRO link gives a contact: the pupil (or staff member) themself, the
-		// priority-1 parent and any other contact; Target_EMail is the plug-in's e-mail target.
-		TargetPrimaryStudent=Self,
-		TargetParent=PrimeParent,
-		TargetGaurdian=AllParents,
+		// The plug-in's e-mail target.
 		Target_EMail=16
 	}
 }

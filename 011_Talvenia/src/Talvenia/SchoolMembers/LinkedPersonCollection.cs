@@ -79,11 +79,11 @@ namespace Talvenia.SchoolMembers
 					string forDisplay=string.Empty;
 					// Both parent targets get the same SYMETRO priority prefix; any other target
 					// shows just forename and surname.
-					if (contactPerson.target.ToString()=="PrimeParent")
+					if (contactPerson.target==Messages.Targets.PrimeParent)
 					{
 						forDisplay="(SYMETRO Priority "+contactPerson.SYMETROContactPriority.ToString()+") - ";
 					}
-					else if (contactPerson.target.ToString()=="AllParents")
+					else if (contactPerson.target==Messages.Targets.AllParents)
 					{
 						forDisplay="(SYMETRO Priority "+contactPerson.SYMETROContactPriority.ToString()+") - ";
 					}

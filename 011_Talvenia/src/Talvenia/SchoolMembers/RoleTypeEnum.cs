@@ -5,6 +5,8 @@ namespace Talvenia.SchoolMembers
 	/// </summary>
 	public enum RoleTypeEnum
 	{
+		// The timetable builder's name for a student; first, so that under Mono ToString gives Student.
+		ClassOfStudents=Student,
 		NotSelected=-1,
 		Student=1,
 		Teacher=2,
@@ -13,6 +15,5 @@ namespace Talvenia.SchoolMembers
 		SchoolBoardMember=5,
 		Other=6,
         NoAdmissionNumber=8,
-        ClassOfStudents=Student,
 	}
 }
