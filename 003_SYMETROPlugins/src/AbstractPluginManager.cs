@@ -34,7 +34,7 @@ namespace SYMETRO.Plugins
 
             // Set application base (folder that contains your plugin enumerator and therefore all  
             // assemblies required to run your plugin enumerator)
-            domsetup.ApplicationBase = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            domsetup.ApplicationBase = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             domsetup.DisallowApplicationBaseProbing = false; // As defined by default
             // Probing also covers the plugin folder so the temporary domain can resolve plugin
@@ -55,8 +55,7 @@ namespace SYMETRO.Plugins
                 // ObjectHandle is a proxied PluginEnumerator object. Cast ObjectHandle to this type
                 // by unwrapping it, PluginEnumerator will be executed in AppDomain tmpdomain.
                 ObjectHandle objectHandle;
-                // The enumerator's assembly must be found under the entry assembly's folder, the
-                // ApplicationBase set above.
+                // The enumerator's assembly is found in its own folder, the ApplicationBase set above.
                 objectHandle = Activator.CreateInstance(appdomain,
                                          Assembly.GetExecutingAssembly().FullName,
                                          typeof(PluginEnumerator).FullName);

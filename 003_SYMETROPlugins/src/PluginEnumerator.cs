@@ -62,9 +62,8 @@ namespace SYMETRO.Plugins
                 Type[] types;
                 try
                 {
-                    // Directory.GetFiles returns full paths when given a full path, so
-                    // Path.Combine then keeps the file path as it is.
-                    assembly = Assembly.LoadFrom(Path.Combine(pathtoplugins, dllFileNames[i]));
+                    // Directory.GetFiles already returns each file with the folder in front.
+                    assembly = Assembly.LoadFrom(dllFileNames[i]);
                     types = assembly.GetTypes();
                 }
                 catch (FileNotFoundException)
