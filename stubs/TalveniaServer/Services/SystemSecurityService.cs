@@ -1,0 +1,55 @@
+using System;
+using LorleNo.WebServices;
+using Talvenia.DesktopSecurity;
+using Talvenia.DesktopSecurity.Extensions;
+
+namespace TalveniaServer
+{
+    /// <summary>
+    /// Stands in for the Talvenia server's wsSystemSecurity web service: accounts, sign-in sessions and integration tokens.
+    /// </summary>
+    [SoapService("wsSystemSecurity")]
+    public partial class SystemSecurityService : SoapService
+    {
+        public TalveniaIdentity GetTalveniaIdentity(string username)
+        {
+            Account account = Store.FindAccount(username);
+            if (account == null) return null;
+            TalveniaIdentity identity = account.Identity;
+            return new TalveniaIdentity
+            {
+                Username = identity.Username,
+                PasswordSalt = identity.PasswordSalt,
+                Password = identity.Password,
+                MemorableDataSalt = identity.MemorableDataSalt,
+                MemorableData = identity.MemorableData,
+                LoginAttempt = identity.LoginAttempt,
+                LastSeen = identity.LastSeen,
+            };
+        }
+
+        public void AddTalveniaIdentityLoginAttempt(string username, int loginAttempt)
+        {
+            Account account = Store.FindAccount(username);
+            if (account != null) account.Identity.LoginAttempt = loginAttempt;
+        }
+
+        /// <summary>Checks the credentials itself and opens a session; a locked account or a wrong value is refused.</summary>
+        public int SignIn(string username, string password, string memorableData)
+        {
+            Account account = Store.FindAccount(username);
+            if (account == null || account.Identity.LoginAttempt >= 3
+                || account.Identity.Password != password.SHA2Hash(account.Identity.PasswordSalt)
+                || account.Identity.MemorableData != memorableData.SHA2Hash(account.Identity.MemorableDataSalt))
+                throw new Exception("The user name, password or memorable data is not correct, or the account is locked.");
+            account.Identity.LoginAttempt = 0;
+            account.Identity.LastSeen = DateTime.Now;
+            return Store.OpenSession(username, memorableData).SessionID;
+        }
+
+        public UserDetails GetUserDetails(object[] credentials)
+        {
+            return new UserDetails { UserRole = Account.Role, SchoolLADDCSFCode = School.LADDCSFCode };
+        }
+    }
+}
