@@ -5,7 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Talvenia.MIS;
+using Talvenia.MIS.DocumentServer;
 using Talvenia.MIS.GetData;
+using Talvenia.Messages;
 using Xunit;
 
 namespace Talvenia.Tests
@@ -25,6 +27,7 @@ namespace Talvenia.Tests
         public SymetroDataInterfaceTests()
         {
             SYMETRODataInterface.OfflineDataPath = null;
+            SymetroGateway.Initialise(SymetroFolder);
         }
 
         [Fact]
@@ -39,6 +42,22 @@ namespace Talvenia.Tests
             Assert.Equal("Helping others", achievementTypes.Single(a => a.Code == "HLP").Description);
             var symetro = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "SYMETRO");
             Assert.Equal(Path.Combine(SymetroFolder, "SYMETRO.dll"), symetro.Location);
+        }
+
+        [Fact]
+        public void StudentsReportsAreListedFromTheDocumentServer()
+        {
+            SymetroGateway.Reset();
+            SymetroGateway.DataInterface.Login(User, Password, null);
+            var server = new DocumentServerProxy();
+            var students = new[] { "1001", "1002", "1003", "1005" }.Select(id => new StudentDao(server) { MemberInfo = new MISIdAndRoleForMessage { MisID = id } });
+
+            var reports = students.GetReportItems().ToList();
+
+            Assert.Equal(new[] { "AmIndividualReport Autumn Report 2026", "ProfileDocument Autumn Profile 2026" }, reports.Select(r => r.Type + " " + r.Name));
+            var ben = new StudentDao(server) { Forename = "Ben", Surname = "Carter", MemberInfo = new MISIdAndRoleForMessage { MisID = "1002" } };
+            Assert.Equal("Benjamin Carter - Autumn Profile 2026", new ProfileDocumentNameHandler().GetReportName(ben, "Autumn Profile 2026", true));
+            Assert.Equal("Autumn Report 2026 - Ben Carter", new AmIndividualReportNameHandler().GetReportName(ben, "Autumn Report 2026", false));
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using SYMETRO.Entities;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Talvenia.MIS.DocumentServer
 {
@@ -21,6 +23,11 @@ namespace Talvenia.MIS.DocumentServer
 
             // Documents without an attachment name never match, even when the type text matches.
             return !string.IsNullOrEmpty(document.AttachmentName) && string.CompareOrdinal(document.DocumentType.Description, GetReportTypeText(reportType)) == 0;
+        }
+
+        public static IEnumerable<Document> IsOfReportType(this Documents documents, ReportTypeEnum reportType)
+        {
+            return documents.Cast<Document>().Where(document => document.IsOfReportType(reportType));
         }
 
         private static string GetReportTypeText(ReportTypeEnum reportType)
