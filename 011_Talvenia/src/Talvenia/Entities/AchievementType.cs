@@ -3,7 +3,7 @@ using System;
 namespace Talvenia.Entities
 {
     /// <summary>
-    /// A achievement type as SYMETRO lists it; online reporting settings keep the chosen ones.
+    /// An achievement type read from SYMETRO and chosen in the reporting settings.
     /// </summary>
     [Serializable]
     public class AchievementType

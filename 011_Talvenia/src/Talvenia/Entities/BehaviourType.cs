@@ -3,7 +3,7 @@ using System;
 namespace Talvenia.Entities
 {
     /// <summary>
-    /// A behaviour type as SYMETRO lists it; online reporting settings keep the chosen ones.
+    /// A behaviour type read from SYMETRO and chosen in the reporting settings.
     /// </summary>
     [Serializable]
     public class BehaviourType
