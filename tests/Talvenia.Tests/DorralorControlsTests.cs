@@ -11,6 +11,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     // 004 and 005: the Dorralor controls on a form under Xvfb.
+    [Collection("Windows Forms")]
     public class DorralorControlsTests
     {
         [Fact]

@@ -6,6 +6,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     // 016: myPictureBox draws its border, and the greyed image when disabled.
+    [Collection("Windows Forms")]
     public class PictureBoxTests
     {
         static Bitmap Paint(Control control)
