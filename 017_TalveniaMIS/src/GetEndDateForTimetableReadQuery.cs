@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using Talvenia.MIS.ExtensionMethods;
-using Talvenia.MIS.ExtensionMethods.Core;
 using Talvenia.MIS.Queries;
 
 namespace Talvenia.MIS

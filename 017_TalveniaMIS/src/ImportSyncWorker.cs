@@ -8,18 +8,12 @@ namespace Talvenia.MIS
     using System.Linq;
     using System.ServiceModel;
     using System.Threading;
-    using Talvenia.MIS.Constants;
     using Talvenia.MIS.ExtensionMethods;
     using Talvenia.MIS.Queries;
     using Talvenia.MIS.GetData;
     using Talvenia.MIS.Importer;
     using Talvenia.MIS.Importer.DataAccess;
-    using Talvenia.MIS.Importer.IterateAttributeChanges;
-    using Talvenia.MIS.Importer.ProcessUploadData;
-    using Talvenia.MIS.Importer.ProcessUploadData.Rollover;
-    using SYMETRODataInterface;
-    using IImportSettings = Talvenia.MIS.Importer.IImportSettings;
-    using Version = Talvenia.MIS.SyncGateway.Version;
+    using Talvenia.MIS.SyncGateway;
 
     /// <summary>
     /// Runs a full import on its own thread so it can be aborted on cancel. Completion always tries
@@ -90,6 +84,14 @@ namespace Talvenia.MIS
         public List<ImportError> ImportErrors { get; private set; }
 
         public List<PermissionError> PermissionErrors { get; private set; }
+
+        /// <summary>
+        /// Set when the run completes: whether the import succeeded and was unlocked as such, and
+        /// the message the account was unlocked with.
+        /// </summary>
+        public bool Succeeded { get; private set; }
+
+        public string ResultMessage { get; private set; }
 
         protected override void OnDoWork(DoWorkEventArgs e)
         {
@@ -186,7 +188,8 @@ namespace Talvenia.MIS
 
             try
             {
-                if (e.Cancelled)
+                // Without the lock (importSettings is null) there is nothing to report or unlock.
+                if (e.Cancelled || importSettings == null)
                 {
                     shouldReimport = false;
                     message = importData.ImportResult;
@@ -236,7 +239,10 @@ namespace Talvenia.MIS
                 }
 
                 int errorsCount = (this.ImportErrors != null ? this.ImportErrors.Count : 0) + (this.PermissionErrors != null ? this.PermissionErrors.Count : 0);
-                Exception unlockException = Unlock(shouldReimport, errorsCount, message);
+                // Another session's lock is left alone.
+                Exception unlockException = importSettings != null ? Unlock(shouldReimport, errorsCount, message) : null;
+                this.Succeeded = shouldReimport && unlockException == null;
+                this.ResultMessage = message;
 
                 // When unlocking fails, its exception replaces the completed error and the result
                 // is kept. Otherwise the error and the result are both cleared.

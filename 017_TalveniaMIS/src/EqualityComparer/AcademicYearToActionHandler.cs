@@ -5,7 +5,6 @@ namespace Talvenia.MIS.EqualityComparer
     using System.Linq;
     using Entities;
     using SyncGateway;
-    using ServiceInterface.TalveNia.MIS;
 
     public class AcademicYearToActionHandler : IDetermineActionsForDataObjects
     {

@@ -8,9 +8,7 @@ namespace Talvenia.MIS.ExtensionMethods
     using System.Xml;
     using System.Xml.Linq;
     using Talvenia.Entities;
-    using Talvenia.Interfaces;
     using Talvenia.MIS.SyncGateway;
-    using ServiceInterface.TalveNia.MIS;
 
     #endregion
 

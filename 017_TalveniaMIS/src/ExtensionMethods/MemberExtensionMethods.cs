@@ -6,7 +6,6 @@ using Talvenia.MIS.Queries;
 using Talvenia.MIS.SyncGateway;
 using System.Xml.Linq;
 using Talvenia.MIS.ExtensionMethods;
-using Talvenia.MIS.Operations;
 
 namespace Talvenia.MIS.ExtensionMethods
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SymetroGateway;
 using Talvenia.Entities;
 using Talvenia.MIS.SyncGateway;
 using Talvenia.MIS.Entities.DataSampler;

@@ -79,5 +79,23 @@ namespace Talvenia.MIS.ExtensionMethods
                 .Where(a => !string.IsNullOrEmpty(a.MisRecordId))
                 .Distinct();
         }
+
+        /// <summary>
+        /// Lists the lesson instances (periods) in the timetable XML, one per EventInstanceID, named
+        /// and timed from the first Timetable row that holds it.
+        /// </summary>
+        public static IEnumerable<TimetablePeriod> GetTimetablePeriods(this XContainer timetableXml)
+        {
+            return timetableXml.Descendants("Timetables").Descendants("Timetable")
+                .Where(item => !string.IsNullOrEmpty(item.ToNonNullString("EventInstanceID")))
+                .GroupBy(item => item.ToNonNullString("EventInstanceID"))
+                .Select(period => new TimetablePeriod
+                {
+                    MisID = period.Key,
+                    PeriodName = period.First().ToNonNullString("PeriodName"),
+                    PeriodNumber = period.First().ToInt("PeriodNumber"),
+                    PeriodStart = period.First().ToDateTime("PeriodStart")
+                });
+        }
     }
 }

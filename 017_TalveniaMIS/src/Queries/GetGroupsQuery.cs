@@ -4,7 +4,6 @@ namespace Talvenia.MIS.Queries
     using System.Collections.Generic;
     using System.Linq;
     using System.Xml.Linq;
-    using MIS.Data;
     using MIS.SyncGateway;
 
     /// <summary>
@@ -38,7 +37,8 @@ namespace Talvenia.MIS.Queries
             // Groups and group types are fetched together so the cached documents always come from
             // the same refresh.
             if (SymetroDataCache.Current.CachePolicyPolicy == SymetroDataCachePolicy.RefreshCache 
-                || string.IsNullOrEmpty(SymetroDataCache.Current.XmlGroups))
+                || string.IsNullOrEmpty(SymetroDataCache.Current.XmlGroups)
+                || SymetroDataCache.Current.XGroupTypes == null)
             {
                 SymetroDataCache.Current.XmlGroups = SymetroGateway.DataInterface.GetGroups();
                 SymetroDataCache.Current.XmlGroupTypes = SymetroGateway.DataInterface.GetGroupTypes();

@@ -66,7 +66,7 @@ namespace Talvenia.MIS.Queries
                         }));
             }
 
-            if (((int)membersToGet & (int)MemberTypes.Preadmissions) == (int)MemberTypes.Preadmissions)
+            if (((int)membersToGet & (int)MemberTypes.PreAdmissionStudents) == (int)MemberTypes.PreAdmissionStudents)
             {
                 if (string.IsNullOrEmpty(SymetroDataCache.Current.XmlPreadmissions) || SymetroDataCache.Current.CachePolicyPolicy == SymetroDataCachePolicy.RefreshCache)
                 {
@@ -107,7 +107,7 @@ namespace Talvenia.MIS.Queries
                             Year = string.Empty,
                             Form = string.Empty,
                             MisID = item.Element("PersonID").Value,
-                            Role = (item.Element("IsTeachingStaff") == null || item.Element("IsTeachingStaff").Value == "T" ? SyncGateway.Roles.Teacher : SyncGateway.Roles.Manager),
+                            Role = (item.Element("IsTeachingStaff") == null || item.Element("IsTeachingStaff").Value == "T" ? SyncGateway.Roles.Teacher : SyncGateway.Roles.SupportStaff),
                             Gender = item.Element("Gender").Value
                         }));
 

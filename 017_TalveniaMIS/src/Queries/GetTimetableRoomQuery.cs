@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Talvenia.MIS.SyncGateway;
-using TPClient = SymetroGateway.DataInterface;
 using Talvenia.MIS.ExtensionMethods;
 using Talvenia;
 
@@ -22,7 +21,7 @@ namespace Talvenia.MIS.Queries
             // The room list comes back from the management system as an XML string; only Room
             // elements nested under a Rooms element are read, so an empty reply gives an empty
             // list.
-            string xml = TPClient.GetTimetableRooms();
+            string xml = SymetroGateway.DataInterface.GetTimetableRooms();
             // Every room read here is marked active, and missing fields become non-null strings.
             return xml.ToXDocument().Descendants("Rooms").Descendants("Room").Select(item =>
             new SyncGateway.TimetableRoom()

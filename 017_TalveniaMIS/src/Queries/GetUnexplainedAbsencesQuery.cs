@@ -11,7 +11,7 @@ namespace Talvenia.MIS.Queries
         /// <summary>
         /// Reads one row per absent session and merges them into one entry per pupil per day.
         /// </summary>
-        public IList<UnexplainedAbsenceSession> GetData()
+        public IList<UnexplainedAbsenceSession> Execute()
         {
             var listOfAbsences =
                 (from item in SymetroGateway.DataInterface.GetAttendanceAbsenceNotExplained().Elements()

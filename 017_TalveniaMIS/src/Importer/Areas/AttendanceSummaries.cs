@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talvenia.MIS.AreaHostService;
 using Talvenia.MIS.ExtensionMethods;
 using Talvenia.MIS.SyncGateway;
 using Talvenia.MIS.Importer.DataAccess;
-using Talvenia.MIS.SyncGateway.Areas;
 
 namespace Talvenia.MIS.Importer.Areas
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Talvenia.MIS.EqualityComparer;
 using Talvenia.MIS.Importer.DataAccess;
-using Talvenia.MIS.Importer.Interfaces;
 using Talvenia.MIS.SyncGateway;
 
 namespace Talvenia.MIS.Importer.Areas

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Talvenia.MIS.EqualityComparer;
 using Talvenia.MIS.Importer.DataAccess;
-using Talvenia.MIS.Importer.Interfaces;
 using Talvenia.MIS.SyncGateway;
 
 namespace Talvenia.MIS.Importer.Areas
@@ -44,10 +43,10 @@ namespace Talvenia.MIS.Importer.Areas
 
             CheckCancellation();
 
-            var medicalConditionHandler = new AboutAMemberToActionHandler();
+            var medicalConditionHandler = new TalveniaEntityToActionHandler();
             // Conditions themselves and their person links are compared in two passes, each
             // restricted to one entity type, and the results are concatenated.
-            IList<SyncAction> medicalConditionSyncActions = medicalConditionHandler.Compare(TalveniaData, SymetroData, typeof(MedicalCondition));
+            IList<SyncAction> medicalConditionSyncActions = medicalConditionHandler.Compare(TalveniaData.Where(x => x is MedicalCondition).ToList(), SymetroData.Where(x => x is MedicalCondition).ToList(), typeof(MedicalCondition));
 
             // Person links are compared without the condition id, so a link whose only difference
             // is that id is not treated as changed.

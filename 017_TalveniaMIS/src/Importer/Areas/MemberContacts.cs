@@ -12,11 +12,7 @@ namespace Talvenia.MIS.Importer.Areas
 
     using global::Talvenia.MIS.Entities;
     using global::Talvenia.MIS.EqualityComparer;
-    using global::Talvenia.MIS.Exceptions;
-    using global::Talvenia.MIS.Importer.Areas.TalveniaSender;
-    using global::Talvenia.MIS.Talvenia.Godaddy.IntegrationWebServiceWcf;
 
-    using global::Talvenia.MIS.ScServices;
 
     using global::Talvenia.MIS.SyncGateway;
 
@@ -130,9 +126,6 @@ namespace Talvenia.MIS.Importer.Areas
                                     }
                                 }
 
-                                // Purge the postal address details for the people who are chucking us a random postal address
-                                importData.PostalAddressPersonDetails.RemoveAll(x => !completeListOfMisPersonIDsWeAreInterestedIn.Contains(x.MisPersonId));
-
                                 var result = this.GetParentContactDetails(
                                     importData.Members,
                                     scMemberContactDetails,
@@ -141,7 +134,16 @@ namespace Talvenia.MIS.Importer.Areas
                                     importData.EmailAddresses,
                                     importData.TelephoneNumbers);
 
+                                // Purge the postal address details for the people who are chucking us a random postal address:
+                                // only people at either end of a link, held or made now, keep theirs, with the addresses they point at.
+                                completeListOfMisPersonIDsWeAreInterestedIn.AddRange(result.OfType<MemberContactDetail>().SelectMany(x => new[] { x.MemberMisID, x.ContactDetailMisID }));
+                                importData.PostalAddressPersonDetails.RemoveAll(x => !completeListOfMisPersonIDsWeAreInterestedIn.Contains(x.MisPersonId));
+
                                 this.SymetroData.AddRange(result);
+                                this.SymetroData.AddRange(importData.PostalAddressPersonDetails);
+                                this.SymetroData.AddRange(this.MisDataAccess.GetAddresses().PostalAddress
+                                    .Where(a => importData.PostalAddressPersonDetails.Any(p => p.MisRecordId == a.MisID))
+                                    .GroupBy(a => a.MisID).Select(g => g.First()));
                             }
                     });
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Talvenia.MIS.EqualityComparer;
 using Talvenia.MIS.Importer.DataAccess;
 using Talvenia.MIS.SyncGateway;
 
@@ -25,6 +26,21 @@ namespace Talvenia.MIS.Importer.Areas
         public override bool ShouldExecute => true;
 
         public override string ExecuteMessage => $"Importing {Name}";
+
+        /// <summary>
+        /// Compares the members the settings select (read by the importer before the areas run)
+        /// with the server's members, matched on MisID.
+        /// </summary>
+        public override IEnumerable<SyncAction> Process(ImportData importData)
+        {
+            GetData(ImportSession.Options,
+                () => SymetroData = importData.SymetroSelectedMembers.Cast<TalveniaDataObject>().ToList(),
+                () => TalveniaData = TalveniaDataAccess.GetMembers());
+
+            CheckCancellation();
+
+            return new TalveniaEntityToActionHandler().Compare(TalveniaData, SymetroData, typeof(Member));
+        }
 
         /// <summary>
         /// Adds only the Member rows to the base CSV set, keyed by type; a second add for the same

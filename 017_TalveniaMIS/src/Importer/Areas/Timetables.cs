@@ -3,7 +3,6 @@ using System.Linq;
 using Talvenia.MIS.EqualityComparer;
 using Talvenia.MIS.Entities;
 using Talvenia.MIS.Importer.DataAccess;
-using Talvenia.MIS.ExtensionMethods.Core;
 using Talvenia.MIS.SyncGateway;
 using ImportSettingsExtensions = Talvenia.MIS.ExtensionMethods.ImportSettingsExtensions;
 

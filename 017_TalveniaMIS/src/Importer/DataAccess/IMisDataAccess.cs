@@ -44,7 +44,7 @@ namespace Talvenia.MIS.Importer.DataAccess
         /// The achievement Earliest Date To Sync.
         /// </param>
         /// <param name="achievementsBatchReceived">Callback to call when achievements get retrieved</param>
-        void GetAchievementsByBatch(List<AchievementTypeToSync> achievementTypesToSync, DateTime? achievementEarliestDateToSync, Action<List<Achievement>> achievementsBatchReceived);
+        void GetAchievementsByBatch(List<AchievementTypeToSync> achievementTypesToSync, DateTime? achievementEarliestDateToSync, Action<List<SyncGateway.Achievement>> achievementsBatchReceived);
 
         /// <summary>
         /// Gets the behaviours to sync.
