@@ -1,4 +1,6 @@
-using System.Configuration;
+using System;
+using System.Linq;
+using System.Xml.Linq;
 using Stubs.LicenceService;
 using SYMETRO.Processes;
 using Xunit;
@@ -8,11 +10,19 @@ namespace Talvenia.Tests
     // 002: annual entitlement request against the licence service stand-in, which always refuses.
     public class EntitlementTests
     {
+        // The stand-in's address is a setting in this assembly's App.config, read from the file itself: under Mono,
+        // once any SOAP proxy has been made in the process ConfigurationManager.AppSettings comes back empty.
+        static string Setting(string key)
+        {
+            return XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+                .Descendants("add").Single(a => (string)a.Attribute("key") == key).Attribute("value").Value;
+        }
+
         [Fact]
         public void RefusedOrUnreachableServiceGivesNoEntitlement()
         {
             string address;
-            using (var service = new RefusingLicenceService(ConfigurationManager.AppSettings["LicenceServiceUri"]))
+            using (var service = new RefusingLicenceService(Setting("LicenceServiceUri")))
             {
                 address = service.Address.ToString();
                 var request = new AnnualEntitlementServiceRequest();
