@@ -42,6 +42,7 @@ namespace Talvenia.Tests
                 Assert.False(Validate.ValidateSYMETROCredentials(new SYMETROCredentials(), ref errors));
 
                 Assert.True(FileSharing.DoesTalveniaPluginNeedToBeCopied(application));
+                Assert.False(FileSharing.CopyTalveniaPluginToSymeTroFolder(Path.Combine(root, "NoPlugin")));
                 Assert.True(FileSharing.CopyTalveniaPluginToSymeTroFolder(application));
                 Assert.Equal("plug-in", File.ReadAllText(Path.Combine(symetro, "Plugins", "PartnerLinks", "iTalveniaSymetroPlugin.dll")));
                 Assert.False(FileSharing.DoesTalveniaPluginNeedToBeCopied(application));
@@ -61,6 +62,13 @@ namespace Talvenia.Tests
                 File.Delete(Path.Combine(application, "BravoNix.Processes.dll"));
                 Assert.False(FileSharing.WritePulsarConfigDllBindings(application));
                 Assert.True(FileSharing.IsWritingOfPulsarConfigDllBindingsRequired(application));
+
+                // A redirect loop is cut off: no connect.ini is found and the connection counts as SQL, which needs a password.
+                File.WriteAllText(Path.Combine(shared, "connect.ini"), "[SYMETROConnection]\r\nRedirect=" + symetro + "\r\n");
+                Assert.Equal("", FileSharing.ConnectIniPath);
+                Assert.Equal(SYMETROConnectionTypeEnum.SQL, FileSharing.ReadConnectionType());
+                errors = new ValidationErrors();
+                Assert.False(Validate.ValidateSYMETROCredentials(new SYMETROCredentials { Username = "admin" }, ref errors));
             }
             finally
             {
