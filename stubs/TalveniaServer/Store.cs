@@ -19,6 +19,8 @@ namespace TalveniaServer
         public List<Account> Accounts = new List<Account>();
         public List<Session> Sessions = new List<Session>();
         public List<InboundReply> Replies = new List<InboundReply>();
+        /// <summary>Integration tokens handed out: token -> (account id, application).</summary>
+        public Dictionary<string, KeyValuePair<long, string>> IntegrationTokens = new Dictionary<string, KeyValuePair<long, string>>();
 
         public static Store Load(string seedFile)
         {
@@ -28,6 +30,7 @@ namespace TalveniaServer
             foreach (XElement user in store.Seed.Elements("user"))
                 store.Accounts.Add(new Account
                 {
+                    Id = (long)user.Attribute("id"),
                     SchoolId = (int)user.Attribute("school"),
                     Role = (int)user.Attribute("role"),
                     Identity = new TalveniaIdentity
@@ -94,6 +97,7 @@ namespace TalveniaServer
 
     public class Account
     {
+        public long Id;
         /// <summary>User name, password and memorable data hashes with their salts, failed attempts, last seen.</summary>
         public TalveniaIdentity Identity;
         public int SchoolId;

@@ -9,7 +9,7 @@ namespace Talvenia.Tests
         [Fact]
         public void MainWindowOpensWithItsMenu()
         {
-            using (frmDashboard window = new frmDashboard(Program.MenuRows))
+            using (frmDashboard window = new frmDashboard(Program.MenuRows, new UserVariables()))
             {
                 window.Show();
                 Application.DoEvents();

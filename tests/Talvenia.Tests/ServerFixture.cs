@@ -1,7 +1,10 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using LorleNo.WebServices;
+using System.Linq;
+using System.Reflection;
+using System.Web.Services.Protocols;
+using LorleNo;
 using Xunit;
 
 namespace Talvenia.Tests
@@ -23,9 +26,16 @@ namespace Talvenia.Tests
 
         public int Port { get; private set; }
 
-        public string Url(string service)
+        /// <summary>The program's UserVariables from its shipped Talvenia.config, its web services moved to this port.</summary>
+        public UserVariables CreateUserVariables()
         {
-            return TalveniaServer.Server.BaseAddress + service + ".asmx";
+            UserVariables userVariables = new UserVariables();
+            foreach (PropertyInfo property in typeof(UserVariables).GetProperties().Where(p => typeof(SoapHttpClientProtocol).IsAssignableFrom(p.PropertyType)))
+            {
+                SoapHttpClientProtocol service = (SoapHttpClientProtocol)property.GetValue(userVariables);
+                service.Url = new UriBuilder(service.Url) { Port = Port }.Uri.ToString();
+            }
+            return userVariables;
         }
 
         /// <summary>Back to the seed data between tests.</summary>

@@ -12,9 +12,11 @@ namespace LorleNo
     public class frmDashboard : Form
     {
         private readonly MenuStrip mnuMain = new MenuStrip();
+        private readonly UserVariables mUV;
 
-        public frmDashboard(IEnumerable<MenuData> menuRows)
+        public frmDashboard(IEnumerable<MenuData> menuRows, UserVariables userVariables)
         {
+            mUV = userVariables;
             Text = "Talvenia";
             Name = "frmDashboard";
             ClientSize = new Size(800, 500);
@@ -41,12 +43,12 @@ namespace LorleNo
         }
 
         /// <summary>
-        /// Creates the form named by the row's ScreenFormName and shows it over the main window.
+        /// Creates the form named by the row's ScreenFormName, handing it the UserVariables, and shows it over the main window.
         /// </summary>
         public Form OpenScreen(MenuData row)
         {
             Type screenType = GetType().Assembly.GetTypes().First(t => t.Name == row.ScreenFormName && typeof(Form).IsAssignableFrom(t));
-            Form screen = (Form)Activator.CreateInstance(screenType);
+            Form screen = (Form)Activator.CreateInstance(screenType, mUV);
             screen.Show(this);
             return screen;
         }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using LorleNo;
 using LorleNo.WebServices;
+using Talvenia.Entities;
 using Talvenia.DesktopSecurity;
 using Talvenia.DesktopSecurity.Extensions;
 
@@ -45,6 +48,22 @@ namespace TalveniaServer
             account.Identity.LoginAttempt = 0;
             account.Identity.LastSeen = DateTime.Now;
             return Store.OpenSession(username, memorableData).SessionID;
+        }
+
+        /// <summary>
+        /// A serialized IntegrationToken: a new one-off token for the user and application, and the address (a format
+        /// string taking the user id and the token) where the web application takes it.
+        /// </summary>
+        public string GetSimpleIntegrationToken(object[] credentials, string application)
+        {
+            string token = Guid.NewGuid().ToString("N");
+            Store.IntegrationTokens[token] = new KeyValuePair<long, string>(Account.Id, application);
+            return new SCSerialization().Serialize(new IntegrationToken
+            {
+                UserId = Account.Id,
+                Token = token,
+                Url = Server.BaseAddress + Uri.EscapeDataString(application) + "?user={0}&token={1}",
+            });
         }
 
         public UserDetails GetUserDetails(object[] credentials)

@@ -1,0 +1,40 @@
+using LorleNo.WebServices;
+using Talvenia.DesktopSecurity;
+using Talvenia.DesktopSecurity.Login;
+using Talvenia.DesktopSecurity.Login.Models;
+
+namespace LorleNo.Screens.Login
+{
+    /// <summary>
+    /// 012's LoginService data over the Talvenia server's accounts (wsSystemSecurity). A successful sign-in opens a
+    /// session on the server for the claim being checked; its id is then in SessionID.
+    /// </summary>
+    public class LoginServiceDataContext : ILoginServiceDataContext
+    {
+        private readonly wsSystemSecurity security;
+        private readonly TalveniaIdentityClaim claim;
+
+        public LoginServiceDataContext(wsSystemSecurity security, TalveniaIdentityClaim claim)
+        {
+            this.security = security;
+            this.claim = claim;
+        }
+
+        public int SessionID { get; private set; }
+
+        public TalveniaIdentity GetTalveniaIdentity(string username)
+        {
+            return security.GetTalveniaIdentity(username);
+        }
+
+        public void OnSuccessfulTalveniaIdentityLogin(string username)
+        {
+            SessionID = security.SignIn(username, claim.Password, claim.MemorableData);
+        }
+
+        public void AddTalveniaIdentityLoginAttempt(string username, int loginAttempt)
+        {
+            security.AddTalveniaIdentityLoginAttempt(username, loginAttempt);
+        }
+    }
+}
