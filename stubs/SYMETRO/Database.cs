@@ -21,7 +21,7 @@ namespace SYMETRO
             { "3", "Groups" }, { "4", "Groups" }, { "14", "Groups" }, { "16", "Timetables" }, { "19", "Timetables" }, { "21", "Timetables" },
             { "22", "Timetables" }, { "23", "Exams" }, { "25", "Exams" }, { "33", "Behaviour" }, { "45", "Behaviour" }, { "34", "Achievements" },
             { "46", "Achievements" }, { "41", "Attendance" }, { "42", "Attendance" }, { "43", "Attendance" }, { "36", "Medical" }, { "37", "Medical" },
-            { "44", "Assessment" }, { "47", "Assessment" }, { "Documents", "Documents" }
+            { "44", "Assessment" }, { "47", "Assessment" }, { "30", "DinnerMoney" }, { "31", "DinnerMoney" }, { "Documents", "Documents" }
         };
 
         private static readonly Dictionary<string, XDocument> Loaded = new Dictionary<string, XDocument>();
@@ -79,8 +79,24 @@ namespace SYMETRO
             {
                 throw new Processes.PermissionsNotSuppliedException(area);
             }
-            var file = Path.Combine(Folder, dataset + ".xml");
-            return File.Exists(file) ? File.ReadAllText(file) : string.Empty;
+            if (!File.Exists(Path.Combine(Folder, dataset + ".xml")))
+            {
+                return string.Empty;
+            }
+            lock (Loaded)
+            {
+                return Read(dataset).ToString();
+            }
+        }
+
+        /// <summary>Changes a dataset in the database (for the life of the process), for the logged-in user only.</summary>
+        internal static T Write<T>(string dataset, Func<XDocument, T> change)
+        {
+            Export(dataset);
+            lock (Loaded)
+            {
+                return change(Read(dataset));
+            }
         }
 
         internal static XDocument Read(string dataset)

@@ -60,6 +60,31 @@ namespace SYMETRO.Processes
         }
     }
 
+    /// <summary>
+    /// SYMETRO's dinner money: records a payment taken elsewhere (through Talvenia) on a student's or
+    /// employee's dinner money account.
+    /// </summary>
+    public class TPDinnerMoney
+    {
+        public bool WritePayment(int personID, long reference, decimal amount, DateTime date)
+        {
+            return new[] { "30", "31" }.Any(dataset => Database.Write(dataset, doc =>
+            {
+                var statement = doc.Root.Elements("Statement").FirstOrDefault(s => (int)s.Element("PersonID") == personID);
+                if (statement == null)
+                {
+                    return false;
+                }
+                var balance = (decimal)statement.Element("Balance") + amount;
+                statement.Element("Transactions").Add(new XElement("Transaction",
+                    new XElement("Reference", reference), new XElement("Date", date.ToString("yyyy-MM-dd")), new XElement("Type", "Talvenia"),
+                    new XElement("Description", "Talvenia payment"), new XElement("Amount", amount), new XElement("Balance", balance)));
+                statement.Element("Balance").Value = balance.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                return true;
+            }));
+        }
+    }
+
     /// <summary>SYMETRO's third-party data export: one dataset's XML by its number.</summary>
     public class TPDataExport
     {

@@ -161,6 +161,37 @@ namespace Talvenia.MIS.GetData
             return doc.ToString();
         }
 
+        /// <summary>Dinner money statements of the given students, with their transactions from the given day on.</summary>
+        public string GetDinnerMoneyStatementStudents(List<int> personIds, DateTime from)
+        {
+            return Statements(Xml.GetDinnerMoneyStatementStudentsXmlId, personIds, from);
+        }
+
+        /// <summary>Dinner money statements of the given employees, with their transactions from the given day on.</summary>
+        public string GetDinnerMoneyStatementStaff(List<int> personIds, DateTime from)
+        {
+            return Statements(Xml.GetDinnerMoneyStatementStaffXmlId, personIds, from);
+        }
+
+        /// <summary>
+        /// Records a payment made through Talvenia on the person's SYMETRO dinner money account; false
+        /// when it was not recorded (no such account, or reading offline).
+        /// </summary>
+        public bool WriteDinnerMoney(string misId, long reference, decimal amount, DateTime date)
+        {
+            if (!string.IsNullOrEmpty(OfflineDataPath))
+            {
+                return false;
+            }
+
+            if (login == null)
+            {
+                throw new InvalidOperationException("Log in to SYMETRO before writing to it.");
+            }
+
+            return WriteToSymetro(int.Parse(misId), reference, amount, date);
+        }
+
         public List<int> CheckBehavioursPresentThisAcademicYear(IEnumerable<int> personIds)
         {
             return PeopleIn(InYear(Xml.GetBehaviourIncidentsForAcademicYearXmlId, personIds, "PersonId", "EventDate", 0, null).Root.Elements(), "PersonId");
@@ -187,6 +218,13 @@ namespace Talvenia.MIS.GetData
                 .Where(b => ((string)b.Element("Action") ?? string.Empty).IndexOf("Detention", StringComparison.OrdinalIgnoreCase) > -1), "PersonId");
         }
 
+        private string Statements(string dataset, List<int> personIds, DateTime from)
+        {
+            var statements = Keep(Read(dataset), s => personIds.Contains((int)s.Element("PersonID")));
+            statements.Descendants("Transaction").Where(t => ((DateTime)t.Element("Date")).Date < from.Date).Remove();
+            return statements.ToString();
+        }
+
         private XDocument InYear(string dataset, IEnumerable<int> personIds, string personElement, string dateElement, int academicYearOffset, DateTime? earliestDate)
         {
             var year = AcademicYear(academicYearOffset);
@@ -211,10 +249,10 @@ namespace Talvenia.MIS.GetData
             return rows.Select(r => (int)r.Element(personElement)).Distinct().ToList();
         }
 
-        /// <summary>The dataset with only the root's children that pass keep.</summary>
+        /// <summary>The dataset with only the root's children that pass keep (a dataset SYMETRO does not hold reads as empty).</summary>
         private static XDocument Keep(string xml, Func<XElement, bool> keep)
         {
-            var doc = XDocument.Parse(xml);
+            var doc = string.IsNullOrEmpty(xml) ? new XDocument(new XElement("Rows")) : XDocument.Parse(xml);
             doc.Root.Elements().Where(e => !keep(e)).Remove();
             return doc;
         }
@@ -256,6 +294,12 @@ namespace Talvenia.MIS.GetData
         {
             ((SYMETRO.Processes.Login)login).Logout();
             login = null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool WriteToSymetro(int personId, long reference, decimal amount, DateTime date)
+        {
+            return new SYMETRO.Processes.TPDinnerMoney().WritePayment(personId, reference, amount, date);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
