@@ -120,6 +120,28 @@ namespace SYMETRO.Processes
             return Encoding.UTF8.GetBytes(document.Content);
         }
     }
+
+    /// <summary>Dinner money: a payment received through Talvenia, recorded on the person's statement.</summary>
+    public class DinnerMoneyPayments
+    {
+        public bool Write(int personID, long reference, decimal amount, DateTime date)
+        {
+            foreach (var dataset in new[] { "30", "31" })
+            {
+                var file = System.IO.Path.Combine(Database.Folder, dataset + ".xml");
+                if (!System.IO.File.Exists(file)) continue;
+                var doc = XDocument.Load(file);
+                var statement = doc.Root.Elements("Statement").FirstOrDefault(s => (int)s.Element("PersonID") == personID);
+                if (statement == null) continue;
+                statement.Add(new XElement("Transaction", new XElement("Reference", reference), new XElement("Type", "Talvenia"),
+                    new XElement("Date", date.ToString("s")), new XElement("Amount", amount), new XElement("Description", "External Payment")));
+                statement.SetElementValue("Balance", (decimal)statement.Element("Balance") + amount);
+                doc.Save(file);
+                return true;
+            }
+            return false;
+        }
+    }
 }
 
 namespace SYMETRO.Entities

@@ -187,6 +187,46 @@ namespace Talvenia.MIS.GetData
                 .Where(b => ((string)b.Element("Action") ?? string.Empty).IndexOf("Detention", StringComparison.OrdinalIgnoreCase) > -1), "PersonId");
         }
 
+        /// <summary>
+        /// The dinner money statements (balance and transactions from the given date on) of the given
+        /// students; GetDinnerMoneyStatementStaff reads the staff's.
+        /// </summary>
+        public string GetDinnerMoneyStatementStudents(IEnumerable<int> personIds, DateTime from)
+        {
+            return Statements(Xml.GetDinnerMoneyStatementStudentsXmlId, personIds, from);
+        }
+
+        public string GetDinnerMoneyStatementStaff(IEnumerable<int> personIds, DateTime from)
+        {
+            return Statements(Xml.GetDinnerMoneyStatementStaffXmlId, personIds, from);
+        }
+
+        /// <summary>Records a payment received through Talvenia on the person's statement in SYMETRO (not offline).</summary>
+        public bool WriteDinnerMoney(int personId, long reference, decimal amount, DateTime date)
+        {
+            if (!string.IsNullOrEmpty(OfflineDataPath))
+            {
+                return false;
+            }
+
+            Read(Xml.GetDinnerMoneyStatementStudentsXmlId);
+            return WriteDinnerMoneyToSymetro(personId, reference, amount, date);
+        }
+
+        private string Statements(string dataset, IEnumerable<int> personIds, DateTime from)
+        {
+            var xml = Read(dataset);
+            if (string.IsNullOrEmpty(xml))
+            {
+                return "<Statements />";
+            }
+
+            var ids = personIds.ToList();
+            var doc = Keep(xml, s => ids.Contains((int)s.Element("PersonID")));
+            doc.Descendants("Transaction").Where(t => (DateTime)t.Element("Date") < from).Remove();
+            return doc.ToString();
+        }
+
         private XDocument InYear(string dataset, IEnumerable<int> personIds, string personElement, string dateElement, int academicYearOffset, DateTime? earliestDate)
         {
             var year = AcademicYear(academicYearOffset);
@@ -256,6 +296,12 @@ namespace Talvenia.MIS.GetData
         {
             ((SYMETRO.Processes.Login)login).Logout();
             login = null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool WriteDinnerMoneyToSymetro(int personId, long reference, decimal amount, DateTime date)
+        {
+            return new SYMETRO.Processes.DinnerMoneyPayments().Write(personId, reference, amount, date);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

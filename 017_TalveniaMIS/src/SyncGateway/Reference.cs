@@ -2495,7 +2495,7 @@ namespace Talvenia.MIS.SyncGateway {
         private string TemplateColumnNameField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private short TemplateColumnOrderField;
+        private int TemplateColumnOrderField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private string TemplateFilterField;
@@ -2631,7 +2631,7 @@ namespace Talvenia.MIS.SyncGateway {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public short TemplateColumnOrder {
+        public int TemplateColumnOrder {
             get {
                 return this.TemplateColumnOrderField;
             }

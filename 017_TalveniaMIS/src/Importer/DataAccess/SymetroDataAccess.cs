@@ -258,7 +258,7 @@ namespace Talvenia.MIS.Importer.DataAccess
 
         public bool WriteDinnerMoney(PaymentsReceivedThroughTalvenia paymentReceivedThroughTalvenia)
         {
-            return SymetroGateway.DataInterface.WriteDinnerMoney(paymentReceivedThroughTalvenia.MisID, paymentReceivedThroughTalvenia.Reference, paymentReceivedThroughTalvenia.TransactionAmount, paymentReceivedThroughTalvenia.TransactionDate);
+            return SymetroGateway.DataInterface.WriteDinnerMoney(int.Parse(paymentReceivedThroughTalvenia.MisID), paymentReceivedThroughTalvenia.Reference, paymentReceivedThroughTalvenia.TransactionAmount, paymentReceivedThroughTalvenia.TransactionDate);
         }
 
         /// <summary>
