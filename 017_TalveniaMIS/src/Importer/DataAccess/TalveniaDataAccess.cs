@@ -37,6 +37,11 @@ namespace Talvenia.MIS.Importer.DataAccess
         foreach (var op in syncGateway.Endpoint.Contract.Operations)
         {
           var dataContractBehavior = op.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>();
+          // Mono's WCF adds the serializer behaviour only when the channel opens, so it is added here.
+          if (dataContractBehavior == null)
+          {
+            op.Behaviors.Add(dataContractBehavior = new System.ServiceModel.Description.DataContractSerializerOperationBehavior(op));
+          }
 
           dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
         }        

@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using LorleNo.WebServices;
+using Talvenia.MIS;
+using Talvenia.MIS.GetData;
+using Talvenia.MIS.SyncGateway;
+using TalveniaServer;
+using TalveniaServer.Services;
+using Xunit;
+
+// The import, the SYMETRO link and the server stand-in share process-wide state (SymetroGateway, Server), so test
+// collections run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Talvenia.Tests
+{
+    /// <summary>J3: 017 ImportSyncWorker reads the sample school from the SYMETRO stand-in into the SyncGateway stand-in.</summary>
+    [Collection("Server")]
+    public class MisImportTests
+    {
+        private readonly ServerFixture server;
+
+        public MisImportTests(ServerFixture server)
+        {
+            this.server = server;
+            server.Reset();
+            SYMETRODataInterface.OfflineDataPath = null;
+        }
+
+        private Credentials SignIn(string user = "schooladmin", string password = "Admin2026", string memorable = "Memorable1")
+        {
+            int session = new wsSystemSecurity(server.Url("wsSystemSecurity")).SignIn(user, password, memorable);
+            return new Credentials { Username = user, MemorableData = memorable, SessionID = session.ToString() };
+        }
+
+        internal static ImportSyncWorker Import(Credentials credentials, string symetroFolder, string symetroPassword = SymetroDataInterfaceTests.Password)
+        {
+            var worker = new ImportSyncWorker(SyncGatewayService.Address, false, symetroFolder, credentials, SymetroDataInterfaceTests.User, symetroPassword, null, "test");
+            var done = new ManualResetEvent(false);
+            worker.RunWorkerCompleted += (s, e) => done.Set();
+            worker.RunWorkerAsync();
+            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)), "import timed out");
+            return worker;
+        }
+
+        private static SyncSchool School => Server.Store.SyncSchools[1];
+
+        private static string[] Held(string type) => School.All(type).Select(SyncGatewayService.Key).OrderBy(k => k).ToArray();
+
+        [Fact]
+        public void FullImportLeavesTheSampleSchoolOnTheServer()
+        {
+            var worker = Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder);
+
+            Assert.True(worker.Succeeded, worker.ResultMessage);
+            // Students on roll (1005 has left) and staff; groups with their memberships.
+            Assert.Equal(new[] { "1001", "1002", "1003", "1004", "2001", "2002", "2003" }, Held("Member"));
+            Assert.Equal("Ben Carter Student 7 7A", string.Join(" ", School.All("Member").Cast<Member>().Where(m => m.MisID == "1002").Select(m => m.Forename + " " + m.Surname + " " + m.Role + " " + m.Year + " " + m.Form)));
+            Assert.Equal(6, Held("Group").Length);
+            Assert.Contains("301|1002", Held("GroupMembership"));
+            // Contacts with their links to the students and the addresses of both.
+            Assert.Equal(new[] { "1001|3001", "1001|3002", "1002|3003", "1003|3004", "1004|3005" }, Held("MemberContactDetail"));
+            Assert.Equal(5, Held("ContactDetail").Length);
+            Assert.Equal(4, Held("PostalAddress").Length);
+            Assert.Contains("5002|3003", Held("PostalAddressPersonDetail"));
+            // Each area the settings turn on.
+            foreach (var type in new[] { "AttendanceSummary", "UnexplainedAbsenceSession", "BehaviourIncident", "Achievement", "MarksheetDetail", "MedicalCondition",
+                                         "MedicalConditionPersonDetail", "TimetableSubject", "TimetableRoom", "TimetablePeriod", "TimetableClass", "TimetableClassStudent",
+                                         "TimetableClassSupervisor", "TimetableClassRoom" })
+                Assert.True(School.All(type).Count > 0, type);
+            Assert.Equal(0, School.LockedBySession);
+            Assert.True(School.CurrentImport.Success);
+            Assert.Contains(School.Statistics, s => s.ImportArea == "Members" && s.Success && s.ActionsToTake == "Insert: 7");
+            Assert.Contains(School.Statistics, s => s.ImportArea == "DinnerMoney" && !s.ShouldImport);
+        }
+
+        [Fact]
+        public void ASecondRunSendsJustTheChangeAndDeletesAStudentWhoLeft()
+        {
+            var students = Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data", "13.xml");
+            var original = File.ReadAllText(students);
+            try
+            {
+                Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
+
+                File.WriteAllText(students, original.Replace("<Surname>Carter</Surname>", "<Surname>Carter-Jones</Surname>"));
+                Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
+                var second = School.CurrentImport;
+                Assert.Equal("0 1 0", second.Inserts + " " + second.Updates + " " + second.Deletes);
+                Assert.Equal("Carter-Jones", School.All("Member").Cast<Member>().Single(m => m.MisID == "1002").Surname);
+
+                File.WriteAllText(students, original.Replace("<Surname>Carter</Surname>", "<Surname>Carter-Jones</Surname>")
+                    .Replace("<PersonID>1004</PersonID>", "<PersonID>1004</PersonID><!-- left -->").Replace("<AdmissionNumber>000904</AdmissionNumber><AdmissionDate>2025-09-03</AdmissionDate><DateOfLeaving></DateOfLeaving>", "<AdmissionNumber>000904</AdmissionNumber><AdmissionDate>2025-09-03</AdmissionDate><DateOfLeaving>2026-01-01</DateOfLeaving>"));
+                Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
+                Assert.DoesNotContain("1004", Held("Member"));
+                Assert.Equal(0, School.CurrentImport.Inserts + School.CurrentImport.Updates);
+            }
+            finally
+            {
+                File.WriteAllText(students, original);
+            }
+        }
+
+        [Fact]
+        public void AWrongSymetroPasswordFailsTheImportAndUnlocksIt()
+        {
+            var worker = Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder, "not-the-password");
+
+            Assert.False(worker.Succeeded);
+            Assert.Contains("Login failed for user 'symadmin'", worker.ResultMessage);
+            Assert.Equal(0, School.LockedBySession);
+            Assert.False(School.CurrentImport.Success);
+            Assert.Contains("Login failed", School.CurrentImport.ErrorsAndWarnings);
+            Assert.Empty(School.All("Member"));
+        }
+
+        [Fact]
+        public void ASecondLockIsRefusedAndTheFirstIsLeftInPlace()
+        {
+            var first = SignIn();
+            var running = new Talvenia.MIS.Importer.DataAccess.TalveniaDataAccess(null);
+            running.Open(first, SyncGatewayService.Address, true, false);
+            Assert.NotNull(running.LockForImportAndGetSettings());
+
+            var worker = Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder);
+
+            Assert.False(worker.Succeeded);
+            Assert.Equal("Could not lock. Someone else is running the synchronisation.", worker.ResultMessage);
+            Assert.Equal(first.SessionID, School.LockedBySession.ToString());
+            running.UnlockForImport(true, 0, "done");
+            Assert.Equal(0, School.LockedBySession);
+        }
+    }
+}
