@@ -161,6 +161,37 @@ namespace Talvenia.MIS.GetData
             return doc.ToString();
         }
 
+        /// <summary>Dinner money statements of the given students, with their transactions from the given day on.</summary>
+        public string GetDinnerMoneyStatementStudents(List<int> personIds, DateTime from)
+        {
+            return Statements(Xml.GetDinnerMoneyStatementStudentsXmlId, personIds, from);
+        }
+
+        /// <summary>Dinner money statements of the given employees, with their transactions from the given day on.</summary>
+        public string GetDinnerMoneyStatementStaff(List<int> personIds, DateTime from)
+        {
+            return Statements(Xml.GetDinnerMoneyStatementStaffXmlId, personIds, from);
+        }
+
+        /// <summary>
+        /// Records a payment made through Talvenia on the person's SYMETRO dinner money account; false
+        /// when it was not recorded (no such account, or reading offline).
+        /// </summary>
+        public bool WriteDinnerMoney(string misId, long reference, decimal amount, DateTime date)
+        {
+            if (!string.IsNullOrEmpty(OfflineDataPath))
+            {
+                return false;
+            }
+
+            if (login == null)
+            {
+                throw new InvalidOperationException("Log in to SYMETRO before writing to it.");
+            }
+
+            return WriteToSymetro(int.Parse(misId), reference, amount, date);
+        }
+
         public List<int> CheckBehavioursPresentThisAcademicYear(IEnumerable<int> personIds)
         {
             return PeopleIn(InYear(Xml.GetBehaviourIncidentsForAcademicYearXmlId, personIds, "PersonId", "EventDate", 0, null).Root.Elements(), "PersonId");
@@ -187,44 +218,11 @@ namespace Talvenia.MIS.GetData
                 .Where(b => ((string)b.Element("Action") ?? string.Empty).IndexOf("Detention", StringComparison.OrdinalIgnoreCase) > -1), "PersonId");
         }
 
-        /// <summary>
-        /// The dinner money statements (balance and transactions from the given date on) of the given
-        /// students; GetDinnerMoneyStatementStaff reads the staff's.
-        /// </summary>
-        public string GetDinnerMoneyStatementStudents(IEnumerable<int> personIds, DateTime from)
+        private string Statements(string dataset, List<int> personIds, DateTime from)
         {
-            return Statements(Xml.GetDinnerMoneyStatementStudentsXmlId, personIds, from);
-        }
-
-        public string GetDinnerMoneyStatementStaff(IEnumerable<int> personIds, DateTime from)
-        {
-            return Statements(Xml.GetDinnerMoneyStatementStaffXmlId, personIds, from);
-        }
-
-        /// <summary>Records a payment received through Talvenia on the person's statement in SYMETRO (not offline).</summary>
-        public bool WriteDinnerMoney(int personId, long reference, decimal amount, DateTime date)
-        {
-            if (!string.IsNullOrEmpty(OfflineDataPath))
-            {
-                return false;
-            }
-
-            Read(Xml.GetDinnerMoneyStatementStudentsXmlId);
-            return WriteDinnerMoneyToSymetro(personId, reference, amount, date);
-        }
-
-        private string Statements(string dataset, IEnumerable<int> personIds, DateTime from)
-        {
-            var xml = Read(dataset);
-            if (string.IsNullOrEmpty(xml))
-            {
-                return "<Statements />";
-            }
-
-            var ids = personIds.ToList();
-            var doc = Keep(xml, s => ids.Contains((int)s.Element("PersonID")));
-            doc.Descendants("Transaction").Where(t => (DateTime)t.Element("Date") < from).Remove();
-            return doc.ToString();
+            var statements = Keep(Read(dataset), s => personIds.Contains((int)s.Element("PersonID")));
+            statements.Descendants("Transaction").Where(t => ((DateTime)t.Element("Date")).Date < from.Date).Remove();
+            return statements.ToString();
         }
 
         private XDocument InYear(string dataset, IEnumerable<int> personIds, string personElement, string dateElement, int academicYearOffset, DateTime? earliestDate)
@@ -251,10 +249,10 @@ namespace Talvenia.MIS.GetData
             return rows.Select(r => (int)r.Element(personElement)).Distinct().ToList();
         }
 
-        /// <summary>The dataset with only the root's children that pass keep.</summary>
+        /// <summary>The dataset with only the root's children that pass keep (a dataset SYMETRO does not hold reads as empty).</summary>
         private static XDocument Keep(string xml, Func<XElement, bool> keep)
         {
-            var doc = XDocument.Parse(xml);
+            var doc = string.IsNullOrEmpty(xml) ? new XDocument(new XElement("Rows")) : XDocument.Parse(xml);
             doc.Root.Elements().Where(e => !keep(e)).Remove();
             return doc;
         }
@@ -299,9 +297,9 @@ namespace Talvenia.MIS.GetData
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static bool WriteDinnerMoneyToSymetro(int personId, long reference, decimal amount, DateTime date)
+        private static bool WriteToSymetro(int personId, long reference, decimal amount, DateTime date)
         {
-            return new SYMETRO.Processes.DinnerMoneyPayments().Write(personId, reference, amount, date);
+            return new SYMETRO.Processes.TPDinnerMoney().WritePayment(personId, reference, amount, date);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
