@@ -79,27 +79,33 @@ namespace Talvenia.Tests
         [Fact]
         public void ASecondRunSendsJustTheChangeAndDeletesAStudentWhoLeft()
         {
-            var students = Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data", "13.xml");
-            var original = File.ReadAllText(students);
+            // The school's datasets read from files (the data interface's offline mode), so the test can change them.
+            var data = Path.Combine(Path.GetTempPath(), "talvenia-mis-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            foreach (var file in Directory.GetFiles(Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data"), "*.xml"))
+                File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+            var students = Path.Combine(data, "13.xml");
             try
             {
+                SymetroToTalvenia.Current.OfflineDataPath = data;
                 Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
 
-                File.WriteAllText(students, original.Replace("<Surname>Carter</Surname>", "<Surname>Carter-Jones</Surname>"));
+                File.WriteAllText(students, File.ReadAllText(students).Replace("<Surname>Carter</Surname>", "<Surname>Carter-Jones</Surname>"));
                 Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
                 var second = School.CurrentImport;
                 Assert.Equal("0 1 0", second.Inserts + " " + second.Updates + " " + second.Deletes);
                 Assert.Equal("Carter-Jones", School.All("Member").Cast<Member>().Single(m => m.MisID == "1002").Surname);
 
-                File.WriteAllText(students, original.Replace("<Surname>Carter</Surname>", "<Surname>Carter-Jones</Surname>")
-                    .Replace("<PersonID>1004</PersonID>", "<PersonID>1004</PersonID><!-- left -->").Replace("<AdmissionNumber>000904</AdmissionNumber><AdmissionDate>2025-09-03</AdmissionDate><DateOfLeaving></DateOfLeaving>", "<AdmissionNumber>000904</AdmissionNumber><AdmissionDate>2025-09-03</AdmissionDate><DateOfLeaving>2026-01-01</DateOfLeaving>"));
+                File.WriteAllText(students, File.ReadAllText(students).Replace("<AdmissionNumber>000904</AdmissionNumber><AdmissionDate>2025-09-03</AdmissionDate><DateOfLeaving></DateOfLeaving>",
+                    "<AdmissionNumber>000904</AdmissionNumber><AdmissionDate>2025-09-03</AdmissionDate><DateOfLeaving>2026-01-01</DateOfLeaving>"));
                 Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
                 Assert.DoesNotContain("1004", Held("Member"));
                 Assert.Equal(0, School.CurrentImport.Inserts + School.CurrentImport.Updates);
             }
             finally
             {
-                File.WriteAllText(students, original);
+                SYMETRODataInterface.OfflineDataPath = null;
+                Directory.Delete(data, true);
             }
         }
 
