@@ -110,6 +110,22 @@ namespace Talvenia.Tests
         }
 
         [Fact]
+        public void APaymentTakenThroughTalveniaIsWrittenBackToSymetro()
+        {
+            School.Settings.DinnerMoneySyncEnabled = true;
+            School.Settings.DinnerMoneySyncPeriod = 30;
+            var payment = new PaymentsReceivedThroughTalvenia { MisID = "2001", Reference = 777, TransactionAmount = 5m, TransactionDate = DateTime.Today };
+            School.Data["PaymentsReceivedThroughTalvenia"] = new System.Collections.Generic.Dictionary<string, TalveniaDataObject> { { SyncGatewayService.Key(payment), payment } };
+
+            Assert.True(Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder).Succeeded);
+
+            var statement = System.Xml.Linq.XDocument.Parse(SymetroGateway.DataInterface.GetDinnerMoneyStatementStaff(new System.Collections.Generic.List<int> { 2001 }, DateTime.Today)).Descendants("Transaction").Single();
+            Assert.Equal("777 Talvenia 5", (string)statement.Element("Reference") + " " + (string)statement.Element("Type") + " " + (decimal)statement.Element("Amount"));
+            Assert.True(((PaymentsReceivedThroughTalvenia)School.All("PaymentsReceivedThroughTalvenia").Single()).WriteSuccess);
+            Assert.Equal("External Payment", School.All("AccountPaymentsInTheDinnerMoneyTransactionsList").Cast<AccountPaymentsInTheDinnerMoneyTransactionsList>().Single(p => p.Reference == 777).TransactionDescription);
+        }
+
+        [Fact]
         public void AWrongSymetroPasswordFailsTheImportAndUnlocksIt()
         {
             var worker = Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder, "not-the-password");
