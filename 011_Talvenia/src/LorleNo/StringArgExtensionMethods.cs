@@ -23,7 +23,7 @@ namespace LorleNo
             // the sixth.
             return strArgs[4].ToLower() == "[trusted]"
                 ? new Talvenia.SYMETROLinking.SYMETROCredentials {UseCurrentWindowsUser = true}
-                : new Talvenia.SYMETROLinking.SYMETROCredentials {Username = strArgs[4].ToLower(), Password = strArgs[5].ToLower()};
+                : new Talvenia.SYMETROLinking.SYMETROCredentials {Username = strArgs[4].ToLower(), Password = strArgs[5]};
         }   
     }
 }
