@@ -32,7 +32,7 @@ namespace Talvenia.Tests
         private Credentials SignIn(string user = "schooladmin", string password = "Admin2026", string memorable = "Memorable1")
         {
             int session = new wsSystemSecurity(server.Url("wsSystemSecurity")).SignIn(user, password, memorable);
-            return new Credentials { Username = user, MemorableData = memorable, SessionID = session.ToString() };
+            return new Credentials { Username = user, MemorableData = memorable, SessionID = session };
         }
 
         internal static ImportSyncWorker Import(Credentials credentials, string symetroFolder, string symetroPassword = SymetroDataInterfaceTests.Password)
@@ -150,7 +150,7 @@ namespace Talvenia.Tests
 
             Assert.False(worker.Succeeded);
             Assert.Equal("Could not lock. Someone else is running the synchronisation.", worker.ResultMessage);
-            Assert.Equal(first.SessionID, School.LockedBySession.ToString());
+            Assert.Equal(first.SessionID, School.LockedBySession);
             running.UnlockForImport(true, 0, "done");
             Assert.Equal(0, School.LockedBySession);
         }

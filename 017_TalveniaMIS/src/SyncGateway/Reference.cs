@@ -1168,7 +1168,7 @@ namespace Talvenia.MIS.SyncGateway {
         private string MemorableDataField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private string SessionIDField;
+        private int SessionIDField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private string UsernameField;
@@ -1187,12 +1187,12 @@ namespace Talvenia.MIS.SyncGateway {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public string SessionID {
+        public int SessionID {
             get {
                 return this.SessionIDField;
             }
             set {
-                if ((object.ReferenceEquals(this.SessionIDField, value) != true)) {
+                if ((this.SessionIDField.Equals(value) != true)) {
                     this.SessionIDField = value;
                     this.RaisePropertyChanged("SessionID");
                 }
