@@ -168,7 +168,7 @@ namespace LorleNo
 
                 // uploadMemberResults holds the modified, added and leavers counts in positions 0,
                 // 1 and 2, taken from the last chunk's server reply.
-                if (uploadMemberResults.Length != 0)
+                if (uploadMemberResults.Length >= 3)
                 {
                     int modified = Convert.ToInt32(uploadMemberResults[0]);
                     int added = Convert.ToInt32(uploadMemberResults[1]);
