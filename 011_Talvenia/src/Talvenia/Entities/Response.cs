@@ -14,5 +14,10 @@ namespace Talvenia.Entities
         public string MessageBody { get; set; }
         public bool EverLoaded { get; set; }
         public bool Selected { get; set; }
+
+        // What the replies screen lists for each reply.
+        public DateTime Received { get; set; }
+        public string From { get; set; }
+        public string Member { get; set; }
     }
 }
