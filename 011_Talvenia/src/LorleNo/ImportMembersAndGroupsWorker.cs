@@ -351,7 +351,8 @@ namespace LorleNo
                 {
                     validationErrors.Add(new ValidationError("The component CSV file must contain a maximum of " +
                         4000.ToString() + " components. Please check your file and re-upload it."));
-
+                    fWriteLine(validationErrors.GenerateReadableString());
+                    fCloseFileStream();
                     return schoolMembers;
                 }
 

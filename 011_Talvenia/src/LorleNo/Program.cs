@@ -14,7 +14,13 @@ namespace LorleNo
         /// <summary>
         /// The main window's menu: a row with ParentId 0 is a heading, the rows under it open the form named by ScreenFormName.
         /// </summary>
-        public static readonly List<MenuData> MenuRows = new List<MenuData>();
+        public static readonly List<MenuData> MenuRows = new List<MenuData>
+        {
+            new MenuData { ParentId = 0, ItemId = 70, Description = "&Members", SortOrder = 70 },
+            new MenuData { ParentId = 70, ItemId = 71, Description = "Import members and groups from a CSV file", ScreenFormName = "frmImportFromSIMSorCSV", SortOrder = 1 },
+            new MenuData { ParentId = 0, ItemId = 75, Description = "&Replies", SortOrder = 75 },
+            new MenuData { ParentId = 75, ItemId = 76, Description = "Inbound replies", ScreenFormName = "frmInboundMessages", SortOrder = 1 },
+        };
 
         /// <summary>
         /// Talvenia.exe: the sign-in screen, then the main window.

@@ -14,7 +14,7 @@ namespace LorleNo
     /// What the program's screens and workers share (passed to them as mUV): the program's settings (Talvenia.config),
     /// the Talvenia web services, the signed-in session, the SYMETRO credentials, the main window and status messages.
     /// </summary>
-    public class UserVariables
+    public partial class UserVariables
     {
         private Form statusMessage;
 

@@ -32,6 +32,13 @@ namespace LorleNo.WebServices
             Invoke("f0060", new object[] { credentials, groups, isLast });
         }
 
+        /// <summary>Serialized DataTable of the school's groups and their members (UserVariables.dvFullListGroupsMembers).</summary>
+        [SoapDocumentMethod(Ns + "GetGroupsAndMembers", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public string GetGroupsAndMembers(object[] credentials)
+        {
+            return (string)Invoke("GetGroupsAndMembers", new object[] { credentials })[0];
+        }
+
         /// <summary>Reports a serialized ContactDetailsDataIssue.</summary>
         [SoapDocumentMethod(Ns + "f0068", RequestNamespace = Ns, ResponseNamespace = Ns, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void f0068(object[] credentials, string dataIssue)
