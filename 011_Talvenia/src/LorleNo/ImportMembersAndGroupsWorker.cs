@@ -168,7 +168,7 @@ namespace LorleNo
 
                 // uploadMemberResults holds the modified, added and leavers counts in positions 0,
                 // 1 and 2, taken from the last chunk's server reply.
-                if (uploadMemberResults.Length != 0)
+                if (uploadMemberResults.Length >= 3)
                 {
                     int modified = Convert.ToInt32(uploadMemberResults[0]);
                     int added = Convert.ToInt32(uploadMemberResults[1]);
@@ -351,7 +351,8 @@ namespace LorleNo
                 {
                     validationErrors.Add(new ValidationError("The component CSV file must contain a maximum of " +
                         4000.ToString() + " components. Please check your file and re-upload it."));
-
+                    fWriteLine(validationErrors.GenerateReadableString());
+                    fCloseFileStream();
                     return schoolMembers;
                 }
 
