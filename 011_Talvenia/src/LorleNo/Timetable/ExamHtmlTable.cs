@@ -5,8 +5,7 @@ namespace LorleNo.Timetable
     public class ExamHtmlTable : HtmlTable
     {
         /// <summary>
-        /// Rows are moved, not cloned: adding a row to the copy removes it from its current parent,
-        /// so this table loses its rows while the loop walks them.
+        /// Rows and cells are cloned (cell text, id and attributes), so this table keeps its own rows.
         /// </summary>
         public ExamHtmlTable DeepCopy()
         {
@@ -15,7 +14,17 @@ namespace LorleNo.Timetable
 
             foreach (HtmlTableRow row in Rows)
             {
-                copy.Rows.Add(row);
+                var rowCopy = new HtmlTableRow();
+                foreach (HtmlTableCell cell in row.Cells)
+                {
+                    var cellCopy = new HtmlTableCell { ID = cell.ID, InnerHtml = cell.InnerHtml };
+                    foreach (string name in cell.Attributes.Keys)
+                    {
+                        cellCopy.Attributes[name] = cell.Attributes[name];
+                    }
+                    rowCopy.Cells.Add(cellCopy);
+                }
+                copy.Rows.Add(rowCopy);
             }
 
             return copy;
