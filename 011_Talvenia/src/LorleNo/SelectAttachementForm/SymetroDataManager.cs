@@ -249,7 +249,7 @@ namespace LorleNo.SelectAttachementForm
         var reportItems = students.GetReportItems().ToList();
 
         profileReportItems = new List<ProfileReportItem>();
-        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.ProfileReport))
+        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.ProfileDocument))
         {
           profileReportItems.Add(new ProfileReportItem
                                    {
@@ -258,7 +258,7 @@ namespace LorleNo.SelectAttachementForm
         }
 
         assessmentManagerIndividualReportItems = new List<AssessmentManagerIndividualReportItem>();
-        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.AssessmentManagerReport))
+        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.AmIndividualReport))
         {
           assessmentManagerIndividualReportItems.Add(new AssessmentManagerIndividualReportItem
                                                        {

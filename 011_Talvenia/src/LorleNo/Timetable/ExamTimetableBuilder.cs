@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TalveNia.Exam.MobileDevice;
 using System.Web.UI.HtmlControls;
 using Talvenia.Entities;
 using System.IO;
@@ -11,9 +10,7 @@ using System.Data;
 using Talvenia.SchoolMembers;
 using Talvenia.MIS;
 using Talvenia.MIS.ExtensionMethods;
-using Talvenia.Logging;
 using Talvenia.MIS.Queries;
-using Talvenia.Comms;
 using System.Windows.Forms;
 
 namespace LorleNo.Timetable
