@@ -26,6 +26,11 @@ namespace Talvenia.Tests
 
         public int Port { get; private set; }
 
+        public string Url(string service)
+        {
+            return TalveniaServer.Server.BaseAddress + service + ".asmx";
+        }
+
         /// <summary>The program's UserVariables from its shipped Talvenia.config, its web services moved to this port.</summary>
         public UserVariables CreateUserVariables()
         {
