@@ -9,8 +9,10 @@ namespace Talvenia.Tests
 {
     /// <summary>
     /// J10: FileSharing on a temporary folder laid out like a SYMETRO install, found through %windir%\SYMETRO.ini.
-    /// FileSharing keeps the SYMETRO path for the process, so this is the only test that reads it.
+    /// FileSharing keeps the SYMETRO path for the process: the other test that reads it (SymetroLinkTests) clears it
+    /// before and after, and shares this collection so they never run at once.
     /// </summary>
+    [Collection("SYMETRO")]
     public class LibrarySymetroTests
     {
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using Talvenia.Core.Entities;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using LorleNo.SIMSUI;
@@ -9,7 +8,6 @@ using Talvenia.General;
 using Talvenia.Entities;
 using Talvenia.SchoolMembers;
 using Talvenia.SYMETROLinking;
-using Talvenia.DesktopSecurity.Interface;
 using SYMETRO.Processes;
 using SYMETRO.Entities;
 using SYMETRO.Entities.Admissions;
