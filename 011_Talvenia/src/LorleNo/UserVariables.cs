@@ -89,7 +89,7 @@ namespace LorleNo
 
         /// <summary>
         /// Takes on a session the server opened: asks the server for the session's user and school (an unknown session
-        /// is a SoapException) and keeps the credential.
+        /// is a SoapException), keeps the credential and records the user as the last signed in.
         /// </summary>
         public void StartSession(SessionCredential credential)
         {
@@ -97,6 +97,12 @@ namespace LorleNo
             Credential = credential;
             intUserRole = details.UserRole;
             SchoolLADDCSFCode = details.SchoolLADDCSFCode;
+
+            // The BravoNix plug-in reads who last signed in from Talvenia.config in the user's profile folder.
+            AppSettingsManager profileSettings = new AppSettingsManager(UserProfileDirectoryPath, "Talvenia.config");
+            profileSettings.Remove("User");
+            profileSettings.AddValue("User", credential.UserName);
+            profileSettings.Save();
         }
 
         /// <summary>Shows a message over the owner until fHideStatusMessage.</summary>

@@ -13,6 +13,7 @@ namespace BravoNix.Processes
     using Talvenia.Security;
     using Talvenia.Win32;
     using InternalEntities = Talvenia.InternalEntities;
+    using SystemRes = Talvenia.General.SystemRes;
 
     public sealed class BravoNixProcess
     {
@@ -201,9 +202,6 @@ namespace BravoNix.Processes
 
         public bool SendHtml(BravoNix.Entities.Recipients recipients, string html, BravoNix.Entities.HtmlBinarys htmlBinarys, ref object credentials, string messageSubject, ref BravoNix.Entities.LoginResultEnum loginResult)
         {
-            html = "";
-            messageSubject = "";
-
             try
             {
                 Talvenia.InternalEntities.SYMETROConnectionResultEnum symetroResult = Talvenia.InternalEntities.SYMETROConnectionResultEnum.Successful;
@@ -314,19 +312,13 @@ namespace BravoNix.Processes
 
         public bool Send(BravoNix.Entities.Recipients recipients, BravoNix.Entities.Devices devices, ref object credentials, string messageSubject, ref BravoNix.Entities.LoginResultEnum loginResult)
         {
-            messageSubject = "";
-
             try
             {
                 Talvenia.InternalEntities.SYMETROConnectionResultEnum symetroResult = Talvenia.InternalEntities.SYMETROConnectionResultEnum.Successful;
 
                 string friendlyErrorMessage = string.Empty;
 
-                if (devices == BravoNix.Entities.Devices.Text)
-                {
-                    devices = BravoNix.Entities.Devices.EMail;
-                }
-                else if (devices != BravoNix.Entities.Devices.EMail)
+                if (devices != BravoNix.Entities.Devices.EMail)
                 {
                     devices = BravoNix.Entities.Devices.Text;
                 }
@@ -695,7 +687,7 @@ namespace BravoNix.Processes
                 Application.DoEvents();
                 // The proxy sign-in prompt appears only when the exception message contains this
                 // text. Any other WebException goes straight to the proxy settings question below.
-                if (webExc != null && webExc.Message.IndexOf("Proxy Authentication Required") > 0)
+                if (webExc != null && webExc.Message.IndexOf("Proxy Authentication Required") >= 0)
                 {
                     frmProxyLogin proxyCredentialsForm = new frmProxyLogin(mUV);
                     Talvenia.General.MessageBox.ShowSimpleAlertBox("Your proxy server requires that you enter a username and password in order to connect to the Internet.");
