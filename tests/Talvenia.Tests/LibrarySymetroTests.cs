@@ -9,8 +9,10 @@ namespace Talvenia.Tests
 {
     /// <summary>
     /// J10: FileSharing on a temporary folder laid out like a SYMETRO install, found through %windir%\SYMETRO.ini.
-    /// FileSharing keeps the SYMETRO path for the process, so this is the only test that reads it.
+    /// FileSharing keeps the SYMETRO path for the process: the other test that reads it (SymetroLinkTests) clears it
+    /// before and after, and shares this collection so they never run at once.
     /// </summary>
+    [Collection("SYMETRO")]
     public class LibrarySymetroTests
     {
         [Fact]
@@ -42,6 +44,7 @@ namespace Talvenia.Tests
                 Assert.False(Validate.ValidateSYMETROCredentials(new SYMETROCredentials(), ref errors));
 
                 Assert.True(FileSharing.DoesTalveniaPluginNeedToBeCopied(application));
+                Assert.False(FileSharing.CopyTalveniaPluginToSymeTroFolder(Path.Combine(root, "NoPlugin")));
                 Assert.True(FileSharing.CopyTalveniaPluginToSymeTroFolder(application));
                 Assert.Equal("plug-in", File.ReadAllText(Path.Combine(symetro, "Plugins", "PartnerLinks", "iTalveniaSymetroPlugin.dll")));
                 Assert.False(FileSharing.DoesTalveniaPluginNeedToBeCopied(application));
@@ -61,6 +64,13 @@ namespace Talvenia.Tests
                 File.Delete(Path.Combine(application, "BravoNix.Processes.dll"));
                 Assert.False(FileSharing.WritePulsarConfigDllBindings(application));
                 Assert.True(FileSharing.IsWritingOfPulsarConfigDllBindingsRequired(application));
+
+                // A redirect loop is cut off: no connect.ini is found and the connection counts as SQL, which needs a password.
+                File.WriteAllText(Path.Combine(shared, "connect.ini"), "[SYMETROConnection]\r\nRedirect=" + symetro + "\r\n");
+                Assert.Equal("", FileSharing.ConnectIniPath);
+                Assert.Equal(SYMETROConnectionTypeEnum.SQL, FileSharing.ReadConnectionType());
+                errors = new ValidationErrors();
+                Assert.False(Validate.ValidateSYMETROCredentials(new SYMETROCredentials { Username = "admin" }, ref errors));
             }
             finally
             {
