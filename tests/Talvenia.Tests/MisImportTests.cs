@@ -31,7 +31,7 @@ namespace Talvenia.Tests
 
         private Credentials SignIn(string user = "schooladmin", string password = "Admin2026", string memorable = "Memorable1")
         {
-            int session = new wsSystemSecurity(server.Url("wsSystemSecurity")).SignIn(user, password, memorable);
+            int session = server.CreateUserVariables().wsSystemSecurity.SignIn(user, password, memorable);
             return new Credentials { Username = user, MemorableData = memorable, SessionID = session };
         }
 
