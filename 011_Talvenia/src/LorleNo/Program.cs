@@ -1,11 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
+using BravoNix.Entities;
 using LorleNo.Screens.Login;
+using Talvenia.DesktopSecurity.Login;
+using Talvenia.DesktopSecurity.Login.Models;
 using Talvenia.General;
+using Talvenia.MIS;
+using Talvenia.MIS.SyncGateway;
 using Talvenia.Security;
+using Talvenia.SYMETROLinking;
 
 namespace LorleNo
 {
@@ -26,20 +33,20 @@ namespace LorleNo
         /// Talvenia.exe: the sign-in screen, then the main window.
         /// Talvenia.exe &lt;user&gt; &lt;memorable&gt; &lt;sessionId&gt; (the BravoNix plug-in's launch): straight to the main window
         /// when the server knows that session.
+        /// Talvenia.exe /scheduler &lt;user&gt; &lt;password&gt; &lt;memorable&gt; &lt;symetroUser&gt; &lt;symetroPassword&gt;: the unattended MIS import.
         /// </summary>
         [STAThread]
         public static int Main(string[] args)
         {
+            // The scheduled import opens no window, so it runs before anything needs a display.
+            if (args.CheckIfLaunchedInScheduledMode())
+            {
+                return RunScheduledImport(args, new UserVariables());
+            }
+
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             UserVariables userVariables = new UserVariables();
-
-            if (args.Length > 0 && args[0].Equals("/scheduler", StringComparison.OrdinalIgnoreCase))
-            {
-                // Talvenia.exe /scheduler <user> <password> <memorable> <symetroUser> <symetroPassword>: the unattended MIS
-                // import, no window (StringArgExtensionMethods; its own issue).
-                return 1;
-            }
 
             if (!StartSessionFromArguments(args, userVariables))
             {
@@ -52,6 +59,53 @@ namespace LorleNo
             userVariables.Dashboard = new frmDashboard(MenuRows, userVariables);
             Application.Run(userVariables.Dashboard);
             return 0;
+        }
+
+        /// <summary>
+        /// Talvenia.exe /scheduler &lt;user&gt; &lt;password&gt; &lt;memorable&gt; &lt;symetroUser&gt; &lt;symetroPassword&gt;: signs in as the
+        /// sign-in screen does, runs the MIS import (017 ImportSyncWorker) to completion with no window and logs the result.
+        /// Returns 0 when the import succeeded, 1 when it failed, 2 when the sign-in was refused.
+        /// </summary>
+        public static int RunScheduledImport(string[] args, UserVariables userVariables)
+        {
+            try
+            {
+                LoginCredential talvenia = args.CaptureTalveniaCredentials();
+                TalveniaIdentityClaim claim = new TalveniaIdentityClaim(talvenia.UserName, talvenia.Password, talvenia.MemorableData);
+                LoginServiceDataContext dataContext = new LoginServiceDataContext(userVariables.wsSystemSecurity, claim);
+                LoginResult signIn = new LoginService(dataContext).Login(claim);
+                if (signIn != LoginResult.Success)
+                {
+                    ErrorHandling.fWriteErrorLog("Scheduled import: the sign-in of " + claim.Username + " was refused (" + signIn + ")");
+                    Console.Error.WriteLine("Scheduled import: the sign-in of " + claim.Username + " was refused (" + signIn + ")");
+                    return 2;
+                }
+
+                userVariables.StartSession(new SessionCredential(claim.Username, claim.MemorableData, dataContext.SessionID));
+                userVariables.SYMETROCredentials = args.CaptureSymetroCredentials();
+
+                ImportSyncWorker worker = new ImportSyncWorker(SystemRes.SyncGatewayUrl, userVariables.DisableKeepAlives, FileSharing.SYMETROPath,
+                    new Credentials { Username = userVariables.Credential.UserName, MemorableData = userVariables.Credential.MemorableData, SessionID = userVariables.Credential.SessionID },
+                    userVariables.SYMETROCredentials.Username, userVariables.SYMETROCredentials.Password, null, SystemRes.SystemVersion);
+                using (ManualResetEvent completed = new ManualResetEvent(false))
+                {
+                    worker.ProgressChanged += (sender, e) => Console.WriteLine(e.UserState);
+                    worker.RunWorkerCompleted += (sender, e) => completed.Set();
+                    worker.RunWorkerAsync();
+                    completed.WaitOne();
+                }
+
+                string result = "Scheduled import " + (worker.Succeeded ? "succeeded" : "failed") + " in " + worker.Elapsed + (string.IsNullOrEmpty(worker.ResultMessage) ? "" : ": " + worker.ResultMessage);
+                if (worker.Succeeded) ErrorHandling.fWriteInfoLog(result); else ErrorHandling.fWriteErrorLog(result);
+                Console.WriteLine(result);
+                return worker.Succeeded ? 0 : 1;
+            }
+            catch (Exception ex)
+            {
+                ErrorHandling.fWriteErrorLog("Scheduled import failed: " + ex);
+                Console.Error.WriteLine("Scheduled import failed: " + ex.Message);
+                return 1;
+            }
         }
 
         /// <summary>
