@@ -1,7 +1,10 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using LorleNo.WebServices;
+using System.Linq;
+using System.Reflection;
+using System.Web.Services.Protocols;
+using LorleNo;
 using Xunit;
 
 namespace Talvenia.Tests
@@ -26,6 +29,18 @@ namespace Talvenia.Tests
         public string Url(string service)
         {
             return TalveniaServer.Server.BaseAddress + service + ".asmx";
+        }
+
+        /// <summary>The program's UserVariables from its shipped Talvenia.config, its web services moved to this port.</summary>
+        public UserVariables CreateUserVariables()
+        {
+            UserVariables userVariables = new UserVariables();
+            foreach (PropertyInfo property in typeof(UserVariables).GetProperties().Where(p => typeof(SoapHttpClientProtocol).IsAssignableFrom(p.PropertyType)))
+            {
+                SoapHttpClientProtocol service = (SoapHttpClientProtocol)property.GetValue(userVariables);
+                service.Url = new UriBuilder(service.Url) { Port = Port }.Uri.ToString();
+            }
+            return userVariables;
         }
 
         /// <summary>Back to the seed data between tests.</summary>
