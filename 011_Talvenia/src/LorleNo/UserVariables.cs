@@ -69,6 +69,9 @@ namespace LorleNo
         public int LowestContactPriorityToImport { get; set; }
         public string UserProfileDirectoryPath { get; set; }
 
+        /// <summary>The message being composed (its id on the server, recipients, attachments).</summary>
+        public Talvenia.Messages.Email EmailMessage { get; set; }
+
         public SYMETROCredentials SYMETROCredentials { get; set; }
         public SymetroCredentialsPersistUtility SymetroCredentialsPersistUtility { get; private set; }
 

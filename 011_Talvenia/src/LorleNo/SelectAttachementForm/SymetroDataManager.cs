@@ -102,9 +102,9 @@ namespace LorleNo.SelectAttachementForm
       if (students == null)
       {
         students = DataviewExtensionMethods.GetListOfStudents(mUV.EmailMessage.Recipients, documentServer);
-        var members = mUV.SCSerialization
+        var members = ((System.Collections.IEnumerable) mUV.SCSerialization
           .Deserialize((string) mUV.wsMessageHandling.GetMISAndRoleForMessage(
-            mUV.Credential.ToObjectArray(), mUV.EmailMessage.MessageID))
+            mUV.Credential.ToObjectArray(), mUV.EmailMessage.MessageID)))
           .Cast<MISIdAndRoleForMessage>().ToList();
         foreach (var student in students)
         {
