@@ -5,8 +5,12 @@ set -e
 cd "$(dirname "$0")"
 dotnet build Talvenia.slnx -nologo -v q
 export MONO_IOMAP=all
-mono stubs/TalveniaServer/bin/Debug/net48/TalveniaServer.exe &
+log=$(mktemp)
+mono stubs/TalveniaServer/bin/Debug/net48/TalveniaServer.exe > "$log" 2>&1 &
 server=$!
-trap 'kill $server' EXIT
-for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/8731) 2>/dev/null && break; sleep 0.2; done
+trap 'kill $server 2>/dev/null; rm -f "$log"' EXIT
+until grep -q "listening" "$log"; do
+    kill -0 $server 2>/dev/null || { echo "The server stand-in did not start:" >&2; cat "$log" >&2; exit 1; }
+    sleep 0.2
+done
 mono bin/Debug/net48/Talvenia.exe "$@"
