@@ -102,9 +102,9 @@ namespace LorleNo.SelectAttachementForm
       if (students == null)
       {
         students = DataviewExtensionMethods.GetListOfStudents(mUV.EmailMessage.Recipients, documentServer);
-        var members = mUV.SCSerialization
+        var members = ((System.Collections.IEnumerable) mUV.SCSerialization
           .Deserialize((string) mUV.wsMessageHandling.GetMISAndRoleForMessage(
-            mUV.Credential.ToObjectArray(), mUV.EmailMessage.MessageID))
+            mUV.Credential.ToObjectArray(), mUV.EmailMessage.MessageID)))
           .Cast<MISIdAndRoleForMessage>().ToList();
         foreach (var student in students)
         {
@@ -249,7 +249,7 @@ namespace LorleNo.SelectAttachementForm
         var reportItems = students.GetReportItems().ToList();
 
         profileReportItems = new List<ProfileReportItem>();
-        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.ProfileReport))
+        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.ProfileDocument))
         {
           profileReportItems.Add(new ProfileReportItem
                                    {
@@ -258,7 +258,7 @@ namespace LorleNo.SelectAttachementForm
         }
 
         assessmentManagerIndividualReportItems = new List<AssessmentManagerIndividualReportItem>();
-        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.AssessmentManagerReport))
+        foreach (var report in reportItems.Where(report => report.Type == ReportTypeEnum.AmIndividualReport))
         {
           assessmentManagerIndividualReportItems.Add(new AssessmentManagerIndividualReportItem
                                                        {
