@@ -40,69 +40,69 @@ namespace LorleNo.Screens.ReportingToParents
             // MarksheetAndResultsEnabled. The comment and notification controls need only the
             // student behaviour flag.
             Binding rbStudent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             rbStudent.Format += IsBehaviourRecordedByAndLocationStudentsEnabled;
             behaviourRecordedByStudents.DataBindings.Add(rbStudent);
 
             Binding lbStudent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             lbStudent.Format += IsBehaviourRecordedByAndLocationStudentsEnabled;
             behaviourLocationStudents.DataBindings.Add(lbStudent);
 
             Binding cbStudent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             cbStudent.Format += IsBehaviourCommentNotificionsStudentsEnabled;
             behaviourCommentsStudents.DataBindings.Add(cbStudent);
 
             Binding nbStudent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             nbStudent.Format += IsBehaviourCommentNotificionsStudentsEnabled;
             behaviourNotificationsStudents.DataBindings.Add(nbStudent);
 
             // These are the parent counterparts of the four student bindings above, driven by
             // BehaviourEntriesAndPointsParents.
             Binding rbParent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsParents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             rbParent.Format += IsBehaviourRecordedByAndLocationParentsEnabled;
             behaviourRecordedByParents.DataBindings.Add(rbParent);
 
             Binding lbParent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsParents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             lbParent.Format += IsBehaviourRecordedByAndLocationParentsEnabled;
             behaviourLocationParents.DataBindings.Add(lbParent);
 
             Binding cbParent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsParents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             cbParent.Format += IsBehaviourCommentNotificionsParentsEnabled;
             behaviourCommentsParents.DataBindings.Add(cbParent);
 
             Binding nbParent = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsParents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             nbParent.Format += IsBehaviourCommentNotificionsParentsEnabled;
             behaviourNotificationsParents.DataBindings.Add(nbParent);
 
             // The read-since picker is enabled when either the parent or the student behaviour
             // flag is set, although only BehaviourEarliestDateToRead triggers its refresh.
             Binding dtpBp = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEarliestDateToRead",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             dtpBp.Format += IsBehaviourEnabled;
             behaviourReadSince.DataBindings.Add(dtpBp);
 
             Binding ignoreAchievements = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesIgnoreZeroBP",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             ignoreAchievements.Format += IsBehaviourEnabled;
             behaviourZeroPointIgnore.DataBindings.Add(ignoreAchievements);
             // Filter types
             Binding allBehavioursEnabled = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             allBehavioursEnabled.Format += IsBehaviourImportAllBehavioursEnabled;
             behaviourImportAllBehaviours.DataBindings.Add(allBehavioursEnabled);
             Binding selectedBehavioursEnabled = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             selectedBehavioursEnabled.Format += IsBehaviourImportSelectedBehavioursEnabled;
             behaviourImportSelectedBehaviours.DataBindings.Add(selectedBehavioursEnabled);
             Binding behaviourTypesEnabled = new Binding("Enabled", reportingToParentsBindingSource, "BehaviourEntriesAndPointsStudents",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             behaviourTypesEnabled.Format += IsBehaviourTypesEnabled;
             behaviourTypes.DataBindings.Add(behaviourTypesEnabled);
         }
@@ -134,22 +134,22 @@ namespace LorleNo.Screens.ReportingToParents
         private void ConfigureNotificationTextControlEnablednessBindings()
         {
             Binding behaviourAppTextEnabled = new Binding("Enabled", reportingToParentsBindingSource, "NotificationsTextMessageSendRouteID",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             behaviourAppTextEnabled.Format += AreAppNotificationsEnabledForBehaviour;
             behaviourAppNotificationText.DataBindings.Add(behaviourAppTextEnabled);
 
             Binding achievementAppTextEnabled = new Binding("Enabled", reportingToParentsBindingSource, "NotificationsTextMessageSendRouteID",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             achievementAppTextEnabled.Format += AreAppNotificationsEnabledForAchievement;
             achievementAppNotificationText.DataBindings.Add(achievementAppTextEnabled);
 
             Binding behaviourSmsTextEnabled = new Binding("Enabled", reportingToParentsBindingSource, "NotificationsTextMessageSendRouteID",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             behaviourSmsTextEnabled.Format += AreSmsNotificationsEnabledForBehaviour;
             behaviourSmsNotificationText.DataBindings.Add(behaviourSmsTextEnabled);
 
             Binding achievementSmsTextEnabled = new Binding("Enabled", reportingToParentsBindingSource, "NotificationsTextMessageSendRouteID",
-                true, DataSourceUpdateMode.OnPropertyChanged);
+                true, DataSourceUpdateMode.Never);
             achievementSmsTextEnabled.Format += AreSmsNotificationsEnabledForAchievement;
             achievementSmsNotificationText.DataBindings.Add(achievementSmsTextEnabled);
         }

@@ -439,11 +439,11 @@ namespace LorleNo.Screens.ReportingToParents
                 reportingToParentsBindingSource,
                 "StudentDetailsBasicParents",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged));
+                DataSourceUpdateMode.Never));
 
             // The Format handler turns the bool into the toggle's display text.
             var olrBinding = new Binding("Text", reportingToParentsBindingSource, "SchoolEnabledOLR", true,
-                DataSourceUpdateMode.OnPropertyChanged);
+                DataSourceUpdateMode.Never);
 
             olrBinding.Format += IsOLREnabled;
 
@@ -460,7 +460,7 @@ namespace LorleNo.Screens.ReportingToParents
                 reportingToParentsBindingSource,
                 "SchoolDetailsWebsiteURL",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged);
+                DataSourceUpdateMode.Never);
 
             binding.Format += this.IsSchoolDetailsEnabled;
 
@@ -471,7 +471,7 @@ namespace LorleNo.Screens.ReportingToParents
                 reportingToParentsBindingSource,
                 "SchoolDetailsDescription",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged);
+                DataSourceUpdateMode.Never);
 
             binding.Format += this.IsSchoolDetailsEnabled;
 
@@ -507,61 +507,61 @@ namespace LorleNo.Screens.ReportingToParents
                 reportingToParentsBindingSource,
                 "AchievementEntriesAndPointsStudents",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged));
+                DataSourceUpdateMode.Never));
 
             achievementNotificationsStudents.DataBindings.Add(new Binding(
                 "Enabled",
                 reportingToParentsBindingSource,
                 "AchievementEntriesAndPointsStudents",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged));
+                DataSourceUpdateMode.Never));
 
             achievementCommentsParents.DataBindings.Add(new Binding(
                 "Enabled",
                 reportingToParentsBindingSource,
                 "AchievementEntriesAndPointsParents",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged));
+                DataSourceUpdateMode.Never));
 
             achievementNotificationsParents.DataBindings.Add(new Binding(
                 "Enabled",
                 reportingToParentsBindingSource,
                 "AchievementEntriesAndPointsParents",
                 true,
-                DataSourceUpdateMode.OnPropertyChanged));
+                DataSourceUpdateMode.Never));
 
             // A fresh Binding is made for each control, because a Binding can only belong to one
             // control.
             var achievementCommentsStudentsBinding = new Binding("Enabled", reportingToParentsBindingSource,
-                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.Never);
 
             achievementCommentsStudentsBinding.Format += this.IsAchievementCommentNotificionsStudentsEnabled;
 
             achievementRecordedByStudents.DataBindings.Add(achievementCommentsStudentsBinding);
 
             achievementCommentsStudentsBinding = new Binding("Enabled", reportingToParentsBindingSource,
-                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.Never);
 
             achievementCommentsStudentsBinding.Format += this.IsAchievementCommentNotificionsStudentsEnabled;
 
             achievementLocationStudents.DataBindings.Add(achievementCommentsStudentsBinding);
 
             achievementCommentsStudentsBinding = new Binding("Enabled", reportingToParentsBindingSource,
-                "AchievementEntriesAndPointsParents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEntriesAndPointsParents", true, DataSourceUpdateMode.Never);
 
             achievementCommentsStudentsBinding.Format += this.IsAchievementCommentNotificionsParentsEnabled;
 
             achievementRecordedByParents.DataBindings.Add(achievementCommentsStudentsBinding);
 
             achievementCommentsStudentsBinding = new Binding("Enabled", reportingToParentsBindingSource,
-                "AchievementEntriesAndPointsParents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEntriesAndPointsParents", true, DataSourceUpdateMode.Never);
 
             achievementCommentsStudentsBinding.Format += this.IsAchievementCommentNotificionsParentsEnabled;
 
             achievementLocationParents.DataBindings.Add(achievementCommentsStudentsBinding);
 
             var achievementReadSinceBinding = new Binding("Enabled", reportingToParentsBindingSource,
-                "AchievementEarliestDateToRead", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEarliestDateToRead", true, DataSourceUpdateMode.Never);
 
             achievementReadSinceBinding.Format += this.IsAchievementEnabled;
 
@@ -569,14 +569,14 @@ namespace LorleNo.Screens.ReportingToParents
 
             var panachievementImportAllAchievements1Binding = new Binding("Enabled",
                 this.reportingToParentsBindingSource, "AchievementEntriesAndPointsStudents", true,
-                DataSourceUpdateMode.OnPropertyChanged);
+                DataSourceUpdateMode.Never);
 
             panachievementImportAllAchievements1Binding.Format += this.IsAchievementImportAllAchievementsEnabled;
 
             achievementImportAllAchievements.DataBindings.Add(panachievementImportAllAchievements1Binding);
 
             var radioButton1Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.Never);
 
             radioButton1Binding.Format += this.IsAchievementImportSelectedAchievementsEnabled;
 
@@ -585,7 +585,7 @@ namespace LorleNo.Screens.ReportingToParents
             // Despite the variable name, this decides whether the achievement type list is
             // enabled.
             var behaviourGridBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.Never);
 
             behaviourGridBinding.Format += this.IsAchievementTypesEnabled;
 
@@ -602,7 +602,7 @@ namespace LorleNo.Screens.ReportingToParents
             assessmentDontUpdateMarksheets.Checked = !settings.AssessmentUpdateMarksheetsOnImport;
 
             var notifyWhenBinding = new Binding("Enabled", reportingToParentsBindingSource,
-                "AssessmentNotificationsParents", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AssessmentNotificationsParents", true, DataSourceUpdateMode.Never);
 
             notifyWhenBinding.Format += this.IsAssessmentNotificationWhenEnabled;
 
@@ -651,14 +651,14 @@ namespace LorleNo.Screens.ReportingToParents
             // Whether each text box is enabled follows the send route. A disabled text box skips
             // the template check when saving.
             var panassessmentAppNotificationBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "NotificationsTextMessageSendRouteID", true, DataSourceUpdateMode.OnPropertyChanged);
+                "NotificationsTextMessageSendRouteID", true, DataSourceUpdateMode.Never);
 
             panassessmentAppNotificationBinding.Format += this.IsAssessmentAppNotificationEnabled;
 
             assessmentAppNotificationText.DataBindings.Add(panassessmentAppNotificationBinding);
 
             var textBox10Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "NotificationsTextMessageSendRouteID", true, DataSourceUpdateMode.OnPropertyChanged);
+                "NotificationsTextMessageSendRouteID", true, DataSourceUpdateMode.Never);
 
             textBox10Binding.Format += this.IsAssessmentSmsNotificationEnabled;
 
@@ -667,28 +667,28 @@ namespace LorleNo.Screens.ReportingToParents
             // The marksheet list, read-since date and update radios all follow the same student
             // marksheet property. Their handlers decide the actual state.
             var checkedListBox1Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
             checkedListBox1Binding.Format += this.IsAssessmentMarksheetsReadFromSymetroEnabled;
 
             assessmentMarksheetsToReadFromSymetro.DataBindings.Add(checkedListBox1Binding);
 
             var dateTimePicker1Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
             dateTimePicker1Binding.Format += this.IsAssessmentMarksheetsReadFromSymetroEnabled;
 
             this.assessmentReadSince.DataBindings.Add(dateTimePicker1Binding);
 
             var radioButton2Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
             radioButton2Binding.Format += this.IsAssessmentUpdateOnImportEnabled;
 
             this.assessmentUpdateMarksheetsOnImport.DataBindings.Add(radioButton2Binding);
 
             var radioButton3Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
-                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.OnPropertyChanged);
+                "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
             radioButton3Binding.Format += this.IsAssessmentUpdateOnImportEnabled;
 
