@@ -73,7 +73,7 @@ namespace Talvenia.MIS.ExtensionMethods
                 string AMorPM;
                 // One query per student, so the cost grows with the number of students rather than
                 // being a single batched call.
-                bool dataPresent = (new List<int> { int.Parse(student.MisId) }.GetExamTimetablesForStudents(defaultSeason, out AMorPM, null, true)).Any();
+                bool dataPresent = (new List<int> { int.Parse(student.MisId) }.GetExamTimetablesForStudents(defaultSeason, out AMorPM, null, true))?.Any() == true;
                 result.Add(new Sample() { DataArea = MisDataAreaEnum.ExamTimetables, IsDataPresent = dataPresent, SampleMisID = student.MisId, SampleYearGroup = student.YearGroup });
             }
 
@@ -171,8 +171,8 @@ namespace Talvenia.MIS.ExtensionMethods
                 // One report lookup per student; only the Type of each report is used.
                 List<DocumentServer.ReportItem> reports = DocumentServer.PersonExtensionMethods.GetReportItems(studentDao).ToList();
 
-                bool hasAmReports = reports.Any(a => a.Type == DocumentServer.ReportTypeEnum.ActivityManagement);
-                bool hasProfileReports = reports.Any(a => a.Type == DocumentServer.ReportTypeEnum.StudentProfile);
+                bool hasAmReports = reports.Any(a => a.Type == DocumentServer.ReportTypeEnum.AmIndividualReport);
+                bool hasProfileReports = reports.Any(a => a.Type == DocumentServer.ReportTypeEnum.ProfileDocument);
 
                 // Both samples are always added, even when the student has no reports, keeping two
                 // rows per student.
