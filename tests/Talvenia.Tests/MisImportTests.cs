@@ -10,10 +10,6 @@ using TalveniaServer;
 using TalveniaServer.Services;
 using Xunit;
 
-// The import, the SYMETRO link and the server stand-in share process-wide state (SymetroGateway, Server), so test
-// collections run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Talvenia.Tests
 {
     /// <summary>J3: 017 ImportSyncWorker reads the sample school from the SYMETRO stand-in into the SyncGateway stand-in.</summary>
