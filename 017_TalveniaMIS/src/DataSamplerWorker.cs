@@ -98,12 +98,20 @@ namespace Talvenia.MIS
             this.DataSamplerGateway = new SyncGatewayClient(this.GetDataSamplerGatewayBinding(disableKeepAlive), new EndpointAddress(syncGatewayAddress));
 
             // Set the max item in object graph to the max 32Bit value (as suggested here: http://stackoverflow.com/questions/8504681/wcf-maximum-items-in-a-dictionary/8934825#8934825)
-            foreach (var operationBehavior in this.DataSamplerGateway.Endpoint.Contract.Operations.Select(od => od.Behaviors.Find<DataContractSerializerOperationBehavior>()))
+            // Mono's WCF adds the serializer behaviour only when the channel opens, so it is added here when missing.
+            foreach (var operationBehavior in this.DataSamplerGateway.Endpoint.Contract.Operations.Select(od => od.Behaviors.Find<DataContractSerializerOperationBehavior>() ?? AddSerializerBehavior(od)))
             {
                 // Lifts the serializer's per-message object count to the 32-bit maximum so large
                 // sample lists fit in one call.
                 operationBehavior.MaxItemsInObjectGraph = int.MaxValue;
             }
+        }
+
+        private static DataContractSerializerOperationBehavior AddSerializerBehavior(OperationDescription operation)
+        {
+            var behavior = new DataContractSerializerOperationBehavior(operation);
+            operation.Behaviors.Add(behavior);
+            return behavior;
         }
 
         /// <summary>

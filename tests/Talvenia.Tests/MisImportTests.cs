@@ -122,6 +122,27 @@ namespace Talvenia.Tests
         }
 
         [Fact]
+        public void TheDataSamplerSendsWhichAreasHoldDataForAStudentOfEachYear()
+        {
+            var sampler = new DataSamplerWorker(SyncGatewayService.Address, false, SymetroDataInterfaceTests.SymetroFolder, SignIn(),
+                new Talvenia.SYMETROLinking.SYMETROCredentials { Username = SymetroDataInterfaceTests.User, Password = SymetroDataInterfaceTests.Password }, null);
+            var done = new ManualResetEvent(false);
+            sampler.RunWorkerCompleted += (s, e) => done.Set();
+            sampler.RunWorkerAsync();
+            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)));
+
+            // One student of each year group (the first of it); each area says whether SYMETRO holds data for them.
+            var samples = School.Samples.Where(s => s.IsDataPresent).GroupBy(s => "Year " + s.SampleYearGroup + " (" + s.SampleMisID + ")")
+                .Select(g => g.Key + ": " + string.Join(", ", g.Select(s => s.DataArea.ToString()).OrderBy(a => a)));
+            Assert.Equal(new[]
+            {
+                "Year 7 (1001): Achievement, AmReports, Assessment, CurriculumTimetables, DinnerMoney",
+                "Year 8 (1003): Achievement, AmReports, Assessment, CurriculumTimetables, DinnerMoney, ExamTimetables"
+            }, samples);
+            Assert.Equal(18, School.Samples.Count);
+        }
+
+        [Fact]
         public void AWrongSymetroPasswordFailsTheImportAndUnlocksIt()
         {
             var worker = Import(SignIn(), SymetroDataInterfaceTests.SymetroFolder, "not-the-password");
