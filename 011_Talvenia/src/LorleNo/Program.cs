@@ -27,6 +27,8 @@ namespace LorleNo
             new MenuData { ParentId = 70, ItemId = 71, Description = "Import members and groups from a CSV file", ScreenFormName = "frmImportFromSIMSorCSV", SortOrder = 1 },
             new MenuData { ParentId = 0, ItemId = 75, Description = "&Replies", SortOrder = 75 },
             new MenuData { ParentId = 75, ItemId = 76, Description = "Inbound replies", ScreenFormName = "frmInboundMessages", SortOrder = 1 },
+            new MenuData { ParentId = 0, ItemId = 80, Description = "MI&S", SortOrder = 80 },
+            new MenuData { ParentId = 80, ItemId = 81, Description = "Manage imports", ScreenFormName = "frmManageImportsFG", SortOrder = 1 },
         };
 
         /// <summary>

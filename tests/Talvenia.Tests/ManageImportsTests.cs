@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LorleNo;
+using Talvenia.MIS;
+using Talvenia.Security;
+using Talvenia.SYMETROLinking;
+using TalveniaServer;
+using TalveniaServer.Services;
+using Xunit;
+
+namespace Talvenia.Tests
+{
+    /// <summary>J4: the Manage imports screen, from the main window's menu, against the server and SYMETRO stand-ins.</summary>
+    [Collection("Server")]
+    public class ManageImportsTests : IDisposable
+    {
+        private static readonly FieldInfo SymetroPathCache = typeof(FileSharing).GetField("_symetroPath", BindingFlags.NonPublic | BindingFlags.Static);
+        private readonly string windows = Path.Combine(Path.GetTempPath(), "talvenia-imports-" + Guid.NewGuid().ToString("N"));
+        private readonly string savedWindir = Environment.GetEnvironmentVariable("windir");
+        private readonly string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Talvenia.config");
+        private readonly string shippedConfig;
+        private readonly UserVariables userVariables;
+
+        public ManageImportsTests(ServerFixture server)
+        {
+            server.Reset();
+            // The school's machine: SYMETRO.ini names the SYMETRO folder; the program's settings name the test's SyncGateway.
+            Directory.CreateDirectory(windows);
+            File.WriteAllText(Path.Combine(windows, "SYMETRO.ini"), "[Setup]\r\nSYMETRODotNetDirectory=" + SymetroDataInterfaceTests.SymetroFolder + "\r\n");
+            Environment.SetEnvironmentVariable("windir", windows);
+            SymetroPathCache.SetValue(null, string.Empty);
+            shippedConfig = File.ReadAllText(config);
+            File.WriteAllText(config, shippedConfig.Replace("http://127.0.0.1:8732/SyncGateway.svc", SyncGatewayService.Address));
+
+            userVariables = server.CreateUserVariables();
+            int session = userVariables.wsSystemSecurity.SignIn("schooladmin", "Admin2026", "Memorable1");
+            userVariables.StartSession(new SessionCredential("schooladmin", "Memorable1", session));
+            userVariables.SymetroCredentialsPersistUtility.EncryptSYMETROCredentials(
+                new SYMETROCredentials { Username = SymetroDataInterfaceTests.User, Password = SymetroDataInterfaceTests.Password }, "schooladminMemorable1");
+        }
+
+        public void Dispose()
+        {
+            userVariables.SymetroCredentialsPersistUtility.DeleteStoredSYMETROCredentials();
+            File.WriteAllText(config, shippedConfig);
+            Environment.SetEnvironmentVariable("windir", savedWindir);
+            SymetroPathCache.SetValue(null, string.Empty);
+            Directory.Delete(windows, true);
+        }
+
+        [Fact]
+        public void ImportNowRunsTheImportFromTheMenuAndShowsItsProgress()
+        {
+            using (var dashboard = new frmDashboard(Program.MenuRows, userVariables))
+            {
+                userVariables.Dashboard = dashboard;
+                dashboard.Show();
+                var screen = (frmManageImportsFG)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmManageImportsFG"));
+                ((Button)screen.Controls["cmdImportNow"]).PerformClick();
+                var waited = DateTime.Now;
+                while (!screen.Controls["cmdImportNow"].Enabled && DateTime.Now - waited < TimeSpan.FromMinutes(2)) Application.DoEvents();
+
+                Assert.Equal("The import completed", screen.Controls["lblResult"].Text.Substring(0, 20));
+                Assert.Contains("Importing Members", ((ListBox)screen.Controls["lstProgress"]).Items.Cast<string>());
+                Assert.Equal(7, Server.Store.SyncSchools[1].All("Member").Count);
+                screen.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData("https://sync.example/SyncGateway.svc", true)]
+        [InlineData("http://127.0.0.1:8732/SyncGateway.svc", true)]
+        [InlineData("http://sync.example/SyncGateway.svc", false)]
+        public void OnlyHttpsOrALocalGatewayPasses(string url, bool passes)
+        {
+            Assert.Equal(passes, frmManageImportsFG.CheckGatewayUrlSsl(url));
+        }
+    }
+}
