@@ -254,7 +254,12 @@ namespace TalveniaServer.Services
 
         public void UploadDataSamplerResult(Credentials credentials, List<Sample> samples)
         {
-            Write(credentials, (school, session) => school.Samples.AddRange(samples));
+            Write(credentials, (school, session) =>
+            {
+                school.Samples.AddRange(samples);
+                Console.WriteLine("SyncGateway: data sampler: {0}", string.Join("; ", samples.GroupBy(s => "year " + s.SampleYearGroup + " (" + s.SampleMisID + ")")
+                    .Select(g => g.Key + " holds " + string.Join(", ", g.Where(s => s.IsDataPresent).Select(s => s.DataArea)))));
+            });
         }
 
         public void NotifyOfImportError(Credentials credentials, ImportFailureLogFile logFile)
