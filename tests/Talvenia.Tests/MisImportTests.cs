@@ -10,10 +10,6 @@ using TalveniaServer;
 using TalveniaServer.Services;
 using Xunit;
 
-// The import, the SYMETRO link and the server stand-in share process-wide state (SymetroGateway, Server), so test
-// collections run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Talvenia.Tests
 {
     /// <summary>J3: 017 ImportSyncWorker reads the sample school from the SYMETRO stand-in into the SyncGateway stand-in.</summary>
@@ -123,6 +119,27 @@ namespace Talvenia.Tests
             Assert.Equal("777 Talvenia 5", (string)statement.Element("Reference") + " " + (string)statement.Element("Type") + " " + (decimal)statement.Element("Amount"));
             Assert.True(((PaymentsReceivedThroughTalvenia)School.All("PaymentsReceivedThroughTalvenia").Single()).WriteSuccess);
             Assert.Equal("External Payment", School.All("AccountPaymentsInTheDinnerMoneyTransactionsList").Cast<AccountPaymentsInTheDinnerMoneyTransactionsList>().Single(p => p.Reference == 777).TransactionDescription);
+        }
+
+        [Fact]
+        public void TheDataSamplerSendsWhichAreasHoldDataForAStudentOfEachYear()
+        {
+            var sampler = new DataSamplerWorker(SyncGatewayService.Address, false, SymetroDataInterfaceTests.SymetroFolder, SignIn(),
+                new Talvenia.SYMETROLinking.SYMETROCredentials { Username = SymetroDataInterfaceTests.User, Password = SymetroDataInterfaceTests.Password }, null);
+            var done = new ManualResetEvent(false);
+            sampler.RunWorkerCompleted += (s, e) => done.Set();
+            sampler.RunWorkerAsync();
+            Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)));
+
+            // One student of each year group (the first of it); each area says whether SYMETRO holds data for them.
+            var samples = School.Samples.Where(s => s.IsDataPresent).GroupBy(s => "Year " + s.SampleYearGroup + " (" + s.SampleMisID + ")")
+                .Select(g => g.Key + ": " + string.Join(", ", g.Select(s => s.DataArea.ToString()).OrderBy(a => a)));
+            Assert.Equal(new[]
+            {
+                "Year 7 (1001): Achievement, AmReports, Assessment, CurriculumTimetables, DinnerMoney",
+                "Year 8 (1003): Achievement, AmReports, Assessment, CurriculumTimetables, DinnerMoney, ExamTimetables"
+            }, samples);
+            Assert.Equal(18, School.Samples.Count);
         }
 
         [Fact]
