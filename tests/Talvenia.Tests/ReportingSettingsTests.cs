@@ -26,6 +26,7 @@ namespace Talvenia.Tests
         private readonly ServerFixture server;
         private readonly string windows = Path.Combine(Path.GetTempPath(), "talvenia-olr-" + Guid.NewGuid().ToString("N"));
         private readonly string savedWindir = Environment.GetEnvironmentVariable("windir");
+        private frmDashboard dashboard;
 
         public ReportingSettingsTests(ServerFixture server)
         {
@@ -40,6 +41,7 @@ namespace Talvenia.Tests
 
         public void Dispose()
         {
+            if (dashboard != null) dashboard.Dispose();
             ImportData.fLogoutFromSYMETRODotNet();
             Environment.SetEnvironmentVariable("windir", savedWindir);
             SymetroPathCache.SetValue(null, string.Empty);
@@ -51,8 +53,8 @@ namespace Talvenia.Tests
             UserVariables userVariables = server.CreateUserVariables();
             userVariables.StartSession(new SessionCredential(user, memorableData, Server.Store.OpenSession(user, memorableData).SessionID));
             userVariables.SYMETROCredentials = new SYMETROCredentials { Username = SymetroDataInterfaceTests.User, Password = SymetroDataInterfaceTests.Password };
-            userVariables.Dashboard = new frmDashboard(Program.MenuRows, userVariables);
-            userVariables.Dashboard.Show();
+            userVariables.Dashboard = dashboard = new frmDashboard(Program.MenuRows, userVariables);
+            dashboard.Show();
             return userVariables;
         }
 
