@@ -28,13 +28,27 @@ namespace Talvenia.Tests
             Directory.CreateDirectory(folder);
         }
 
-        private static void WaitFor(Func<bool> done)
+        /// <summary>
+        /// Starts the worker with the plain synchronization context, so its progress and end are raised on the thread pool
+        /// whatever the test runner's threads are doing, then waits until done.
+        /// </summary>
+        private static void RunAndWaitFor(Action start, Func<bool> done)
         {
-            DateTime until = DateTime.Now.AddSeconds(60);
-            while (!done() && DateTime.Now < until)
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            try
             {
-                Application.DoEvents();
-                Thread.Sleep(10);
+                start();
+                DateTime until = DateTime.Now.AddSeconds(60);
+                while (!done() && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
             }
             Assert.True(done(), "the import did not end");
         }
@@ -47,8 +61,7 @@ namespace Talvenia.Tests
             ImportMembersAndGroupsWorker worker = new ImportMembersAndGroupsWorker(userVariables, folder);
             RunWorkerCompletedEventArgs completed = null;
             worker.RunWorkerCompleted += (s, e) => completed = e;
-            worker.RunWorkerAsync(file);
-            WaitFor(() => completed != null);
+            RunAndWaitFor(() => worker.RunWorkerAsync(file), () => completed != null);
             Assert.Null(completed.Error);
             return completed.Result;
         }
@@ -66,8 +79,7 @@ namespace Talvenia.Tests
                 userVariables.Dashboard = dashboard;
                 dashboard.Show();
                 frmImportFromSIMSorCSV screen = (frmImportFromSIMSorCSV)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmImportFromSIMSorCSV"));
-                screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv"));
-                WaitFor(() => !screen.IsImporting);
+                RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
 
                 Assert.Contains("36 new school members were imported.", (string)screen.Result);
                 Assert.Equal("The import has completed successfully.", screen.Controls["lblStatus"].Text);

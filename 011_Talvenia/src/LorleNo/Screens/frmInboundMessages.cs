@@ -51,7 +51,7 @@ namespace LorleNo
             replies.Columns.Add("About");
             replies.Columns.Add("Message type", typeof(int));
             replies.Columns.Add("Reply type", typeof(int));
-            replies.Columns.Add("Read", typeof(bool));
+            replies.Columns.Add("Read");
             InitializeComponent();
         }
 
@@ -91,6 +91,7 @@ namespace LorleNo
             grdReplies.Name = "grdReplies";
             grdReplies.SetBounds(12, 44, 736, 220);
             grdReplies.ReadOnly = true;
+            grdReplies.AllowSorting = false;
             grdReplies.CaptionVisible = false;
             grdReplies.onClick = ShowCurrentReply;
             grdReplies.onNavigation = ShowCurrentReply;
@@ -141,10 +142,15 @@ namespace LorleNo
             replies.Rows.Clear();
             foreach (Response r in processor.Responses)
             {
-                replies.Rows.Add(r.InboundMessageID, r.Received, r.From, r.Member, r.MessageTypeID, r.ReplyTypeID, r.EverLoaded);
+                replies.Rows.Add(r.InboundMessageID, r.Received, r.From, r.Member, r.MessageTypeID, r.ReplyTypeID, ReadText(r));
             }
             grdReplies.SetDataBinding(null, "");
             grdReplies.SetDataBinding(replies, "");
+        }
+
+        private static string ReadText(Response r)
+        {
+            return r.EverLoaded ? "Yes" : "";
         }
 
         private Response CurrentReply
@@ -166,11 +172,12 @@ namespace LorleNo
             processor.GetBody(ref r);
             processor.MarkAsRead(r.InboundMessageID);
             txtBody.Text = r.MessageBody;
-            replies.Rows[grdReplies.CurrentRowIndex]["Read"] = r.EverLoaded;
+            replies.Rows[grdReplies.CurrentRowIndex]["Read"] = ReadText(r);
+            grdReplies.Invalidate();
         }
 
         /// <summary>
-        /// Marks the rows selected in the grid (or the current row) as the processor's selection, runs the action
+        /// Marks the rows selected in the grid (or else the current row) as the processor's selection, runs the action
         /// and lists what is left.
         /// </summary>
         private void RunOnSelection(Action action)
@@ -178,13 +185,18 @@ namespace LorleNo
             processor.Responses.ClearSelection();
             for (int row = 0; row < replies.Rows.Count; row++)
             {
-                if (grdReplies.IsSelected(row) || row == grdReplies.CurrentRowIndex)
+                if (grdReplies.IsSelected(row))
                 {
                     processor.Responses.SelectResponse((long)replies.Rows[row]["ID"]);
                 }
             }
+            if (processor.Responses.SelectedResponses.Count == 0 && CurrentReply != null)
+            {
+                CurrentReply.Selected = true;
+            }
             if (processor.Responses.SelectedResponses.Count == 0) return;
             action();
+            txtBody.Text = "";
             FillGrid();
         }
 
