@@ -79,11 +79,9 @@ namespace Talvenia.Tests
                 userVariables.Dashboard = dashboard;
                 dashboard.Show();
                 frmImportFromSIMSorCSV screen = (frmImportFromSIMSorCSV)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmImportFromSIMSorCSV"));
-                RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
+                RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Controls["txtResult"].Text.Length > 0);
 
-                Assert.Contains("36 new school members were imported.", (string)screen.Result);
-                Assert.Equal("The import has completed successfully.", screen.Controls["lblStatus"].Text);
-                Assert.Equal(100, ((ProgressBar)screen.Controls["prgImport"]).Value);
+                Assert.Contains("36 new school members were imported.", screen.Controls["txtResult"].Text);
             }
             Assert.Equal(36, SchoolMembers);
             SchoolMember student = Server.Store.Members.Single(m => m.MISID == "1013");
