@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -29,28 +30,47 @@ namespace Talvenia.Tests
         }
 
         /// <summary>
-        /// Starts the worker with the plain synchronization context, so its progress and end are raised on the thread pool
-        /// whatever the test runner's threads are doing, then waits until done.
+        /// Starts the worker with a synchronization context that queues its progress and end for this thread, as the
+        /// program's window thread gets them, and runs them here until done.
         /// </summary>
         private static void RunAndWaitFor(Action start, Func<bool> done)
         {
             SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            QueueContext queue = new QueueContext();
+            SynchronizationContext.SetSynchronizationContext(queue);
             try
             {
                 start();
                 DateTime until = DateTime.Now.AddSeconds(60);
                 while (!done() && DateTime.Now < until)
                 {
+                    queue.RunPosted();
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
+                queue.RunPosted();
             }
             finally
             {
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
             Assert.True(done(), "the import did not end");
+        }
+
+        private sealed class QueueContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> posted = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                posted.Enqueue(Tuple.Create(callback, state));
+            }
+
+            public void RunPosted()
+            {
+                Tuple<SendOrPostCallback, object> item;
+                while (posted.TryDequeue(out item)) item.Item1(item.Item2);
+            }
         }
 
         /// <summary>Runs the worker on a CSV file of these lines; returns its result.</summary>
@@ -79,9 +99,11 @@ namespace Talvenia.Tests
                 userVariables.Dashboard = dashboard;
                 dashboard.Show();
                 frmImportFromSIMSorCSV screen = (frmImportFromSIMSorCSV)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmImportFromSIMSorCSV"));
-                RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Controls["txtResult"].Text.Length > 0);
+                RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
 
-                Assert.Contains("36 new school members were imported.", screen.Controls["txtResult"].Text);
+                Assert.Contains("36 new school members were imported.", (string)screen.Result);
+                Assert.Equal("The import has completed successfully.", screen.Controls["lblStatus"].Text);
+                Assert.Equal(100, ((ProgressBar)screen.Controls["prgImport"]).Value);
             }
             Assert.Equal(36, SchoolMembers);
             SchoolMember student = Server.Store.Members.Single(m => m.MISID == "1013");
