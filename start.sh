@@ -8,7 +8,7 @@ export MONO_IOMAP=all
 log=$(mktemp)
 mono stubs/TalveniaServer/bin/Debug/net48/TalveniaServer.exe > "$log" 2>&1 &
 server=$!
-trap 'kill $server 2>/dev/null; rm -f "$log"' EXIT
+trap 'kill $server 2>/dev/null; sed -n "/listening/!p" "$log"; rm -f "$log"' EXIT
 until grep -q "listening" "$log"; do
     kill -0 $server 2>/dev/null || { echo "The server stand-in did not start:" >&2; cat "$log" >&2; exit 1; }
     sleep 0.2

@@ -33,7 +33,7 @@ namespace Talvenia.Tests
             Environment.SetEnvironmentVariable("windir", windows);
             SymetroPathCache.SetValue(null, string.Empty);
             shippedConfig = File.ReadAllText(config);
-            File.WriteAllText(config, shippedConfig.Replace("http://127.0.0.1:8732/SyncGateway.svc", SyncGatewayService.Address));
+            File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(shippedConfig, @"http://127\.0\.0\.1:\d+/SyncGateway\.svc", SyncGatewayService.Address));
 
             userVariables = server.CreateUserVariables();
             int session = userVariables.wsSystemSecurity.SignIn("schooladmin", "Admin2026", "Memorable1");
@@ -63,7 +63,7 @@ namespace Talvenia.Tests
                 var waited = DateTime.Now;
                 while (!screen.Controls["cmdImportNow"].Enabled && DateTime.Now - waited < TimeSpan.FromMinutes(2)) Application.DoEvents();
 
-                Assert.Equal("The import completed", screen.Controls["lblResult"].Text.Substring(0, 20));
+                Assert.StartsWith("The import completed", screen.Controls["lblResult"].Text);
                 Assert.Contains("Importing Members", ((ListBox)screen.Controls["lstProgress"]).Items.Cast<string>());
                 Assert.Equal(7, Server.Store.SyncSchools[1].All("Member").Count);
                 screen.Close();
