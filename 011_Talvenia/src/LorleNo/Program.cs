@@ -6,7 +6,6 @@ using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using BravoNix.Entities;
 using LorleNo.Screens.Login;
-using Talvenia.DesktopSecurity.Login;
 using Talvenia.DesktopSecurity.Login.Models;
 using Talvenia.General;
 using Talvenia.MIS;
@@ -76,8 +75,7 @@ namespace LorleNo
             {
                 LoginCredential talvenia = args.CaptureTalveniaCredentials();
                 TalveniaIdentityClaim claim = new TalveniaIdentityClaim(talvenia.UserName, talvenia.Password, talvenia.MemorableData);
-                LoginServiceDataContext dataContext = new LoginServiceDataContext(userVariables.wsSystemSecurity, claim);
-                LoginResult signIn = new LoginService(dataContext).Login(claim);
+                LoginResult signIn = LoginServiceDataContext.SignIn(userVariables, claim);
                 if (signIn != LoginResult.Success)
                 {
                     ErrorHandling.fWriteErrorLog("Scheduled import: the sign-in of " + claim.Username + " was refused (" + signIn + ")");
@@ -85,7 +83,6 @@ namespace LorleNo
                     return 2;
                 }
 
-                userVariables.StartSession(new SessionCredential(claim.Username, claim.MemorableData, dataContext.SessionID));
                 userVariables.SYMETROCredentials = args.CaptureSymetroCredentials();
 
                 ImportSyncWorker worker = new ImportSyncWorker(SystemRes.SyncGatewayUrl, userVariables.DisableKeepAlives, FileSharing.SYMETROPath,

@@ -2,6 +2,7 @@ using LorleNo.WebServices;
 using Talvenia.DesktopSecurity;
 using Talvenia.DesktopSecurity.Login;
 using Talvenia.DesktopSecurity.Login.Models;
+using Talvenia.Security;
 
 namespace LorleNo.Screens.Login
 {
@@ -21,6 +22,21 @@ namespace LorleNo.Screens.Login
         }
 
         public int SessionID { get; private set; }
+
+        /// <summary>
+        /// Checks the claim through 012's LoginService over the server's accounts; on success the session it opened
+        /// becomes the program's (UserVariables.StartSession).
+        /// </summary>
+        public static LoginResult SignIn(UserVariables userVariables, TalveniaIdentityClaim claim)
+        {
+            LoginServiceDataContext dataContext = new LoginServiceDataContext(userVariables.wsSystemSecurity, claim);
+            LoginResult result = new LoginService(dataContext).Login(claim);
+            if (result == LoginResult.Success)
+            {
+                userVariables.StartSession(new SessionCredential(claim.Username, claim.MemorableData, dataContext.SessionID));
+            }
+            return result;
+        }
 
         public TalveniaIdentity GetTalveniaIdentity(string username)
         {
