@@ -32,7 +32,7 @@ namespace LorleNo
             DebugPath = appSettings.GetValue("DebugPath");
             int priority;
             LowestContactPriorityToImport = int.TryParse(appSettings.GetValue("LowestContactPriorityToImport"), out priority) ? priority : 1;
-            UserProfileDirectoryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Talvenia");
+            UserProfileDirectoryPath = SystemRes.UserProfileDirectoryPath;
             SymetroCredentialsPersistUtility = new SymetroCredentialsPersistUtility(Path.Combine(UserProfileDirectoryPath, "SYMETROCredentials.dat"));
         }
 

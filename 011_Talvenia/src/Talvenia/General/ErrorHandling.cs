@@ -15,10 +15,7 @@ namespace Talvenia.General
 
         private static string LogFilePath
         {
-            get
-            {
-                return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Talvenia"), "Talvenia.log");
-            }
+            get { return Path.Combine(SystemRes.UserProfileDirectoryPath, "Talvenia.log"); }
         }
 
         public static void fWriteErrorLog(string message)

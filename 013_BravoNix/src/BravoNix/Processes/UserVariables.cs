@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using BravoNix.Processes.SymetroControlWebService;
 using Talvenia.FileHandling;
 
@@ -21,7 +19,7 @@ namespace BravoNix.Processes
 
         public string UserProfileDirectoryPath
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Talvenia"); }
+            get { return Talvenia.General.SystemRes.UserProfileDirectoryPath; }
         }
 
         public AppSettingsManager appConfigFile { get; private set; }
