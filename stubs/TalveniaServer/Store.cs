@@ -4,6 +4,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Xml.Linq;
 using Talvenia.DesktopSecurity;
+using Talvenia.DesktopSecurity.Extensions;
 
 namespace TalveniaServer
 {
@@ -63,6 +64,17 @@ namespace TalveniaServer
         public Account FindAccount(string userName)
         {
             return Accounts.Find(a => string.Equals(a.Identity.Username, userName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The account these sign-in details open, or null: an unknown user, a locked account or a wrong value.</summary>
+        public Account CheckSignIn(string userName, string password, string memorableData)
+        {
+            Account account = FindAccount(userName);
+            if (account == null || account.Identity.LoginAttempt >= 3
+                || account.Identity.Password != password.SHA2Hash(account.Identity.PasswordSalt)
+                || account.Identity.MemorableData != memorableData.SHA2Hash(account.Identity.MemorableDataSalt))
+                return null;
+            return account;
         }
 
         /// <summary>Opens a new session with a random id, as the server's sign-in does.</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BravoNix.Entities;
-using Talvenia.DesktopSecurity.Extensions;
 using Talvenia.InternalEntities;
 using Talvenia.Messages;
 
@@ -22,10 +21,8 @@ namespace TalveniaServer
         public int LoginAndCreateSession(object[] credential, ref int sessionID)
         {
             string userName = Convert.ToString(credential[0]);
-            Account account = Store.FindAccount(userName);
-            if (account == null || account.Identity.LoginAttempt >= 3
-                || account.Identity.Password != Convert.ToString(credential[1]).SHA2Hash(account.Identity.PasswordSalt)
-                || account.Identity.MemorableData != Convert.ToString(credential[2]).SHA2Hash(account.Identity.MemorableDataSalt))
+            Account account = Store.CheckSignIn(userName, Convert.ToString(credential[1]), Convert.ToString(credential[2]));
+            if (account == null)
                 return (int)SYMETROConnectionResultEnum.InvalidLogin;
             account.Identity.LastSeen = DateTime.Now;
             sessionID = Store.OpenSession(userName, Convert.ToString(credential[2])).SessionID;

@@ -4,7 +4,6 @@ using LorleNo;
 using LorleNo.WebServices;
 using Talvenia.Entities;
 using Talvenia.DesktopSecurity;
-using Talvenia.DesktopSecurity.Extensions;
 
 namespace TalveniaServer
 {
@@ -40,10 +39,8 @@ namespace TalveniaServer
         /// <summary>Checks the credentials itself and opens a session; a locked account or a wrong value is refused.</summary>
         public int SignIn(string username, string password, string memorableData)
         {
-            Account account = Store.FindAccount(username);
-            if (account == null || account.Identity.LoginAttempt >= 3
-                || account.Identity.Password != password.SHA2Hash(account.Identity.PasswordSalt)
-                || account.Identity.MemorableData != memorableData.SHA2Hash(account.Identity.MemorableDataSalt))
+            Account account = Store.CheckSignIn(username, password, memorableData);
+            if (account == null)
                 throw new Exception("The user name, password or memorable data is not correct, or the account is locked.");
             account.Identity.LoginAttempt = 0;
             account.Identity.LastSeen = DateTime.Now;
