@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using LorleNo;
 using Talvenia.MIS;
@@ -59,9 +60,19 @@ namespace Talvenia.Tests
                 userVariables.Dashboard = dashboard;
                 dashboard.Show();
                 var screen = (frmManageImportsFG)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmManageImportsFG"));
-                ((Button)screen.Controls["cmdImportNow"]).PerformClick();
-                var waited = DateTime.Now;
-                while (!screen.Controls["cmdImportNow"].Enabled && DateTime.Now - waited < TimeSpan.FromMinutes(2)) Application.DoEvents();
+                // The worker reports to the window's thread, as under the program's Application.Run.
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                try
+                {
+                    ((Button)screen.Controls["cmdImportNow"]).PerformClick();
+                    var waited = DateTime.Now;
+                    while (!screen.Controls["cmdImportNow"].Enabled && DateTime.Now - waited < TimeSpan.FromMinutes(2)) Application.DoEvents();
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
 
                 Assert.StartsWith("The import completed", screen.Controls["lblResult"].Text);
                 Assert.Contains("Importing Members", ((ListBox)screen.Controls["lstProgress"]).Items.Cast<string>());
