@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using LorleNo;
 using Talvenia.MIS;
@@ -60,43 +59,13 @@ namespace Talvenia.Tests
                 userVariables.Dashboard = dashboard;
                 dashboard.Show();
                 var screen = (frmManageImportsFG)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmManageImportsFG"));
-                // The worker reports to the window's thread, as under the program's Application.Run. (Mono's
-                // WindowsFormsSynchronizationContext, which each new control installs, posts to whichever thread first
-                // used it: here an earlier test's.)
-                var previous = SynchronizationContext.Current;
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                SynchronizationContext.SetSynchronizationContext(new WindowThreadContext(screen));
-                try
-                {
-                    ((Button)screen.Controls["cmdImportNow"]).PerformClick();
-                    var waited = DateTime.Now;
-                    while (!screen.Controls["cmdImportNow"].Enabled && DateTime.Now - waited < TimeSpan.FromMinutes(2)) Application.DoEvents();
-                }
-                finally
-                {
-                    SynchronizationContext.SetSynchronizationContext(previous);
-                    WindowsFormsSynchronizationContext.AutoInstall = true;
-                }
+                var importNow = (Button)screen.Controls["cmdImportNow"];
+                WindowThread.RunAndWaitFor(importNow.PerformClick, () => importNow.Enabled, 120);
 
                 Assert.StartsWith("The import completed", screen.Controls["lblResult"].Text);
                 Assert.Contains("Importing Members", ((ListBox)screen.Controls["lstProgress"]).Items.Cast<string>());
                 Assert.Equal(7, Server.Store.SyncSchools[1].All("Member").Count);
                 screen.Close();
-            }
-        }
-
-        private class WindowThreadContext : SynchronizationContext
-        {
-            private readonly Control window;
-
-            public WindowThreadContext(Control window)
-            {
-                this.window = window;
-            }
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                window.BeginInvoke(d, state);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -29,50 +28,6 @@ namespace Talvenia.Tests
             Directory.CreateDirectory(folder);
         }
 
-        /// <summary>
-        /// Starts the worker with a synchronization context that queues its progress and end for this thread, as the
-        /// program's window thread gets them, and runs them here until done.
-        /// </summary>
-        private static void RunAndWaitFor(Action start, Func<bool> done)
-        {
-            SynchronizationContext previous = SynchronizationContext.Current;
-            QueueContext queue = new QueueContext();
-            SynchronizationContext.SetSynchronizationContext(queue);
-            try
-            {
-                start();
-                DateTime until = DateTime.Now.AddSeconds(60);
-                while (!done() && DateTime.Now < until)
-                {
-                    queue.RunPosted();
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-                queue.RunPosted();
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(previous);
-            }
-            Assert.True(done(), "the import did not end");
-        }
-
-        private sealed class QueueContext : SynchronizationContext
-        {
-            private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> posted = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
-
-            public override void Post(SendOrPostCallback callback, object state)
-            {
-                posted.Enqueue(Tuple.Create(callback, state));
-            }
-
-            public void RunPosted()
-            {
-                Tuple<SendOrPostCallback, object> item;
-                while (posted.TryDequeue(out item)) item.Item1(item.Item2);
-            }
-        }
-
         /// <summary>Runs the worker on a CSV file of these lines; returns its result.</summary>
         private object RunWorker(string csv)
         {
@@ -81,7 +36,7 @@ namespace Talvenia.Tests
             ImportMembersAndGroupsWorker worker = new ImportMembersAndGroupsWorker(userVariables, folder);
             RunWorkerCompletedEventArgs completed = null;
             worker.RunWorkerCompleted += (s, e) => completed = e;
-            RunAndWaitFor(() => worker.RunWorkerAsync(file), () => completed != null);
+            WindowThread.RunAndWaitFor(() => worker.RunWorkerAsync(file), () => completed != null);
             Assert.Null(completed.Error);
             return completed.Result;
         }
@@ -99,7 +54,7 @@ namespace Talvenia.Tests
                 userVariables.Dashboard = dashboard;
                 dashboard.Show();
                 frmImportFromSIMSorCSV screen = (frmImportFromSIMSorCSV)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmImportFromSIMSorCSV"));
-                RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
+                WindowThread.RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
 
                 Assert.Contains("36 new school members were imported.", (string)screen.Result);
                 Assert.Equal("The import has completed successfully.", screen.Controls["lblStatus"].Text);
