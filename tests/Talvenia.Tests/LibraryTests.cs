@@ -75,10 +75,14 @@ namespace Talvenia.Tests
             WildCardStrings wildCards = new WildCardStrings(false);
             wildCards.Add(new WildCard(1, "$Forename$", "Forename", "Daisy", 20, true, true));
             wildCards.Add(new WildCard(2, "$RegGroup$", "Reg group", "7A", 5, false, true));
+            wildCards.Add(new WildCard(3, "$his/her$", "His or her", "her", 3, true, true));
             string message = "Hi $Forename$ and $forename$ [7A]";
             // Each occurrence may grow by MaxLength - name length (20 - 10); "[" and "]" are two GSM characters each.
             Assert.Equal(message.Length + 20, wildCards.GetMessageLength(message, Devices.sms, false));
             Assert.Equal(message.Length + 2 + 20, wildCards.GetMessageLength(message, Devices.sms, true));
+            // An all-lower-case name is its own lower-case form, counted once: $his/her$ (9) becomes at most 3.
+            string report = "Dear $Forename$, $his/her$ report is ready";
+            Assert.Equal(report.Length + 10 - 6, wildCards.GetMessageLength(report, Devices.sms, false));
 
             Assert.Equal("Hi Daisy and Daisy [7A]", wildCards.SampleDataPreview(message, Devices.sms));
             Assert.Equal("Class $RegGroup$", wildCards.SampleDataPreview("Class $RegGroup$", Devices.sms));

@@ -58,7 +58,8 @@ namespace Talvenia.Messages
             // Count the upper-cased occurrence, e.g. 'SURNAME'
             total += CountOccurrences( this.Name, toExamine );
             // Count the lower-cased occurrence, e.g. 'surname'
-            total += CountOccurrences( this.Name.ToLower(), toExamine );
+            if( this.Name.ToLower() != this.Name )
+                total += CountOccurrences( this.Name.ToLower(), toExamine );
             return total;
         }
 
