@@ -64,6 +64,13 @@ namespace Talvenia.Tests
                 ((Button)screen.Controls["cmdDelete"]).PerformClick();
                 Assert.True(Reply(1002).Deleted);
                 Assert.Equal(2, rows.Rows.Count);
+
+                // The rows listed afresh after the action: a click on another row makes it the one the next action takes.
+                grid.CurrentRowIndex = 1;
+                grid.onClick();
+                ((Button)screen.Controls["cmdProcessed"]).PerformClick();
+                Assert.Equal(3, Reply(1003).ReplyTypeID);
+                Assert.Equal(1, Reply(1001).ReplyTypeID);
             }
             Assert.Equal(new long[] { 1001, 1003 }, List(7, 10).Cast<Response>().Select(r => r.InboundMessageID));
         }

@@ -139,12 +139,14 @@ namespace LorleNo
 
         private void FillGrid()
         {
+            // Unbound while the rows change: under Mono, a bound DataGrid that moves its current row as rows are added
+            // fails inside its CurrentCell setter and from then on ignores every click.
+            grdReplies.SetDataBinding(null, "");
             replies.Rows.Clear();
             foreach (Response r in processor.Responses)
             {
                 replies.Rows.Add(r.InboundMessageID, r.Received, r.From, r.Member, r.MessageTypeID, r.ReplyTypeID, ReadText(r));
             }
-            grdReplies.SetDataBinding(null, "");
             grdReplies.SetDataBinding(replies, "");
         }
 
