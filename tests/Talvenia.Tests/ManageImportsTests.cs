@@ -54,19 +54,18 @@ namespace Talvenia.Tests
         [Fact]
         public void ImportNowRunsTheImportFromTheMenuAndShowsItsProgress()
         {
-            using (var dashboard = new frmDashboard(Program.MenuRows, userVariables))
+            var screen = (frmManageImportsFG)WindowThread.OpenScreen(userVariables, "frmManageImportsFG");
+            var importNow = (Button)screen.Controls["cmdImportNow"];
+            // Import after import in one window: each ends on the screen, its end's SyncGateway calls made.
+            for (int run = 1; run <= 5; run++)
             {
-                userVariables.Dashboard = dashboard;
-                dashboard.Show();
-                var screen = (frmManageImportsFG)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmManageImportsFG"));
-                var importNow = (Button)screen.Controls["cmdImportNow"];
-                WindowThread.RunAndWaitFor(importNow.PerformClick, () => importNow.Enabled, 120);
-
+                WindowThread.RunAndWaitFor(importNow.PerformClick, () => importNow.Enabled);
                 Assert.StartsWith("The import completed", screen.Controls["lblResult"].Text);
                 Assert.Contains("Importing Members", ((ListBox)screen.Controls["lstProgress"]).Items.Cast<string>());
-                Assert.Equal(7, Server.Store.SyncSchools[1].All("Member").Count);
-                screen.Close();
+                Assert.Equal(run, Server.Store.SyncSchools[1].Imports.Count(i => i.Success && i.Finished != null));
             }
+            Assert.Equal(7, Server.Store.SyncSchools[1].All("Member").Count);
+            WindowThread.Run(userVariables.Dashboard.Dispose);
         }
 
         [Theory]

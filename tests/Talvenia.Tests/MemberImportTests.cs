@@ -49,17 +49,13 @@ namespace Talvenia.Tests
         [Fact]
         public void SampleCsvFromTheMainWindowLeavesItsMembersAndGroupsOnTheServer()
         {
-            using (frmDashboard dashboard = new frmDashboard(Program.MenuRows, userVariables))
-            {
-                userVariables.Dashboard = dashboard;
-                dashboard.Show();
-                frmImportFromSIMSorCSV screen = (frmImportFromSIMSorCSV)dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == "frmImportFromSIMSorCSV"));
-                WindowThread.RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
+            frmImportFromSIMSorCSV screen = (frmImportFromSIMSorCSV)WindowThread.OpenScreen(userVariables, "frmImportFromSIMSorCSV");
+            WindowThread.RunAndWaitFor(() => screen.StartImport(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv")), () => screen.Result != null);
 
-                Assert.Contains("36 new school members were imported.", (string)screen.Result);
-                Assert.Equal("The import has completed successfully.", screen.Controls["lblStatus"].Text);
-                Assert.Equal(100, ((ProgressBar)screen.Controls["prgImport"]).Value);
-            }
+            Assert.Contains("36 new school members were imported.", (string)screen.Result);
+            Assert.Equal("The import has completed successfully.", screen.Controls["lblStatus"].Text);
+            Assert.Equal(100, ((ProgressBar)screen.Controls["prgImport"]).Value);
+            WindowThread.Run(userVariables.Dashboard.Dispose);
             Assert.Equal(36, SchoolMembers);
             SchoolMember student = Server.Store.Members.Single(m => m.MISID == "1013");
             Assert.Equal(new object[] { "Oscar", "8B", "Year 8", 1, "On Roll" }, new object[] { student.Forename, student.RegGroup, student.YearGroup, student.RoleType, student.RollMode });

@@ -1,75 +1,67 @@
 using System;
-using System.Collections.Concurrent;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
+using LorleNo;
 using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>Runs a background worker's progress and end on the test's thread, as the program's window thread gets them.</summary>
+    /// <summary>
+    /// The tests' window thread, as the program's main thread: the first in the test process to use Windows Forms'
+    /// synchronization context, which it installs, then Application.Run. Mono posts the work of every
+    /// WindowsFormsSynchronizationContext through one control, made on the thread that first uses the type, and xunit
+    /// runs the tests on changing threads.
+    /// </summary>
     internal static class WindowThread
     {
-        /// <summary>
-        /// Starts the worker with a synchronization context that queues its progress and end for this thread, and runs
-        /// them here until done. Mono's WindowsFormsSynchronizationContext, which each new control installs, would post
-        /// them to whichever thread first used it (an earlier test's), so it is kept off meanwhile.
-        /// </summary>
-        public static void RunAndWaitFor(Action start, Func<bool> done, int seconds = 60)
+        private static WindowsFormsSynchronizationContext window;
+
+        [ModuleInitializer]
+        internal static void Start()
         {
-            SynchronizationContext previous = SynchronizationContext.Current;
-            QueueContext queue = new QueueContext();
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-            SynchronizationContext.SetSynchronizationContext(queue);
-            try
+            using (ManualResetEventSlim ready = new ManualResetEventSlim())
             {
-                start();
-                DateTime until = DateTime.Now.AddSeconds(seconds);
-                while (!done() && DateTime.Now < until)
+                new Thread(() =>
                 {
-                    queue.RunPosted();
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-                queue.RunPosted();
+                    SynchronizationContext.SetSynchronizationContext(window = new WindowsFormsSynchronizationContext());
+                    ready.Set();
+                    Application.Run();
+                }) { IsBackground = true }.Start();
+                ready.Wait();
             }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(previous);
-                WindowsFormsSynchronizationContext.AutoInstall = true;
-            }
-            Assert.True(done(), "the import did not end");
         }
 
-        private sealed class QueueContext : SynchronizationContext
+        /// <summary>Runs the action on the window thread and waits for it.</summary>
+        public static void Run(Action action)
         {
-            private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> posted = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+            window.Send(state => action(), null);
+        }
 
-            public override void Post(SendOrPostCallback callback, object state)
+        /// <summary>On the window thread, shows the main window and opens the screen of that name from its menu.</summary>
+        public static Form OpenScreen(UserVariables userVariables, string screenFormName)
+        {
+            Form screen = null;
+            Run(() =>
             {
-                posted.Enqueue(Tuple.Create(callback, state));
-            }
+                userVariables.Dashboard = new frmDashboard(Program.MenuRows, userVariables);
+                userVariables.Dashboard.Show();
+                screen = userVariables.Dashboard.OpenScreen(Program.MenuRows.Single(r => r.ScreenFormName == screenFormName));
+            });
+            return screen;
+        }
 
-            /// <summary>
-            /// Runs what was posted, each with no synchronization context: Mono's HttpWebRequest now and then posts its
-            /// own continuation to the caller's context, so a callback waiting on a WCF call (the import's unlock) would
-            /// otherwise wait on itself.
-            /// </summary>
-            public void RunPosted()
+        /// <summary>Runs start on the window thread, then waits until done (read here) holds.</summary>
+        public static void RunAndWaitFor(Action start, Func<bool> done, int seconds = 60)
+        {
+            Run(start);
+            DateTime until = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < until)
             {
-                Tuple<SendOrPostCallback, object> item;
-                while (posted.TryDequeue(out item))
-                {
-                    SetSynchronizationContext(null);
-                    try
-                    {
-                        item.Item1(item.Item2);
-                    }
-                    finally
-                    {
-                        SetSynchronizationContext(this);
-                    }
-                }
+                Thread.Sleep(20);
             }
+            Assert.True(done(), "the worker did not end");
         }
     }
 }

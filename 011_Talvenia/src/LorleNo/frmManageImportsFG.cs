@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using LorleNo.Processes.DataSampler;
 using LorleNo.SYMETROLinking;
@@ -94,7 +95,13 @@ namespace LorleNo
                 lblResult.Text = ImportWorker.Succeeded ? "The import completed in " + ImportWorker.Elapsed.ToString(@"mm\:ss") + "." : "The import failed: " + ImportWorker.ResultMessage;
                 cmdImportNow.Enabled = cmdValidateData.Enabled = true;
             };
+            // The worker's progress and end reach this window through a context that runs them with none: its end
+            // (ImportSyncWorker.OnRunWorkerCompleted) makes synchronous SyncGateway calls, and under Mono such a call made
+            // with the window's context posts part of its own work back to this thread, which waits for it for good.
+            SynchronizationContext windowContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new ContextFreeWindowPost(this));
             ImportWorker.RunWorkerAsync();
+            SynchronizationContext.SetSynchronizationContext(windowContext);
         }
 
         private void ValidateData()
@@ -114,6 +121,34 @@ namespace LorleNo
                 lblResult.Text = "Data validation finished.";
                 cmdImportNow.Enabled = cmdValidateData.Enabled = true;
             };
+        }
+
+        /// <summary>Posts to the window's thread and runs each callback there with no synchronization context.</summary>
+        private sealed class ContextFreeWindowPost : SynchronizationContext
+        {
+            private readonly Control window;
+
+            public ContextFreeWindowPost(Control window)
+            {
+                this.window = window;
+            }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                window.BeginInvoke((Action)(() =>
+                {
+                    SynchronizationContext windowContext = Current;
+                    SetSynchronizationContext(null);
+                    try
+                    {
+                        callback(state);
+                    }
+                    finally
+                    {
+                        SetSynchronizationContext(windowContext);
+                    }
+                }));
+            }
         }
     }
 }
