@@ -1,45 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Xml.Linq;
 using BravoNix.Entities;
 using Talvenia.Messages;
 
 namespace TalveniaServer
 {
     /// <summary>
-    /// Part of the Talvenia server stand-in's store for the SymetroControl service: the school members a plug-in
-    /// message can go to (by SYMETRO person id, from the seed's symetroMember elements) and the messages inserted.
+    /// Part of the Talvenia server stand-in's store for the SymetroControl service: the messages inserted (the school
+    /// members a plug-in message can go to are the SyncGateway's Member records, by MIS id = SYMETRO person id).
     /// </summary>
     public partial class Store
     {
-        private List<SymetroMember> symetroMembers;
         public List<InsertedMessage> InsertedMessages = new List<InsertedMessage>();
-
-        public List<SymetroMember> SymetroMembers
-        {
-            get
-            {
-                if (symetroMembers == null)
-                    symetroMembers = Seed.Elements("symetroMember").Select(m => new SymetroMember
-                    {
-                        SchoolId = (int)m.Attribute("school"),
-                        PersonID = (int)m.Attribute("personId"),
-                        Role = (string)m.Attribute("role"),
-                        Name = (string)m.Attribute("name"),
-                    }).ToList();
-                return symetroMembers;
-            }
-        }
-    }
-
-    public class SymetroMember
-    {
-        public int SchoolId;
-        public int PersonID;
-        /// <summary>student, contact or staff</summary>
-        public string Role;
-        public string Name;
     }
 
     public class InsertedMessage

@@ -9,6 +9,7 @@ using BravoNix.Processes;
 using BravoNix.Processes.Utility;
 using Talvenia.FileHandling;
 using Talvenia.Messages;
+using Talvenia.MIS.SyncGateway;
 using Talvenia.Security;
 using TalveniaServer;
 using Xunit;
@@ -70,6 +71,13 @@ namespace Talvenia.Tests
             return new LoginCredential("schooladmin", password, "Memorable1");
         }
 
+        /// <summary>The scheduled import's work: the sample school's members on the SyncGateway stand-in, whom the plug-in can address.</summary>
+        private void ImportTheSchool()
+        {
+            int session = server.CreateUserVariables().wsSystemSecurity.SignIn("schooladmin", "Admin2026", "Memorable1");
+            Assert.True(MisImportTests.Import(new Credentials { Username = "schooladmin", MemorableData = "Memorable1", SessionID = session }, SymetroDataInterfaceTests.SymetroFolder).Succeeded);
+        }
+
         /// <summary>
         /// Answers the plug-in's dialogs while it waits in them: names each one in dialogs, signs in with the right
         /// details on the login form, picks the priority parent on the target selection, and OKs an alert.
@@ -122,9 +130,10 @@ namespace Talvenia.Tests
         [Fact]
         public void SendInsertsTheMessageAndLaunchesTalvenia()
         {
+            ImportTheSchool();
             object credentials = Credential("Admin2026");
             LoginResultEnum result = LoginResultEnum.OtherProblem;
-            Recipients recipients = new Recipients { 1001, 1002 };
+            Recipients recipients = new Recipients { 1003, 1004 };
             Assert.True(Answering(() => plugin.Send(recipients, Devices.Text, ref credentials, "Trip to the museum", ref result)));
             Assert.Equal(LoginResultEnum.Successful, result);
             Assert.Equal(talveniaOpen ? new[] { "frmTargetSelection", "frmInformation" } : new[] { "frmTargetSelection" }, dialogs);
@@ -133,7 +142,7 @@ namespace Talvenia.Tests
             Assert.Equal("Trip to the museum", message.Subject);
             Assert.Equal(Devices.Text, message.Devices);
             Assert.Equal(Targets.PrimeParent, message.Targets);
-            Assert.Equal(new[] { 1001, 1002 }, message.Recipients);
+            Assert.Equal(new[] { 1003, 1004 }, message.Recipients);
             Assert.Null(message.Html);
             Assert.Single(LaunchedTalvenia());
         }
@@ -141,6 +150,7 @@ namespace Talvenia.Tests
         [Fact]
         public void SendHtmlInsertsTheHtmlWithItsImages()
         {
+            ImportTheSchool();
             object credentials = Credential("Admin2026");
             LoginResultEnum result = LoginResultEnum.OtherProblem;
             HtmlBinarys images = new HtmlBinarys { { "logo.png", new byte[] { 137, 80, 78, 71 } } };
@@ -156,6 +166,7 @@ namespace Talvenia.Tests
         [Fact]
         public void SendToSomeoneTheSchoolDoesNotHoldIsRefused()
         {
+            ImportTheSchool();
             object credentials = Credential("Admin2026");
             LoginResultEnum result = LoginResultEnum.Successful;
             Assert.False(Answering(() => plugin.Send(new Recipients { 1001, 9999 }, Devices.EMail, ref credentials, "Trip", ref result)));

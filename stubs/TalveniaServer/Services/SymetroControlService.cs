@@ -4,6 +4,7 @@ using System.Linq;
 using BravoNix.Entities;
 using Talvenia.InternalEntities;
 using Talvenia.Messages;
+using Talvenia.MIS.SyncGateway;
 
 namespace TalveniaServer
 {
@@ -37,16 +38,16 @@ namespace TalveniaServer
 
         /// <summary>
         /// The targets (as numbers) that suit every kind of recipient given: a student's message can go to the
-        /// student, the priority parent or all parents; a contact's or staff member's only to that person.
+        /// student, the priority parent or all parents; a staff member's only to that person.
         /// Recipients the school does not hold are not counted.
         /// </summary>
         [NoSession]
         public object[] GetTargetsUserCanCreate(object[] credential, object[] recipients, Devices devices, ref int numberOfDoctorCompanions, ref int numberOfContacts, ref int numberOfStaffMembers)
         {
-            List<SymetroMember> members = Members(credential, recipients).Where(m => m != null).ToList();
-            numberOfDoctorCompanions = members.Count(m => m.Role == "student");
-            numberOfContacts = members.Count(m => m.Role == "contact");
-            numberOfStaffMembers = members.Count(m => m.Role == "staff");
+            List<Member> members = Members(credential, recipients).Where(m => m != null).ToList();
+            numberOfDoctorCompanions = members.Count(m => m.Role == Roles.Student);
+            numberOfContacts = 0;
+            numberOfStaffMembers = members.Count(m => m.Role != Roles.Student);
             if (members.Count == 0) return new object[0];
             if (numberOfContacts + numberOfStaffMembers > 0) return new object[] { (int)Targets.Self };
             return new object[] { (int)Targets.Self, (int)Targets.PrimeParent, (int)Targets.AllParents };
@@ -70,7 +71,7 @@ namespace TalveniaServer
         /// </summary>
         private bool Insert(object[] credential, Targets targets, object[] recipients, Devices devices, string subject, string html, bool alert, object[] htmlBinarys, ref string friendlyErrorMessage)
         {
-            List<SymetroMember> members = Members(credential, recipients);
+            List<Member> members = Members(credential, recipients);
             if (members.Contains(null))
             {
                 friendlyErrorMessage = "Some of the recipients are not known to Talvenia.";
@@ -83,7 +84,7 @@ namespace TalveniaServer
                 UserName = Session.UserName,
                 Created = DateTime.Now,
                 Targets = targets,
-                Recipients = members.Select(m => m.PersonID).ToArray(),
+                Recipients = members.Select(m => int.Parse(m.MisID)).ToArray(),
                 Devices = devices,
                 Subject = subject,
                 Html = html,
@@ -92,17 +93,19 @@ namespace TalveniaServer
             foreach (object[] part in (htmlBinarys ?? new object[0]).Cast<object[]>())
                 message.HtmlBinarys[(string)part[0]] = (byte[])part[1];
             Store.InsertedMessages.Add(message);
+            Console.WriteLine("SymetroControl: message {0} ({1}) \"{2}\" to {3} recipient(s)", message.MessageID, devices, subject, members.Count);
             friendlyErrorMessage = "Your message to " + members.Count + " recipient(s) has been created in Talvenia.";
             return true;
         }
 
-        /// <summary>The school member each recipient id names (null where the school has none); the session must be valid.</summary>
-        private List<SymetroMember> Members(object[] credential, object[] recipients)
+        /// <summary>The school's member, as the MIS import synced it, each recipient id names (null where the school has none); the session must be valid.</summary>
+        private List<Member> Members(object[] credential, object[] recipients)
         {
             Session = FindSession(credential);
             if (Session == null) throw new Exception("Your session is not valid or has expired. Please sign in again.");
-            int schoolId = Account.SchoolId;
-            return recipients.Select(r => Store.SymetroMembers.Find(m => m.SchoolId == schoolId && m.PersonID == Convert.ToInt32(r))).ToList();
+            SyncSchool school;
+            List<TalveniaDataObject> held = Store.SyncSchools.TryGetValue(Account.SchoolId, out school) ? school.All("Member") : new List<TalveniaDataObject>();
+            return recipients.Select(r => held.Cast<Member>().FirstOrDefault(m => m.MisID == Convert.ToInt32(r).ToString())).ToList();
         }
 
         private Session FindSession(object[] credential)
