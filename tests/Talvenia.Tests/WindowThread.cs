@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using LorleNo;
@@ -10,33 +12,41 @@ namespace Talvenia.Tests
 {
     /// <summary>
     /// The tests' window thread, as the program's main thread: the first in the test process to use Windows Forms'
-    /// synchronization context, which it installs, then Application.Run. Mono posts the work of every
-    /// WindowsFormsSynchronizationContext through one control, made on the thread that first uses the type, and xunit
-    /// runs the tests on changing threads.
+    /// synchronization context, which it installs; it processes its windows' messages while a test waits there for a
+    /// worker. Mono posts the work of every WindowsFormsSynchronizationContext through one control, made on the thread
+    /// that first uses the type, and xunit runs the tests on changing threads. Between such waits it leaves the X
+    /// connection alone: a thread reading X events while another test draws takes that test's events.
     /// </summary>
     internal static class WindowThread
     {
-        private static WindowsFormsSynchronizationContext window;
+        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
         [ModuleInitializer]
         internal static void Start()
         {
-            using (ManualResetEventSlim ready = new ManualResetEventSlim())
+            ManualResetEventSlim ready = new ManualResetEventSlim();
+            new Thread(() =>
             {
-                new Thread(() =>
-                {
-                    SynchronizationContext.SetSynchronizationContext(window = new WindowsFormsSynchronizationContext());
-                    ready.Set();
-                    Application.Run();
-                }) { IsBackground = true }.Start();
-                ready.Wait();
-            }
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                ready.Set();
+                foreach (Action action in work.GetConsumingEnumerable()) action();
+            }) { IsBackground = true }.Start();
+            ready.Wait();
         }
 
-        /// <summary>Runs the action on the window thread and waits for it.</summary>
-        public static void Run(Action action)
+        /// <summary>Runs the action on the window thread; fails when it has not ended within the time.</summary>
+        public static void Run(Action action, int seconds = 60)
         {
-            window.Send(state => action(), null);
+            ManualResetEventSlim ended = new ManualResetEventSlim();
+            ExceptionDispatchInfo error = null;
+            work.Add(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                ended.Set();
+            });
+            Assert.True(ended.Wait(TimeSpan.FromSeconds(seconds)), "the window thread did not end its work");
+            if (error != null) error.Throw();
         }
 
         /// <summary>On the window thread, shows the main window and opens the screen of that name from its menu.</summary>
@@ -52,15 +62,19 @@ namespace Talvenia.Tests
             return screen;
         }
 
-        /// <summary>Runs start on the window thread, then waits until done (read here) holds.</summary>
+        /// <summary>On the window thread, runs start, then processes its messages until done holds.</summary>
         public static void RunAndWaitFor(Action start, Func<bool> done, int seconds = 60)
         {
-            Run(start);
-            DateTime until = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < until)
+            Run(() =>
             {
-                Thread.Sleep(20);
-            }
+                start();
+                DateTime until = DateTime.Now.AddSeconds(seconds);
+                while (!done() && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+            }, seconds + 10);
             Assert.True(done(), "the worker did not end");
         }
     }
