@@ -95,11 +95,11 @@ namespace LorleNo
                 lblResult.Text = ImportWorker.Succeeded ? "The import completed in " + ImportWorker.Elapsed.ToString(@"mm\:ss") + "." : "The import failed: " + ImportWorker.ResultMessage;
                 cmdImportNow.Enabled = cmdValidateData.Enabled = true;
             };
-            // The worker's progress and end reach this window through a context that runs them with none: its end
+            // The worker's progress and end reach this window's thread through its context, each run with none: its end
             // (ImportSyncWorker.OnRunWorkerCompleted) makes synchronous SyncGateway calls, and under Mono such a call made
             // with the window's context posts part of its own work back to this thread, which waits for it for good.
             SynchronizationContext windowContext = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new ContextFreeWindowPost(this));
+            SynchronizationContext.SetSynchronizationContext(new ContextFreePost(windowContext));
             ImportWorker.RunWorkerAsync();
             SynchronizationContext.SetSynchronizationContext(windowContext);
         }
@@ -123,31 +123,31 @@ namespace LorleNo
             };
         }
 
-        /// <summary>Posts to the window's thread and runs each callback there with no synchronization context.</summary>
-        private sealed class ContextFreeWindowPost : SynchronizationContext
+        /// <summary>Posts through the window's context and runs each callback there with no synchronization context.</summary>
+        private sealed class ContextFreePost : SynchronizationContext
         {
-            private readonly Control window;
+            private readonly SynchronizationContext windowContext;
 
-            public ContextFreeWindowPost(Control window)
+            public ContextFreePost(SynchronizationContext windowContext)
             {
-                this.window = window;
+                this.windowContext = windowContext;
             }
 
             public override void Post(SendOrPostCallback callback, object state)
             {
-                window.BeginInvoke((Action)(() =>
+                windowContext.Post(posted =>
                 {
-                    SynchronizationContext windowContext = Current;
+                    SynchronizationContext current = Current;
                     SetSynchronizationContext(null);
                     try
                     {
-                        callback(state);
+                        callback(posted);
                     }
                     finally
                     {
-                        SetSynchronizationContext(windowContext);
+                        SetSynchronizationContext(current);
                     }
-                }));
+                }, state);
             }
         }
     }
