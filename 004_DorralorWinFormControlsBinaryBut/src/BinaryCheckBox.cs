@@ -44,6 +44,8 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         /// means none have been built yet.
         /// </summary>
         Color c1 = Color.Empty, c2 = Color.Empty;
+        /* Colour The Normal Bitmaps b1/b2 Currently Carry */
+        Color c0 = Color.Black;
         /* Control Background and Backcolor / Border Color */
 
         private Color PCustomBackColor = SystemColors.Window;
@@ -362,8 +364,9 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                     if (this.NormalControlColor != Color.Black)
                     {
                         /* Updating All Bitmap - Local/Global Memory */
-                        b1 = RecolorBitmap(this.b1, Color.Black, this.NormalControlColor, dw);
-                        b2 = RecolorBitmap(this.b2, Color.Black, this.NormalControlColor, dw);
+                        b1 = RecolorBitmap(this.b1, this.c0, this.NormalControlColor, dw);
+                        b2 = RecolorBitmap(this.b2, this.c0, this.NormalControlColor, dw);
+                        this.c0 = this.NormalControlColor;
                         if (base.Checked)
                         {
                             g.DrawImage(b1, CheckArea.Left, CheckArea.Top);
@@ -431,6 +434,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                     this.c2 = SystemColors.ControlDark;
                     this.b1 = RecolorBitmap(this.b1, Color.Black, this.NormalControlColor, dw);
                     this.b2 = RecolorBitmap(this.b2, Color.Black, this.NormalControlColor, dw);
+                    this.c0 = this.NormalControlColor;
                 }
             }
 
@@ -440,14 +444,14 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 && this.c1.G == this.NormalControlColor.G
                 && this.c1.B == this.NormalControlColor.B)
             {
-                this.b3 = RecolorBitmapFocus(this.b1, this.NormalControlColor, this.OnFocusControlColor, dw);
-                this.b4 = RecolorBitmapFocus(this.b2, this.NormalControlColor, this.OnFocusControlColor, dw);
+                this.b3 = RecolorBitmapFocus(this.b1, this.c0, this.OnFocusControlColor, dw);
+                this.b4 = RecolorBitmapFocus(this.b2, this.c0, this.OnFocusControlColor, dw);
             }
             else
             {
                 this.c1 = this.NormalControlColor;
-                this.b3 = RecolorBitmap(this.b1, Color.Black, this.NormalControlColor, dw);
-                this.b4 = RecolorBitmap(this.b2, Color.Black, this.NormalControlColor, dw);
+                this.b3 = RecolorBitmap(this.b1, this.c0, this.NormalControlColor, dw);
+                this.b4 = RecolorBitmap(this.b2, this.c0, this.NormalControlColor, dw);
             }
 
             /* Disabled Bitmaps */
@@ -456,14 +460,14 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 && this.c2.G == SystemColors.ControlDark.G
                 && this.c2.B == SystemColors.ControlDark.B)
             {
-                this.b5 = RecolorBitmapFocus(this.b1, this.NormalControlColor, SystemColors.ControlDark, dw);
-                this.b6 = RecolorBitmapFocus(this.b2, this.NormalControlColor, SystemColors.ControlDark, dw);
+                this.b5 = RecolorBitmapFocus(this.b1, this.c0, SystemColors.ControlDark, dw);
+                this.b6 = RecolorBitmapFocus(this.b2, this.c0, SystemColors.ControlDark, dw);
             }
             else
             {
                 this.c2 = SystemColors.ControlDark;
-                this.b5 = RecolorBitmap(this.b1, Color.Black, SystemColors.ControlDark, dw);
-                this.b6 = RecolorBitmap(this.b2, Color.Black, SystemColors.ControlDark, dw);
+                this.b5 = RecolorBitmap(this.b1, this.c0, SystemColors.ControlDark, dw);
+                this.b6 = RecolorBitmap(this.b2, this.c0, SystemColors.ControlDark, dw);
             }
         }
 
@@ -497,7 +501,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
             return bb;
         }
         /// <summary>
-        /// Same two passes as RecolorBitmap, but called with the current normal colour as the
+        /// Same two passes as RecolorBitmap, but called with the colour the normal bitmaps carry as the
         /// colour to replace, so it shifts an already recoloured bitmap to the focus or disabled
         /// colour.
         /// </summary>
