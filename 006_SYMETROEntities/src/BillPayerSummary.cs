@@ -113,9 +113,9 @@ namespace SYMETRO.Entities
 
 		public override bool Changed()
 		{
-			// The base result is overwritten, so only this entity's own attributes decide Changed.
+			// The base result is combined with this entity's own attributes to decide Changed.
 			bool changed = base.Changed();
-			changed = AbstractAttribute.Changed(this);
+			changed |= AbstractAttribute.Changed(this);
 			return changed;
 		}
 		#endregion
