@@ -921,7 +921,7 @@ namespace SYMETRO.Entities
 
 			changed = changed || communication.Emails.State == EMailState.Updated ||
 				communication.Phones.State == TelephoneState.Updated ||
-				AddressState.Updated != billPayerAddressCollection.State;
+				AddressState.Updated == billPayerAddressCollection.State;
 
 			// paymentType was cleared at the top of this method, so this check only adds to the
 			// result through its own Changed logic.
