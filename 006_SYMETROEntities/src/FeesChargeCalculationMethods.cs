@@ -46,7 +46,7 @@ namespace SYMETRO.Entities
 			{
 				while ( enumerator.MoveNext() ) 
 				{
-					FeesChargeCalculationMethods abstractEntity = (FeesChargeCalculationMethods)enumerator.Current;
+					FeesChargeCalculationMethod abstractEntity = (FeesChargeCalculationMethod)enumerator.Current;
 
 					changed = changed || abstractEntity.Changed();
 				}
@@ -73,7 +73,7 @@ namespace SYMETRO.Entities
 			{
 				while ( enumerator.MoveNext() ) 
 				{
-					FeesChargeCalculationMethods abstractEntity = (FeesChargeCalculationMethods)enumerator.Current;
+					FeesChargeCalculationMethod abstractEntity = (FeesChargeCalculationMethod)enumerator.Current;
 
 					valid = valid && abstractEntity.Valid();
 				}
@@ -93,7 +93,7 @@ namespace SYMETRO.Entities
 			{
 				while ( enumerator.MoveNext() ) 
 				{
-					FeesChargeCalculationMethods abstractEntity = (FeesChargeCalculationMethods)enumerator.Current;
+					FeesChargeCalculationMethod abstractEntity = (FeesChargeCalculationMethod)enumerator.Current;
 
 					abstractEntity.ClearChangeFlags();
 				}
@@ -112,7 +112,7 @@ namespace SYMETRO.Entities
 			{
 				while ( enumerator.MoveNext() ) 
 				{
-					FeesChargeCalculationMethods abstractEntity = (FeesChargeCalculationMethods)enumerator.Current;
+					FeesChargeCalculationMethod abstractEntity = (FeesChargeCalculationMethod)enumerator.Current;
 
 					abstractEntity.UndoChanges();
 				}
