@@ -258,7 +258,7 @@ namespace SYMETRO.Entities
 			initialiseAttributes();
 		}
 
-		public FeesDirectDebitBACSSummary(DataRow dataRow, DataTable tablePayerLink)
+		public FeesDirectDebitBACSSummary(DataRow dataRow, DataTable tablePayerLink) : this()
 		{
 			Populate(dataRow, tablePayerLink);
 		}
