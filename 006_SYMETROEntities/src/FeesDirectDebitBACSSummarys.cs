@@ -57,8 +57,8 @@ namespace SYMETRO.Entities
 				// Each array becomes one row, and its positions are paired with the names from
 				// GetXmlColumnName.
 				object[] values = new object[]
-				{entity.AuditFrequency, entity.CollectionDate, entity.BatchDescription, entity.Amount,
-					null, null, null, null, null, null};	
+				{null, null, entity.AuditFrequency, entity.CollectionDate, entity.BatchDescription,
+					null, null, null, null, entity.Amount};	
 											
 				
 				xmlParam.AppendData(values);
