@@ -1553,6 +1553,7 @@ namespace SYMETRO.Entities
 			double processedValue = 0;
 			double diffValue = 0;
 			int unprocessed = 0;
+			int originalCount = Instalments.Value.Count;
 
 			//update the number of installemnts first
 			if(Instalments.InstalmentCount() != scheduleDates.CollectionCount())
@@ -1607,10 +1608,11 @@ namespace SYMETRO.Entities
 					unprocessed ++;
 				}
 			}
-			// Amount of the first non-deleted instalment, used as the base share when measuring
-			// the first instalment's extra.
+			// Amount of the first non-deleted instalment after the first, among those there before
+			// the ones added above, used as the base share
+			// when measuring the first instalment's extra.
 			double existingValue = 0;
-			for(int i=0; i < Instalments.Value.Count; i++)
+			for(int i=1; i < originalCount; i++)
 			{
 				if((((FeesInstalment)Instalments.Value[i]).Status != FeesEntityStatusEnum.Deleted))
 				{
