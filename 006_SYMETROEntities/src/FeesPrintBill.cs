@@ -335,7 +335,7 @@ namespace SYMETRO.Entities
 
             if (dueDate.Value <= System.DateTime.Today)
             {
-                dueDate = new DateAttribute(InformationDomainEnum.COMMON);
+                dueDate.Required = true;
                 dueDate.IsNull = true;
                 term.Value = "";
                 term.IsNull = true;
@@ -377,6 +377,7 @@ namespace SYMETRO.Entities
                     {
                         string errorMessage = "Next Giro Number cannot be less than the system's Next Giro Number";
                         Errors.Add(new ValidationError(errorMessage, "", null));
+                        valid = false;
                     }
                 }
             }
@@ -392,19 +393,21 @@ namespace SYMETRO.Entities
 		{
 			get
 			{
-			return Description;
+			return string.Empty;
 			}
 		}
+
+		private int id;
 
 		public int ID
 		{
 			get
 			{
-			return ID;
+			return id;
 			}
 			set
 			{
-				ID = value;
+				id = value;
 			}
 		}
 
