@@ -744,7 +744,7 @@ namespace SYMETRO.Entities
 			XmlElement root = document.CreateElement("DataElemets");
 			document.AppendChild(root);
 			// The loop adds nothing, so the returned document holds only the empty root element.
-			foreach(FeesBill bill in this)
+			foreach(FeesReceipt receipt in this)
 			{
 			}
 			return document;
