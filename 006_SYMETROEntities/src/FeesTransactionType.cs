@@ -226,7 +226,7 @@ namespace SYMETRO.Entities
 			{
 				valid = false;
 			}
-			valid = base.Valid();
+			valid = base.Valid() && valid;
 			return valid;
 		}
 		/// <summary>
