@@ -47,7 +47,7 @@ namespace SYMETRO.Entities
 			// Every entry is visited without stopping early; the result is true if any entry
 			// reports a change.
 			bool changed = false;
-			foreach( FeesTransactionTypeNormallys entity in this)
+			foreach( FeesTransactionTypeNormally entity in this)
 			{
 				changed = changed || entity.Changed();
 			}
@@ -64,7 +64,7 @@ namespace SYMETRO.Entities
 			// Once one entry fails, the && skips Valid on the rest, so their errors are not
 			// collected.
 			bool valid = true;
-			foreach( FeesTransactionTypeNormallys entity in this)
+			foreach( FeesTransactionTypeNormally entity in this)
 			{
 				valid = valid && entity.Valid();
 			}
@@ -77,7 +77,7 @@ namespace SYMETRO.Entities
 		public void ClearChangeFlags()
 		{
 			// Flags are cleared on every entry, so Changed() then returns false.
-			foreach( FeesTransactionTypeNormallys entity in this)
+			foreach( FeesTransactionTypeNormally entity in this)
 			{
 				entity.ClearChangeFlags();
 			}
@@ -88,7 +88,7 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public void UndoChanges()
 		{
-			foreach( FeesTransactionTypeNormallys entity in this)
+			foreach( FeesTransactionTypeNormally entity in this)
 			{
 				entity.UndoChanges();
 			}
