@@ -34,7 +34,7 @@ namespace SYMETRO.Entities
 		{
 			// Every entry is visited; the result is true if any entry reports a change.
 			bool changed = false;
-			foreach( FeesTransactionTypeReferences entity in this)
+			foreach( FeesTransactionTypeReference entity in this)
 			{
 				changed = changed || entity.Changed();
 			}
@@ -50,7 +50,7 @@ namespace SYMETRO.Entities
 		{
 			// Once one entry fails, the && skips Valid on the rest.
 			bool valid = true;
-			foreach( FeesTransactionTypeReferences entity in this)
+			foreach( FeesTransactionTypeReference entity in this)
 			{
 				valid = valid && entity.Valid();
 			}
@@ -64,7 +64,7 @@ namespace SYMETRO.Entities
 		public void ClearChangeFlags()
 		{
 			// Flags are cleared on every entry, so Changed() then returns false.
-			foreach( FeesTransactionTypeReferences entity in this)
+			foreach( FeesTransactionTypeReference entity in this)
 			{
 				entity.ClearChangeFlags();
 			}
@@ -75,7 +75,7 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public void UndoChanges()
 		{
-			foreach( FeesTransactionTypeReferences entity in this)
+			foreach( FeesTransactionTypeReference entity in this)
 			{
 				entity.UndoChanges();
 			}
