@@ -223,8 +223,8 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public FeesTransactionTypeSummary()
 		{
-			// The constructor taking a DataRow does not run this one, so objects built straight
-			// from a row get neither these leading-space checks nor the Required and ReadOnly
+			// The constructor taking a DataRow runs this one first, so objects built straight
+			// from a row also get these leading-space checks and the Required and ReadOnly
 			// settings below.
 			this.code.ValidationDelegate += new Valid(this.checkCodeWithSpaces);
 			this.description.ValidationDelegate += new Valid(this.checkDescWithSpaces);
@@ -245,7 +245,7 @@ namespace SYMETRO.Entities
 		/// Construct a FeesTransactionTypeSummary from a datarow
 		/// </summary>
 		/// <param name="dataRow">DataRow holding the data</param>
-		public FeesTransactionTypeSummary(DataRow dataRow)
+		public FeesTransactionTypeSummary(DataRow dataRow) : this()
 		{
 			Populate(dataRow);
 		}
