@@ -38,9 +38,9 @@ namespace Talvenia
 
             foreach (var prop in props)
             {
-                // Nullable property types would make Columns.Add throw, since DataColumn does not
+                // Nullable property types are mapped to their underlying type, since DataColumn does not
                 // accept Nullable<T>.
-                tb.Columns.Add(prop.Name, prop.PropertyType);
+                tb.Columns.Add(prop.Name, System.Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
             }
 
             foreach (var item in items)
