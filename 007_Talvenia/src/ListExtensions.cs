@@ -20,12 +20,13 @@ namespace Talvenia
             }
 
             List<List<T>> retVal = new List<List<T>>();
-            while (list.Count > 0)
+            int index = 0;
+            while (index < list.Count)
             {
                 // The last chunk takes whatever remains when fewer than chunkSize items are left.
-                int count = list.Count > chunkSize ? chunkSize : list.Count;
-                retVal.Add(list.GetRange(0, count));
-                list.RemoveRange(0, count);
+                int count = list.Count - index > chunkSize ? chunkSize : list.Count - index;
+                retVal.Add(list.GetRange(index, count));
+                index += count;
             }
             return retVal;
         }
