@@ -59,6 +59,8 @@ namespace CalvoTia.PD
 		private IntPtr hRefDC;
 		private Graphics MetaGr;
 		private Metafile metafile;
+		[DllImport("gdi32.dll", EntryPoint = "DeleteDC")]
+		private static extern bool GdiDeleteDC(IntPtr hdc);
 
 		internal int PageWidth; 
 		internal int PageHeight; 
@@ -223,6 +225,7 @@ namespace CalvoTia.PD
 			}
 
 			OutFile = OutputFile; 
+			TotalFonts = TotalPicts = TotalFontFiles = TotalPdfBkms = TotalPdfLnks = PageFirstLnk = 0;
 			pPdf = this.pPdf = new pc.ClsPdfOut();
 			PermFlagsOrg = (uint) (PropPermFlags & 60); 
 			enc.SetFileId(); 
@@ -662,7 +665,7 @@ namespace CalvoTia.PD
 
 			Win32.SelectObject(hMetaDC, hOldBmp);
 			Win32.DeleteObject(hbm);
-			Win32.DeleteObject(hMetaDC);
+			GdiDeleteDC(hMetaDC);
 
  			if(pPdf.StateCount>0) 
 			{
@@ -1060,7 +1063,7 @@ namespace CalvoTia.PD
 
 			s = string.Format("{0} w 1 J ",pen.lopnWidthX);
 			WritePdfText(pPdf, s,  false);
-			WritePdfText(pPdf, "S ",  false);
+			WritePdfText(pPdf, IsNullBrush != true ? (IsNullPen != true ? "B " : "f ") : "S ",  false);
 
 		DoEnd:
 			return true;
@@ -1246,7 +1249,7 @@ namespace CalvoTia.PD
 					else if(IsNullPen == false && IsNullBrush != false) 
 					{
 						if(type == EmfPlusRecordType.EmfPolyPolygon16) WritePdfText(pPdf, "h S ",  true);
-						else WritePdfText(pPdf, "h S ",  true); 
+						else WritePdfText(pPdf, "S ",  true); 
 					}
 					else WritePdfText(pPdf, "B ",  true);
 				}
@@ -3511,7 +3514,7 @@ namespace CalvoTia.PD
 				}
 				else
 				{
-					s = "/A <</S /URI /URI("+ PdfLnk[i].url + ") >> "; 
+					s = "/A <</S /URI /URI("+ PdfLnk[i].url.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") >> "; 
 					WritePdfText(pPdf, s, true);
 				}
 				pPdf.indents -= 2;
