@@ -502,7 +502,7 @@ namespace CalvoTia.PD
 				else
 				{
 					WritePdfText(pdf, "(", false);
-					WritePdfText(pdf, pVal, false);
+					WritePdfText(pdf, pVal.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)"), false);
 					WritePdfText(pdf, ")", false);
 				}
 			}
