@@ -230,6 +230,7 @@ namespace Talvenia.Messages
                     _bodyHTML != value)
 				{
 					_bodyHTML = value;
+					_messageChanged = true;
 				}	
 			}
 		}
@@ -251,6 +252,7 @@ namespace Talvenia.Messages
 					_bodyText != value)
 				{
 					_bodyText = value;
+					_messageChanged = true;
 				}	
 			}
 		}
