@@ -104,7 +104,12 @@ namespace Talvenia.Security
                 {
                     throw ex;
                 }
-      }  
+      }
+      finally
+      {
+        SqlConn.Close();
+        SqlCommand.Dispose();
+      }
       // Positive procedure results pass through unchanged. -1, -2, -3 and -6 are kept, and any
       // other value, including 0, becomes -4.
       if((int)SqlParam1.Value>0)return (Int32)SqlParam1.Value;
@@ -134,7 +139,7 @@ namespace Talvenia.Security
       Int32 intTotalLength = 0;
       intTotalLength -= CheckLengthBounds(p1strUserName,8,15);
       intTotalLength -= CheckLengthBounds(p4strMemorableData,40,40);
-      if(p3intFormID <= 0) intTotalLength-=1;
+      if(p3intFormID <= 0) intTotalLength+=1;
       if(intTotalLength>0) throw new Security.WebSvcException(); 
           SqlConnection SqlConn = new SqlConnection(connectionString.ActiveConnection);
       SqlCommand SqlCommand = new SqlCommand("SCSP0005_CheckValidSessionandForm",SqlConn);
@@ -174,7 +179,12 @@ namespace Talvenia.Security
                 {
                     throw ex;
                 }
-      }  
+      }
+      finally
+      {
+        SqlConn.Close();
+        SqlCommand.Dispose();
+      }
       // -1 means insufficient permissions, -2 invalid credentials and -6 an expired session; any
       // other code gives a generic error.
       switch((int)SqlParam1.Value)
