@@ -13,6 +13,9 @@ namespace Talvenia.Win32
 		[DllImport("Winmm.dll", EntryPoint="PlaySound")]
 		public static extern bool PlaySound(byte [] data,IntPtr hMod, uint dwFlags);
 
+		// Keeps the buffer of the sound now playing pinned until the next sound replaces it.
+		private static GCHandle soundHandle;
+
 		/// <summary>
 		/// Looks up an embedded resource named "&lt;assembly name&gt;.&lt;wav&gt;" and plays it
 		/// from memory; a missing resource is silently ignored and nothing plays.
@@ -27,7 +30,10 @@ namespace Talvenia.Win32
 			str.Read(Data,0,(int)str.Length);
 
 			// SND_ASYNC returns at once while the sound plays from the buffer passed here.
+			GCHandle previous=soundHandle;
+			soundHandle=GCHandle.Alloc(Data,GCHandleType.Pinned);
 			PlaySound(Data,IntPtr.Zero,SND_ASYNC|SND_MEMORY);
+			if (previous.IsAllocated) previous.Free();
 		}
 	}
 }
