@@ -117,8 +117,8 @@ namespace SYMETRO.Processes
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             using (HttpClient client = new HttpClient())
             {
-                // When the header cannot be created nothing is sent and no exception is raised, so
-                // the caller treats it as a successful post and the records are deleted unsent.
+                // When the header cannot be created nothing is sent and an exception is raised, so
+                // the caller keeps the local records for the next run.
                 if (HeaderHash.CreateHeader(client.DefaultRequestHeaders, usageLogList.DfENumber, ""))
                 {
                     JsonContent content = JsonContent.Create(new { DfENumber = usageLogList.DfENumber, PostCode = usageLogList.PostCode, UsageData = usageLogList.UsageData});
@@ -130,6 +130,8 @@ namespace SYMETRO.Processes
                     if ((int)s < 200 || (int)s > 299)
                         throw new HttpRequestException("Usage data upload failed with status " + s);
                 }
+                else
+                    throw new HttpRequestException("Usage data upload request header could not be created");
             }
         }
 
