@@ -30,7 +30,7 @@ namespace LorleNo
 
             // When disabled, the greyed image is drawn over the normally painted image and border,
             // anchored at the client origin.
-            if (!base.Enabled)
+            if (!base.Enabled && Image != null)
             {
                 ControlPaint.DrawImageDisabled(e.Graphics, Image, rectBoundry.X, rectBoundry.Y, SystemColors.ControlLight);
             }
