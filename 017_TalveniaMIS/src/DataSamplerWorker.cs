@@ -225,7 +225,18 @@ namespace Talvenia.MIS
             base.OnRunWorkerCompleted(e);
             // The base handler runs first, so completion subscribers are notified before the
             // channel is closed.
-            this.DataSamplerGateway.Close();
+            try
+            {
+                this.DataSamplerGateway.Close();
+            }
+            catch (CommunicationException)
+            {
+                this.DataSamplerGateway.Abort();
+            }
+            catch (TimeoutException)
+            {
+                this.DataSamplerGateway.Abort();
+            }
         }
 
         /// <summary>
