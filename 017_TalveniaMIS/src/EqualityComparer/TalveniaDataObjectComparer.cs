@@ -8,7 +8,7 @@ namespace Talvenia.MIS.EqualityComparer
     {
         /// <summary>
         /// Unequal hashes short-circuit the check; otherwise every public property except
-        /// ExtensionData is compared by its hash code, with null treated as 0.
+        /// ExtensionData is compared by value.
         /// </summary>
         public bool Equals(TalveniaDataObject x, TalveniaDataObject y)
         {
@@ -17,7 +17,7 @@ namespace Talvenia.MIS.EqualityComparer
                 return false;
             }
 
-            return x.GetType().GetProperties().Where(q => q.Name != "ExtensionData").All(item => (item.GetValue(x, null) ?? 0).GetHashCode() == (item.GetValue(y, null) ?? 0).GetHashCode());
+            return x.GetType().GetProperties().Where(q => q.Name != "ExtensionData").All(item => object.Equals(item.GetValue(x, null), item.GetValue(y, null)));
         }
 
         public int GetHashCode(TalveniaDataObject dataObject)
