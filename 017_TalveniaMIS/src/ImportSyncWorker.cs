@@ -32,6 +32,8 @@ namespace Talvenia.MIS
 
         private string status = "Idle";
 
+        private volatile Exception runImportException;
+
         [SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "weird to see this before line has been used")]
         public ImportSyncWorker(
             string syncGatewayAddress, 
@@ -105,7 +107,8 @@ namespace Talvenia.MIS
 
             // The import runs on a separate thread so that cancellation can abort it, since the
             // import itself does not check CancellationPending.
-            Thread thread = new Thread(this.RunImport);
+            this.runImportException = null;
+            Thread thread = new Thread(() => { try { this.RunImport(); } catch (Exception ex) { this.runImportException = ex; } });
             thread.Start();
 
             // The thread is polled every 100 ms, so a cancel takes effect within roughly that
@@ -126,6 +129,11 @@ namespace Talvenia.MIS
             {
                 // If we try and return an exception here we have problems serialising it. So throw it.
                 throw this.importData.ImportResultException;
+            }
+
+            if (this.runImportException != null)
+            {
+                throw this.runImportException;
             }
         }
 
@@ -245,8 +253,8 @@ namespace Talvenia.MIS
                 this.ResultMessage = message;
 
                 // When unlocking fails, its exception replaces the completed error and the result
-                // is kept. Otherwise the error and the result are both cleared.
-                e = new RunWorkerCompletedEventArgs(unlockException != null ? e.Result : null, unlockException, e.Cancelled);
+                // is kept when there is one. Otherwise the error and the result are both cleared.
+                e = new RunWorkerCompletedEventArgs(unlockException != null && e.Error == null && !e.Cancelled ? e.Result : null, unlockException, e.Cancelled);
                 this.stopwatch.Stop();
             }
 

@@ -156,6 +156,29 @@ namespace Talvenia.Tests
         }
 
         [Fact]
+        public void ASessionTheServerRefusesEndsTheImportWithoutLocking()
+        {
+            // The refusal comes from the lock call on the import's own thread, which would end the program
+            // if it escaped there (the test host only reports it).
+            var escaped = new System.Collections.Generic.List<object>();
+            UnhandledExceptionEventHandler handler = (s, e) => escaped.Add(e.ExceptionObject);
+            AppDomain.CurrentDomain.UnhandledException += handler;
+            ImportSyncWorker worker;
+            try
+            {
+                worker = Import(new Credentials { Username = "schooladmin", MemorableData = "Memorable1", SessionID = -5 }, SymetroDataInterfaceTests.SymetroFolder);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= handler;
+            }
+
+            Assert.Empty(escaped);
+            Assert.False(worker.Succeeded);
+            Assert.Equal(0, School.LockedBySession);
+        }
+
+        [Fact]
         public void ASecondLockIsRefusedAndTheFirstIsLeftInPlace()
         {
             var first = SignIn();
