@@ -134,6 +134,8 @@ namespace Talvenia.MIS.Importer.Areas
                                     importData.EmailAddresses,
                                     importData.TelephoneNumbers);
 
+                                completeListOfMisPersonIDsWeAreInterestedIn.AddRange(listOfNewMisPersonIDsWeAreInterestedIn);
+
                                 // Purge the postal address details for the people who are chucking us a random postal address:
                                 // only people at either end of a link, held or made now, keep theirs, with the addresses they point at.
                                 completeListOfMisPersonIDsWeAreInterestedIn.AddRange(result.OfType<MemberContactDetail>().SelectMany(x => new[] { x.MemberMisID, x.ContactDetailMisID }));
@@ -255,7 +257,7 @@ namespace Talvenia.MIS.Importer.Areas
                         ParentSalutation = parentMember.Salutation,
                         ParentAddressee = parentMember.Addressee,
                         Priority = symetroStudentContactDetail.Priority.ToString(),
-                        ParentalResponsibility = symetroStudentContactDetail.HasParentalResponsability.ToString(),
+                        ParentalResponsibility = (symetroStudentContactDetail.HasParentalResponsability ?? false).ToString(),
                         TelephoneNumbers = symetroPhoneNumbers.Where(x => x.MemberId == symetroStudentContactDetail.ContactDetailMisID).ToList(),
                         EmailAddresses = symetroEmailAddresses.Where(x => x.MemberId == symetroStudentContactDetail.ContactDetailMisID).ToList()
                     };
@@ -290,7 +292,7 @@ namespace Talvenia.MIS.Importer.Areas
                 listOfParents.Add(new ContactDetail
                 {
                     MisID = memberLink.ParentID,
-                    Forename = string.IsNullOrEmpty(memberLink.ParentForename.Trim()) ? memberLink.ParentTitle : memberLink.ParentForename,
+                    Forename = string.IsNullOrWhiteSpace(memberLink.ParentForename) ? memberLink.ParentTitle : memberLink.ParentForename,
                     Surname = memberLink.ParentSurname,
                     EMailAddress = emailAddress,
                     MobileNumber = mobilePhoneNumber
