@@ -102,7 +102,7 @@ namespace Talvenia.MIS.Importer.Areas
             compareResults.AddRange(
                 timetableClassHandler.Compare(TalveniaData.Where(x => x is TimetableClassSupervisor).ToList(),
                                                 SymetroData.Where(x => x is TimetableClassSupervisor).ToList(),
-                                                typeof(TimetableClassStudent)));
+                                                typeof(TimetableClassSupervisor)));
 
             // Checked after all compares, so a cancel during comparison drops every action built
             // so far.
