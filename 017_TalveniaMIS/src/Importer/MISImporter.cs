@@ -22,11 +22,12 @@ namespace Talvenia.MIS.Importer
         }
 
         /// <summary>
-        /// Any exception is logged and rethrown; the import lock is released only on the success
-        /// path.
+        /// Any exception is logged and rethrown; an import lock held by this call is released
+        /// before rethrowing.
         /// </summary>
         public void Import(string userName)
         {
+            bool isLocked = false;
             try
             {
                 logger.ScLogInfo($"Starting Import for {userName}");
@@ -47,12 +48,15 @@ namespace Talvenia.MIS.Importer
                     logger.ScLogInfo("Could not lock. Someone else is running the synchronisation.");
                     return;
                 }
+                isLocked = true;
 
                 var datasetToSync = talveniaDataAccess.GetDatasetToSync();
                 if (datasetToSync == null)
                 {
                     importData.ImportResult = "No datasets with ID 1 to sync!";
                     logger.ScLogInfo("No datasets with ID 1 to sync!");
+                    isLocked = false;
+                    importerDataAccess.UnlockForImport(credentials, 0, importData.ImportResult, false);
                     return;
                 }
 
@@ -73,6 +77,17 @@ namespace Talvenia.MIS.Importer
             catch (System.Exception ex)
             {
                 logger.ScLogError(ex.Message);
+                if (isLocked)
+                {
+                    try
+                    {
+                        importerDataAccess.UnlockForImport(credentials, 0, ex.Message, false);
+                    }
+                    catch (System.Exception unlockEx)
+                    {
+                        logger.ScLogError(unlockEx.Message);
+                    }
+                }
                 throw;
             }
         }
