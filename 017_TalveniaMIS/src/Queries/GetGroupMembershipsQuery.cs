@@ -10,6 +10,9 @@ namespace Talvenia.MIS.Queries
     {
         private readonly GroupTypes groupsToGet;
 
+        // The memberships document last fetched here and whether it holds active groups only.
+        private static Tuple<object, bool> membershipsCacheKey;
+
         public GetGroupMembershipsQuery(GroupTypes groupsToGet)
         {
             this.groupsToGet = groupsToGet;            
@@ -25,13 +28,17 @@ namespace Talvenia.MIS.Queries
                 SymetroDataCache.Current.XGroups = SymetroDataCache.Current.XmlGroups.ToXDocument();                
             }
 
-            // The memberships are cached apart from the groups, so a membership cache built for
-            // one GroupTypes value is reused for another unless the policy forces a refresh.
+            // The memberships are cached apart from the groups, and are fetched again when the
+            // cached ones were built for another GroupTypes value or the policy forces a refresh.
+            bool activeOnly = groupsToGet == GroupTypes.Active;
+            var cacheKey = membershipsCacheKey;
             if (SymetroDataCache.Current.CachePolicyPolicy == SymetroDataCachePolicy.RefreshCache ||
-                SymetroDataCache.Current.XGroupMemberships == null)
+                SymetroDataCache.Current.XGroupMemberships == null ||
+                cacheKey == null || !ReferenceEquals(cacheKey.Item1, SymetroDataCache.Current.XGroupMemberships) || cacheKey.Item2 != activeOnly)
             { 
                 SymetroDataCache.Current.XGroupMemberships = SymetroGateway.DataInterface.GetGroupMemberships(
-                        SymetroDataCache.Current.XmlGroups, groupsToGet == GroupTypes.Active);                                
+                        SymetroDataCache.Current.XmlGroups, activeOnly);                                
+                membershipsCacheKey = Tuple.Create<object, bool>(SymetroDataCache.Current.XGroupMemberships, activeOnly);
             }
 
             // A membership is kept only while it is current: StartDate is on or before now, and
