@@ -66,7 +66,7 @@ namespace LorleNo
 
         /// <summary>
         /// Talvenia.exe /scheduler &lt;user&gt; &lt;password&gt; &lt;memorable&gt; &lt;symetroUser&gt; &lt;symetroPassword&gt;: signs in as the
-        /// sign-in screen does, runs the MIS import (017 ImportSyncWorker) to completion with no window and logs the result.
+        /// sign-in screen does, runs the MIS import (Talvenia.MIS ImportSyncWorker) to completion with no window and logs the result.
         /// Returns 0 when the import succeeded, 1 when it failed, 2 when the sign-in was refused.
         /// </summary>
         public static int RunScheduledImport(string[] args, UserVariables userVariables)

@@ -12,7 +12,7 @@ using Talvenia.SYMETROLinking;
 namespace LorleNo
 {
     /// <summary>
-    /// Manage imports: "Import now" runs the MIS import (017 ImportSyncWorker) for the signed-in session with the SYMETRO
+    /// Manage imports: "Import now" runs the MIS import (Talvenia.MIS ImportSyncWorker) for the signed-in session with the SYMETRO
     /// credentials the SYMETRO link gives (stored, or asked for) and shows its progress and result; "Validate data" runs
     /// the data sampler (Processes.DataSampler.Handler), whose samples go to the server.
     /// </summary>

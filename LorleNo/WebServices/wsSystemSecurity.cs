@@ -7,7 +7,7 @@ namespace LorleNo.WebServices
 {
     /// <summary>
     /// Client proxy for the Talvenia server's security web service: the accounts the sign-in screen checks through
-    /// 012's LoginService, sessions and integration tokens (document/literal SOAP; a server fault arrives as SoapException).
+    /// Talvenia.DesktopSecurity's LoginService, sessions and integration tokens (document/literal SOAP; a server fault arrives as SoapException).
     /// </summary>
     [WebServiceBinding(Name = "wsSystemSecuritySoap", Namespace = Ns)]
     public class wsSystemSecurity : SoapHttpClientProtocol

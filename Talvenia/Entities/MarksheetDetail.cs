@@ -3,7 +3,7 @@ using System;
 namespace Talvenia.Entities
 {
     /// <summary>
-    /// One result on a SYMETRO marksheet joined with its aspect (column), as 014 XmlToList reads it.
+    /// One result on a SYMETRO marksheet joined with its aspect (column), as Talvenia.MIS XmlToList reads it.
     /// </summary>
     public class MarksheetDetail
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 012: hash, password policy, sign-in and credential changes through an in-test data context.
+    // Talvenia.DesktopSecurity: hash, password policy, sign-in and credential changes through an in-test data context.
     public class DesktopSecurityTests
     {
         class Store : ILoginServiceDataContext, ICredentialsServiceDataContext

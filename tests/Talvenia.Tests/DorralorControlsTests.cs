@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 004 and 005: the Dorralor controls on a form under Xvfb.
+    // The Dorralor controls on a form under Xvfb.
     [Collection("Windows Forms")]
     public class DorralorControlsTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 002: annual entitlement request against the licence service stand-in, which always refuses.
+    // SYMETRO.Processes: annual entitlement request against the licence service stand-in, which always refuses.
     public class EntitlementTests
     {
         // The stand-in's address is a setting in this assembly's App.config, read from the file itself: under Mono,

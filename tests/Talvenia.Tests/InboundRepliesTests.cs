@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>J7: the replies screen and InboundMessageProcessor against the server stand-in's seeded replies.</summary>
+    /// <summary>The replies screen and InboundMessageProcessor against the server stand-in's seeded replies.</summary>
     [Collection("Server")]
     public class InboundRepliesTests
     {

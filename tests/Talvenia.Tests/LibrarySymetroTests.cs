@@ -8,7 +8,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     /// <summary>
-    /// J10: FileSharing on a temporary folder laid out like a SYMETRO install, found through %windir%\SYMETRO.ini.
+    /// FileSharing on a temporary folder laid out like a SYMETRO install, found through %windir%\SYMETRO.ini.
     /// FileSharing keeps the SYMETRO path for the process: the other test that reads it (SymetroLinkTests) clears it
     /// before and after, and shares this collection so they never run at once.
     /// </summary>

@@ -19,7 +19,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     /// <summary>
-    /// J10: the Talvenia library's public calls on sample input.
+    /// The Talvenia library's public calls on sample input.
     /// </summary>
     public class LibraryTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 001: SYMETRO licence key decode. The check stays in force: no key is made here, the test starts behind it.
+    // SYMETRO licence key decode. The check stays in force: no key is made here, the test starts behind it.
     public class LicenceKeyTests
     {
         [Theory]

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>J4: the Manage imports screen, from the main window's menu, against the server and SYMETRO stand-ins.</summary>
+    /// <summary>The Manage imports screen, from the main window's menu, against the server and SYMETRO stand-ins.</summary>
     [Collection("Server")]
     public class ManageImportsTests : IDisposable
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>J5: members and groups imported from a CSV file reach the server stand-in.</summary>
+    /// <summary>Members and groups imported from a CSV file reach the server stand-in.</summary>
     [Collection("Server")]
     public class MemberImportTests
     {

@@ -20,7 +20,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     /// <summary>
-    /// J9 message attachments: variable attachments uploaded to the server stand-in, exam timetables from the SYMETRO
+    /// Message attachments: variable attachments uploaded to the server stand-in, exam timetables from the SYMETRO
     /// stand-in's sample exams, students' reports from its document server, and the handler that deletes report previews.
     /// </summary>
     public class MessageAttachmentTests
@@ -60,7 +60,7 @@ namespace Talvenia.Tests
         }
     }
 
-    /// <summary>J9 uploads and recipients, against the server stand-in (sample message 5001, chunks of 3).</summary>
+    /// <summary>Uploads and recipients, against the server stand-in (sample message 5001, chunks of 3).</summary>
     [Collection("Server")]
     public class MessageAttachmentServerTests
     {
@@ -118,7 +118,7 @@ namespace Talvenia.Tests
         }
     }
 
-    /// <summary>J9 exam timetables and students' reports, from the SYMETRO stand-in's sample school.</summary>
+    /// <summary>Exam timetables and students' reports, from the SYMETRO stand-in's sample school.</summary>
     [Collection("SYMETRO")]
     public class MessageAttachmentSymetroTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>The import's diff rules (017 EqualityComparer/*) and the areas' ShouldExecute gates.</summary>
+    /// <summary>The import's diff rules (Talvenia.MIS.EqualityComparer) and the areas' ShouldExecute gates.</summary>
     public class MisImportRulesTests
     {
         private static List<TalveniaDataObject> L(params TalveniaDataObject[] items) => items.ToList();

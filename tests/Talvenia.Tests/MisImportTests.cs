@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>J3: 017 ImportSyncWorker reads the sample school from the SYMETRO stand-in into the SyncGateway stand-in.</summary>
+    /// <summary>Talvenia.MIS ImportSyncWorker reads the sample school from the SYMETRO stand-in into the SyncGateway stand-in.</summary>
     [Collection("Server")]
     public class MisImportTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 016: myPictureBox draws its border, and the greyed image when disabled.
+    // myPictureBox draws its border, and the greyed image when disabled.
     [Collection("Windows Forms")]
     public class PictureBoxTests
     {

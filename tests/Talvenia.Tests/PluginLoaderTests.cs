@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 003: plug-in enumeration and creation through a subclass of AbstractPluginManager.
+    // SYMETRO.Plugins: plug-in enumeration and creation through a subclass of AbstractPluginManager.
     public class PluginLoaderTests
     {
         class PluginManager : AbstractPluginManager

@@ -16,7 +16,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     /// <summary>
-    /// J6: the online reporting settings screen, opened from the main window's menu, against the server stand-in
+    /// The online reporting settings screen, opened from the main window's menu, against the server stand-in
     /// (seed: online reporting on for the sample school) and the SYMETRO stand-in's sample school.
     /// </summary>
     [Collection("Server")]

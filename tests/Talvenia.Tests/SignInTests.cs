@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    /// <summary>J1 sign-in and J2 launch with a session, against the server stand-in.</summary>
+    /// <summary>Sign-in, and launch with a session, against the server stand-in.</summary>
     [Collection("Server")]
     public class SignInTests
     {

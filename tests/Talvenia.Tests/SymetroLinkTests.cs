@@ -16,7 +16,7 @@ using Xunit;
 namespace Talvenia.Tests
 {
     /// <summary>
-    /// J8: the SYMETRO link (ImportData) with the program's UserVariables, against the SYMETRO stand-in found as on a
+    /// The SYMETRO link (ImportData) with the program's UserVariables, against the SYMETRO stand-in found as on a
     /// school's machine (SYMETRO.ini in the Windows folder names the SYMETRO folder). Login prompts are answered
     /// and alerts closed as they open.
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Talvenia.Tests
 {
-    // 007: ToCsv, ToXDocument and SplitIntoChunks.
+    // Talvenia's extensions: ToCsv, ToXDocument and SplitIntoChunks.
     public class TalveniaExtensionsTests
     {
         public class Member

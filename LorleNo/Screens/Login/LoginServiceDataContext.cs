@@ -7,7 +7,7 @@ using Talvenia.Security;
 namespace LorleNo.Screens.Login
 {
     /// <summary>
-    /// 012's LoginService data over the Talvenia server's accounts (wsSystemSecurity). A successful sign-in opens a
+    /// Talvenia.DesktopSecurity's LoginService data over the Talvenia server's accounts (wsSystemSecurity). A successful sign-in opens a
     /// session on the server for the claim being checked; its id is then in SessionID.
     /// </summary>
     public class LoginServiceDataContext : ILoginServiceDataContext
@@ -24,7 +24,7 @@ namespace LorleNo.Screens.Login
         public int SessionID { get; private set; }
 
         /// <summary>
-        /// Checks the claim through 012's LoginService over the server's accounts; on success the session it opened
+        /// Checks the claim through Talvenia.DesktopSecurity's LoginService over the server's accounts; on success the session it opened
         /// becomes the program's (UserVariables.StartSession).
         /// </summary>
         public static LoginResult SignIn(UserVariables userVariables, TalveniaIdentityClaim claim)

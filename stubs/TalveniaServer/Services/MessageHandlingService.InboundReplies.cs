@@ -7,7 +7,7 @@ namespace TalveniaServer
 {
     /// <summary>
     /// Part of the stand-in for the Talvenia server's wsMessageHandling web service: the school's inbound replies
-    /// (011 InboundMessageProcessor): list, body, read flag, delete, reply type.
+    /// (LorleNo InboundMessageProcessor): list, body, read flag, delete, reply type.
     /// </summary>
     public partial class MessageHandlingService
     {

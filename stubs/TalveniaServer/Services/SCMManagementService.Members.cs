@@ -8,7 +8,7 @@ namespace TalveniaServer
 {
     /// <summary>
     /// Part of the stand-in for the Talvenia server's wsSCMManagement web service: member and group uploads
-    /// (011 ImportMembersAndGroupsWorker), kept in the store as the school's members and groups.
+    /// (LorleNo ImportMembersAndGroupsWorker), kept in the store as the school's members and groups.
     /// </summary>
     public partial class SCMManagementService
     {

@@ -9,7 +9,7 @@ using Talvenia.MIS.SyncGateway;
 namespace TalveniaServer
 {
     /// <summary>
-    /// Stands in for the Talvenia server's SymetroControl web service, which the BravoNix plug-in (013) calls from
+    /// Stands in for the Talvenia server's SymetroControl web service, which the BravoNix plug-in calls from
     /// SYMETRO: sign-in with a session, session check, the targets a message can have, and inserting a standard or
     /// HTML message. The credential is the plug-in's LoginCredential.ToObjectArray(): user name, password, memorable
     /// data, session id, version, host, IP; each operation checks it itself ([NoSession]).

@@ -13,7 +13,7 @@ using Talvenia.MIS.SyncGateway;
 namespace TalveniaServer.Services
 {
     /// <summary>
-    /// Stands in for the Talvenia server's SyncGateway WCF service (ISyncGateway, 017 SyncGateway/*): a ServiceHost on
+    /// Stands in for the Talvenia server's SyncGateway WCF service (ISyncGateway, Talvenia.MIS.SyncGateway): a ServiceHost on
     /// http://127.0.0.1:SyncGatewayPort/SyncGateway.svc, WSHttpBinding with security None. Each call's Credentials must
     /// name an open session; the school is the session user's. It keeps each school's synced records per entity type and
     /// applies Process inserts, updates and deletes to them; one session at a time holds a school's import lock. The
