@@ -32,9 +32,9 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         /* Makling Click Border Fuzzy
         *  So that the Check Border is not connected to the Indicator
         */
-        private const int fuzzy = 11;
+        private const int CheckBoxSize = 11;
         /* Control Status */
-        private DrawStatus dw_str = DrawStatus.Nnn;
+        private DrawStatus drawStatus = DrawStatus.Nnn;
 
         /* Statically Created Bitmap */
         Bitmap b1 = null, b2 = null, b3 = null, b4 = null, b5 = null, b6 = null;
@@ -65,8 +65,8 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
 
 
             /* Manipulate Bitmap Resource Below */
-            Assembly ass = Assembly.GetExecutingAssembly();
-            String[] AssemblyResourceNames = ass.GetManifestResourceNames();
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            String[] AssemblyResourceNames = assembly.GetManifestResourceNames();
 
             Stream s = null;
             // Resources are matched by file name suffix only; if several names match, the last one
@@ -75,7 +75,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
             {
                 if (ResourceName.EndsWith("_Checked.bmp"))
                 {
-                    s = ass.GetManifestResourceStream(ResourceName);
+                    s = assembly.GetManifestResourceStream(ResourceName);
                     if (s != null)
                     {
                         this.b1 = Image.FromStream(s) as Bitmap;
@@ -85,7 +85,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 }
                 else if (ResourceName.EndsWith("_Unchecked.bmp"))
                 {
-                    s = ass.GetManifestResourceStream(ResourceName);
+                    s = assembly.GetManifestResourceStream(ResourceName);
                     if (s != null)
                     {
                         this.b2 = Image.FromStream(s) as Bitmap;
@@ -111,7 +111,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         protected override void OnMouseEnter(EventArgs e)
         {
             /* Highlight When Mouse Enter */
-            this.dw_str = DrawStatus.Hnew;
+            this.drawStatus = DrawStatus.Hnew;
 
 
             // Invalidate followed by Update repaints at once, so the highlight appears without
@@ -125,7 +125,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         protected override void OnMouseLeave(EventArgs e)
         {
             /* Stop Highlight When Mouse Leave */
-            this.dw_str = DrawStatus.Nnn;
+            this.drawStatus = DrawStatus.Nnn;
 
             base.OnMouseLeave(e);
             base.Invalidate();
@@ -134,7 +134,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         protected override void OnGotFocus(EventArgs e)
         {
             /* Highlight When Focus */
-            this.dw_str = DrawStatus.Hnew;
+            this.drawStatus = DrawStatus.Hnew;
 
             base.OnGotFocus(e);
 
@@ -145,7 +145,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         protected override void OnLostFocus(EventArgs e)
         {
             /* Stop Highlight When Lose Focus */
-            this.dw_str = DrawStatus.Nnn;
+            this.drawStatus = DrawStatus.Nnn;
 
             base.OnLostFocus(e);
 
@@ -173,8 +173,8 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                     }
 
                     // Disabled takes precedence over hover and focus, so a disabled control never
-                    // shows the highlighted bitmaps even while dw_str is Hnew.
-                    DrawCheckBox(Enabled ? this.dw_str : DrawStatus.Dsd);
+                    // shows the highlighted bitmaps even while drawStatus is Hnew.
+                    DrawCheckBox(Enabled ? this.drawStatus : DrawStatus.Dsd);
                     break;
                 default:
 
@@ -249,18 +249,18 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         {
 
             Rectangle rect1;
-            IntPtr ptsc;
+            IntPtr hdc;
             this.UpdateBitmaps(dw);
 
             rect1 = base.ClientRectangle;
             // A fresh DC is taken for each paint and released at the end. The Graphics made from
             // it is disposed first, while the DC is still valid.
-            ptsc = GetDC(base.Handle);
+            hdc = GetDC(base.Handle);
 
             Graphics g;
             // Default position is vertically centred on the left. Example: client height 23 gives
             // a top of (23 - 11) / 2 = 6.
-            Rectangle CheckArea = new Rectangle(rect1.Left, rect1.Top + (rect1.Height - fuzzy) / 2, fuzzy, fuzzy);
+            Rectangle CheckArea = new Rectangle(rect1.Left, rect1.Top + (rect1.Height - CheckBoxSize) / 2, CheckBoxSize, CheckBoxSize);
             // Any value other than No counts as right to left, unless it is Inherit and the parent
             // is left to right.
             bool rightToLeft = base.RightToLeft != RightToLeft.No;
@@ -273,55 +273,55 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 case ContentAlignment.TopLeft:
                     if (!rightToLeft)
                     {
-                        CheckArea = new Rectangle(rect1.Left, rect1.Top + 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Left, rect1.Top + 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                     else
                     {
                         // In right-to-left layout the left and right alignments are mirrored, so
                         // the box sits flush against the right edge.
-                        CheckArea = new Rectangle(rect1.Width - fuzzy, rect1.Top + 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Width - CheckBoxSize, rect1.Top + 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                 case ContentAlignment.TopCenter:
                     // Centred columns start at half the width minus 6, which is close to half of
                     // the 11 pixel box. Example: width 100 gives x = 44.
-                    CheckArea = new Rectangle(rect1.Width / 2 - 6, rect1.Top + 2, fuzzy, fuzzy);
+                    CheckArea = new Rectangle(rect1.Width / 2 - 6, rect1.Top + 2, CheckBoxSize, CheckBoxSize);
                     break;
                 case ContentAlignment.TopRight:
                     if (!rightToLeft)
                     {
-                        CheckArea = new Rectangle(rect1.Width - fuzzy, rect1.Top + 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Width - CheckBoxSize, rect1.Top + 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                     else
                     {
-                        CheckArea = new Rectangle(rect1.Left, rect1.Top + 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Left, rect1.Top + 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                 case ContentAlignment.MiddleLeft:
                     if (!rightToLeft)
                     {
-                        CheckArea = new Rectangle(rect1.Left, rect1.Top + (rect1.Height - fuzzy) / 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Left, rect1.Top + (rect1.Height - CheckBoxSize) / 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                     else
                     {
-                        CheckArea = new Rectangle(rect1.Width - fuzzy, rect1.Top + (rect1.Height - fuzzy) / 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Width - CheckBoxSize, rect1.Top + (rect1.Height - CheckBoxSize) / 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                 case ContentAlignment.MiddleCenter:
-                    CheckArea = new Rectangle(rect1.Width / 2 - 6, rect1.Top + (rect1.Height - fuzzy) / 2, fuzzy, fuzzy);
+                    CheckArea = new Rectangle(rect1.Width / 2 - 6, rect1.Top + (rect1.Height - CheckBoxSize) / 2, CheckBoxSize, CheckBoxSize);
                     break;
                 case ContentAlignment.MiddleRight:
                     if (!rightToLeft)
                     {
-                        CheckArea = new Rectangle(rect1.Width - fuzzy, rect1.Top + (rect1.Height - fuzzy) / 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Width - CheckBoxSize, rect1.Top + (rect1.Height - CheckBoxSize) / 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                     else
                     {
-                        CheckArea = new Rectangle(rect1.Left, rect1.Top + (rect1.Height - fuzzy) / 2, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Left, rect1.Top + (rect1.Height - CheckBoxSize) / 2, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                 case ContentAlignment.BottomLeft:
@@ -329,32 +329,32 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                     {
                         // Bottom alignments place the box so that its last row is the last client
                         // row.
-                        CheckArea = new Rectangle(rect1.Left, rect1.Bottom - fuzzy, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Left, rect1.Bottom - CheckBoxSize, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                     else
                     {
-                        CheckArea = new Rectangle(rect1.Width - fuzzy, rect1.Bottom - fuzzy, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Width - CheckBoxSize, rect1.Bottom - CheckBoxSize, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                 case ContentAlignment.BottomCenter:
-                    CheckArea = new Rectangle(rect1.Width / 2 - 6, rect1.Bottom - fuzzy, fuzzy, fuzzy);
+                    CheckArea = new Rectangle(rect1.Width / 2 - 6, rect1.Bottom - CheckBoxSize, CheckBoxSize, CheckBoxSize);
                     break;
                 case ContentAlignment.BottomRight:
                     if (!rightToLeft)
                     {
-                        CheckArea = new Rectangle(rect1.Width - fuzzy, rect1.Bottom - fuzzy, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Width - CheckBoxSize, rect1.Bottom - CheckBoxSize, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                     else
                     {
-                        CheckArea = new Rectangle(rect1.Left, rect1.Bottom - fuzzy, fuzzy, fuzzy);
+                        CheckArea = new Rectangle(rect1.Left, rect1.Bottom - CheckBoxSize, CheckBoxSize, CheckBoxSize);
                         break;
                     }
                 default:
                     break;
             }
-            g = Graphics.FromHdc(ptsc);
+            g = Graphics.FromHdc(hdc);
             try
             {
                 if (dw == DrawStatus.Nnn)
@@ -418,7 +418,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 g.Dispose();
             }
 
-            ReleaseDC(base.Handle, ptsc);
+            ReleaseDC(base.Handle, hdc);
         }
         /* Creates the bitmaps for each state:
          *  b1/b2 = normal, b3/b4 = highlighted, b5/b6 = disabled
@@ -473,62 +473,62 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
 
         /// <summary>
         /// Returns a recoloured copy; the source bitmap is cloned and left unchanged. Pixels whose
-        /// RGB exactly equals oo become nptre, with alpha ignored in the match.
+        /// RGB exactly equals oldColour become newColour, with alpha ignored in the match.
         /// </summary>
-        private Bitmap RecolorBitmap(Bitmap b, Color oo, Color nptre, DrawStatus dw)
+        private Bitmap RecolorBitmap(Bitmap b, Color oldColour, Color newColour, DrawStatus dw)
         {
-            Bitmap bb = (Bitmap)b.Clone();
+            Bitmap recoloured = (Bitmap)b.Clone();
             for (int x = 0; x < b.Width; x++)
                 for (int y = 0; (y < b.Height); y++)
                 {
-                    Color color = bb.GetPixel(x, y);
-                    if (color.R == oo.R && color.G == oo.G && color.B == oo.B)
-                        bb.SetPixel(x, y, nptre);
+                    Color color = recoloured.GetPixel(x, y);
+                    if (color.R == oldColour.R && color.G == oldColour.G && color.B == oldColour.B)
+                        recoloured.SetPixel(x, y, newColour);
                 }
 
             /* Inner Pixels Not In The New Color Get The Background Color */
             for (int x = 0; x < b.Width; x++)
                 for (int y = 0; y < b.Height; y++)
                 {
-                    Color color = bb.GetPixel(x, y);
-                    if (x == 0 || y == 0 || x == bb.Height - 1 || y == bb.Width - 1)
+                    Color color = recoloured.GetPixel(x, y);
+                    if (x == 0 || y == 0 || x == recoloured.Height - 1 || y == recoloured.Width - 1)
                         continue;
 
-                    if (color.R != nptre.R || color.G != nptre.G || color.B != nptre.B)
-                        bb.SetPixel(x, y, PCustomBackColor);
+                    if (color.R != newColour.R || color.G != newColour.G || color.B != newColour.B)
+                        recoloured.SetPixel(x, y, PCustomBackColor);
                 }
 
-            return bb;
+            return recoloured;
         }
         /// <summary>
         /// Same two passes as RecolorBitmap, but called with the colour the normal bitmaps carry as the
         /// colour to replace, so it shifts an already recoloured bitmap to the focus or disabled
         /// colour.
         /// </summary>
-        private Bitmap RecolorBitmapFocus(Bitmap b, Color oo, Color nptre, DrawStatus dw)
+        private Bitmap RecolorBitmapFocus(Bitmap b, Color oldColour, Color newColour, DrawStatus dw)
         {
-            Bitmap xx = (Bitmap)b.Clone();
+            Bitmap recoloured = (Bitmap)b.Clone();
             for (int x = 0; x < b.Width; x++)
                 for (int y = 0; y < b.Height; y++)
                 {
-                    Color color = xx.GetPixel(x, y);
-                    if (color.R == oo.R && color.G == oo.G && color.B == oo.B)
-                        xx.SetPixel(x, y, nptre);
+                    Color color = recoloured.GetPixel(x, y);
+                    if (color.R == oldColour.R && color.G == oldColour.G && color.B == oldColour.B)
+                        recoloured.SetPixel(x, y, newColour);
                 }
 
             /* Inner Pixels Not In The New Color Get The Background Color */
             for (int x = 0; x < b.Width; x++)
                 for (int y = 0; y < b.Height; y++)
                 {
-                    Color color = xx.GetPixel(x, y);
-                    if (x == 0 || y == 0 || x == xx.Height - 1 || y == xx.Width - 1)
+                    Color color = recoloured.GetPixel(x, y);
+                    if (x == 0 || y == 0 || x == recoloured.Height - 1 || y == recoloured.Width - 1)
                         continue;
 
-                    if (color.R != nptre.R || color.G != nptre.G || color.B != nptre.B)
-                        xx.SetPixel(x, y, PCustomBackColor);
+                    if (color.R != newColour.R || color.G != newColour.G || color.B != newColour.B)
+                        recoloured.SetPixel(x, y, PCustomBackColor);
                 }
 
-            return xx;
+            return recoloured;
         }
         #endregion
     }

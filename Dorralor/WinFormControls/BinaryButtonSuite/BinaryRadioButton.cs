@@ -12,7 +12,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         /// <summary>
         /// Side length in pixels of the square that bounds the radio circle.
         /// </summary>
-        const int checkthis = 11;
+        const int CircleSize = 11;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         private static extern System.IntPtr GetDC(System.IntPtr hWnd);
@@ -24,7 +24,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         /// Current interaction state. Mouse enter and focus set it to Hot; mouse leave and focus
         /// loss set it back to Normal.
         /// </summary>
-        private DrawStatus drstr = DrawStatus.Normal;
+        private DrawStatus drawStatus = DrawStatus.Normal;
         Color normalbordercolor = Color.Black;
         Color PFocusColor = System.Drawing.SystemColors.Highlight;
         Color PCustomBackColor = System.Drawing.SystemColors.Window;
@@ -46,7 +46,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
         {
             // The state is recorded before the base handler runs, so any repaint from here on uses
             // the new colour.
-            drstr = DrawStatus.Hot;
+            drawStatus = DrawStatus.Hot;
             base.OnMouseEnter(e);
             this.Invalidate();
 
@@ -58,21 +58,21 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
 
         protected override void OnMouseLeave(System.EventArgs e)
         {
-            drstr = DrawStatus.Normal;
+            drawStatus = DrawStatus.Normal;
             base.OnMouseLeave(e);
             this.Invalidate();
         }
 
         protected override void OnGotFocus(EventArgs e)
         {
-            drstr = DrawStatus.Hot;
+            drawStatus = DrawStatus.Hot;
             base.OnGotFocus(e);
             this.Invalidate();
         }
 
         protected override void OnLostFocus(EventArgs e)
         {
-            drstr = DrawStatus.Normal;
+            drawStatus = DrawStatus.Normal;
             base.OnLostFocus(e);
             this.Invalidate();
         }
@@ -96,7 +96,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                     {
                         // A disabled control always uses the Disabled colours, whatever hover or
                         // focus state was last recorded.
-                        DrawRadioCircle(this.Enabled ? drstr : DrawStatus.Disabled);
+                        DrawRadioCircle(this.Enabled ? drawStatus : DrawStatus.Disabled);
                     }
                     call_app_default_WndProc = false;
                     break;
@@ -176,7 +176,7 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
             // This is the default placement, used when CheckAlign matches no case below. The
             // circle is vertically centred at the left edge. With height 17 the top is (17 - 11) /
             // 2 = 3.
-            Rectangle checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+            Rectangle checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
 
             // The circle is mirrored when RightToLeft is Yes, or when it is Inherit and the
             // parent's RightToLeft is not No. The parent is read only in the Inherit case.
@@ -192,49 +192,49 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 {
                     case ContentAlignment.TopLeft:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width - checkthis - 1, ClientRectangle.Top + 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width - CircleSize - 1, ClientRectangle.Top + 2, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.TopCenter:
                         {
                             // Centred alignments start 6 pixels left of the midpoint. For width
                             // 100 that is x = 44.
-                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + 2, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.TopRight:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + 2, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.MiddleLeft:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width - checkthis - 1, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width - CircleSize - 1, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.MiddleCenter:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.MiddleRight:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.BottomLeft:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width - checkthis - 1, ClientRectangle.Bottom - checkthis - 1, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width - CircleSize - 1, ClientRectangle.Bottom - CircleSize - 1, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.BottomCenter:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Bottom - checkthis - 1, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Bottom - CircleSize - 1, CircleSize, CircleSize);
                             break;
                         }
                     case ContentAlignment.BottomRight:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Bottom - checkthis - 1, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Bottom - CircleSize - 1, CircleSize, CircleSize);
                             break;
                         }
                 }
@@ -245,55 +245,55 @@ namespace Dorralor.WinFormControls.BinaryButtonSuite
                 {
                     case ContentAlignment.TopLeft:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + 2, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.TopCenter:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + 2, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.TopRight:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width - checkthis - 1, ClientRectangle.Top + 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width - CircleSize - 1, ClientRectangle.Top + 2, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.MiddleLeft:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.MiddleCenter:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.MiddleRight:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width - checkthis - 1, ClientRectangle.Top + (ClientRectangle.Height - checkthis) / 2, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width - CircleSize - 1, ClientRectangle.Top + (ClientRectangle.Height - CircleSize) / 2, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.BottomLeft:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Bottom - checkthis - 1, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Bottom - CircleSize - 1, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.BottomCenter:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Bottom - checkthis - 1, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width / 2 - 6, ClientRectangle.Bottom - CircleSize - 1, CircleSize, CircleSize);
                             break;
                         }
 
                     case ContentAlignment.BottomRight:
                         {
-                            checkBounds = new Rectangle(ClientRectangle.Width - checkthis - 1, ClientRectangle.Bottom - checkthis - 1, checkthis, checkthis);
+                            checkBounds = new Rectangle(ClientRectangle.Width - CircleSize - 1, ClientRectangle.Bottom - CircleSize - 1, CircleSize, CircleSize);
                             break;
                         }
                 }
