@@ -110,20 +110,20 @@ namespace SYMETRO.Plugins
 
             // Construct path to assembly file with extension '.dll'
 
-            string tmp = Path.Combine(pathtoplugins, an.Name + ".dll");
+            string pluginPath = Path.Combine(pathtoplugins, an.Name + ".dll");
             // Only the short assembly name is used, so the file must be named after it with a
             // ".dll" extension in the plugin folder; version and key are ignored.
             try
             {
                 // Load assembly from explicitly defined path
-                Assembly assembly = Assembly.LoadFrom(tmp);
+                Assembly assembly = Assembly.LoadFrom(pluginPath);
 
-                System.Type tp = assembly.GetType(requestedtype);
-                if (tp == null)
+                System.Type pluginType = assembly.GetType(requestedtype);
+                if (pluginType == null)
                     return null;
                 // A missing matching constructor throws MissingMethodException, which is not
                 // caught here.
-                return assembly.CreateInstance(tp.ToString(), false, System.Reflection.BindingFlags.Default, null, new object[] { persister }, null, null);
+                return assembly.CreateInstance(pluginType.ToString(), false, System.Reflection.BindingFlags.Default, null, new object[] { persister }, null, null);
             }
             catch (FileNotFoundException)
             {

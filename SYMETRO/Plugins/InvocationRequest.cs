@@ -29,10 +29,10 @@ namespace SYMETRO.Plugins
         /// </summary>
         public void Invoke()
         {
-            object tmp_obj = AppDomain.CurrentDomain.CreateInstanceAndUnwrap(assemblyname, classname);
-            Type classType = tmp_obj.GetType();
+            object instance = AppDomain.CurrentDomain.CreateInstanceAndUnwrap(assemblyname, classname);
+            Type classType = instance.GetType();
             System.Reflection.MethodInfo methodInfo =  classType.GetMethod(methodname);
-            object result = methodInfo.Invoke(tmp_obj, parameters.ToArray());
+            object result = methodInfo.Invoke(instance, parameters.ToArray());
             // A null return leaves any earlier Result in place rather than clearing it.
             if(result != null)
             {

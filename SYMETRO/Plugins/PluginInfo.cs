@@ -31,11 +31,11 @@ namespace SYMETRO.Plugins
             string[] ca_split = containingassembly.Split(new char[] { ',' });
             // Split never yields null entries, so the fallbacks never apply; a name without a
             // comma or '=' throws IndexOutOfRangeException.
-            string version = ca_split[0] ?? "unknown";
+            string assemblyname = ca_split[0] ?? "unknown";
             string classname = plugintype.Substring(plugintype.LastIndexOf('.') + 1);
-            string assemblyname = ca_split[1] ?? "unknown";
-            assemblyname = assemblyname.Split(new char[] { '=' })[1] ?? "unknown";
-            return String.Format(" {0} (V {1})", classname, assemblyname);
+            string version = ca_split[1] ?? "unknown";
+            version = version.Split(new char[] { '=' })[1] ?? "unknown";
+            return String.Format(" {0} (V {1})", classname, version);
         }
     }
 }
