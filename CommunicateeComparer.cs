@@ -17,8 +17,8 @@ public class CommunicateeComparer : IEqualityComparer<Communicatee>
     // If Equals() returns true for a pair of objects
     // then GetHashCode() must return the same value for these objects.
 
-    public int GetHashCode(Communicatee px)
+    public int GetHashCode(Communicatee communicatee)
     {
-        return px.UserID.GetHashCode();
+        return communicatee.UserID.GetHashCode();
     }
 }

@@ -12,7 +12,7 @@ namespace LorleNo
     {
         private static UserVariables mUV;
         private ErrorHandling ehObject;
-        private frmInboundMessages.InboundMessagesScreenType TYPE;
+        private frmInboundMessages.InboundMessagesScreenType screenType;
 
         private static InboundMessageProcessor theProcessor;
 
@@ -43,7 +43,7 @@ namespace LorleNo
             ehObject = new ErrorHandling("InboundMessageProcessor", mUV);
         }
 
-        public void ToggleAttendanceNotAttendance(frmInboundMessages.InboundMessagesScreenType TYPE)
+        public void ToggleAttendanceNotAttendance(frmInboundMessages.InboundMessagesScreenType screenType)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace LorleNo
                         r.ReplyTypeID = nNewReplyTypeID;
                         // On the process-responses screen a changed reply no longer belongs in the
                         // list, so it is removed straight after the service call succeeds.
-                        if (TYPE == frmInboundMessages.InboundMessagesScreenType.ProcessResponses)
+                        if (screenType == frmInboundMessages.InboundMessagesScreenType.ProcessResponses)
                         {
                             Responses.Remove(r);
                         }
@@ -255,13 +255,13 @@ namespace LorleNo
         {
             try
             {
-                TYPE = type;
+                screenType = type;
                 // Replaces the whole collection on every load, so selections and read flags held
                 // on earlier Response objects are lost. The end date has one day added so the
                 // range includes all of the chosen last day, e.g. 1st to 3rd queries up to the
                 // start of the 4th.
                 Responses = (ResponseCollection)mUV.SCSerialization.Deserialize(mUV.wsMessageHandling.GetInboundMessages(mUV.Credential.ToObjectArray(), DateHandling.ConvertDateTimeToISO(dtStart),
-                    DateHandling.ConvertDateTimeToISO(dtEnd.AddDays(1)), (int)TYPE, regOrYearFilter));
+                    DateHandling.ConvertDateTimeToISO(dtEnd.AddDays(1)), (int)screenType, regOrYearFilter));
             }
             catch (SoapException Soapex)
             {

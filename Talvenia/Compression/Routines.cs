@@ -60,12 +60,12 @@ namespace Talvenia.Compression
         public static byte[] DeCompress(byte[] toDecompress)
         {
             // Input must be valid gzip data, or reading throws an InvalidDataException.
-            GZipStream compress = new GZipStream(new MemoryStream(toDecompress), CompressionMode.Decompress);
+            GZipStream gzip = new GZipStream(new MemoryStream(toDecompress), CompressionMode.Decompress);
             MemoryStream memStream = new MemoryStream();
             //Needed to replace .Net 1.1 CopyTo method because it does not exist
-            CopyTo(compress, memStream);
-            compress.Flush();
-            compress.Close();
+            CopyTo(gzip, memStream);
+            gzip.Flush();
+            gzip.Close();
             return memStream.ToArray();
         }
         /// <summary>
