@@ -39,7 +39,7 @@ namespace SYMETRO.Plugins
             domsetup.DisallowApplicationBaseProbing = false; // As defined by default
             // Probing also covers the plugin folder so the temporary domain can resolve plugin
             // dependencies.
-            domsetup.PrivateBinPath = Path.GetFullPath(this.pathtoplugins).ToString(); // path to plugins
+            domsetup.PrivateBinPath = Path.GetFullPath(this.pathtoplugins); // path to plugins
 
             // The temporary domain is given the same evidence as the current one.
             Evidence evid = new Evidence(AppDomain.CurrentDomain.Evidence);

@@ -40,8 +40,6 @@ namespace Talvenia.Compression
         public static byte[] Compress(byte[] toCompress)
         {
             MemoryStream dataToCompress = new MemoryStream(toCompress);
-            // Never used.
-            byte[] wait = dataToCompress.ToArray();
             MemoryStream memStream = new MemoryStream();
             GZipStream compress = new GZipStream(memStream, CompressionMode.Compress);
             //Needed to replace .Net 1.1 CopyTo method because it does not exist

@@ -414,7 +414,7 @@ namespace Talvenia.Security
             for (int i = 0; i < PasswordLength; i++)
             {
                 // convert the random number to a randome character from the allowed chars
-                chars[i] = _allowedChars[((byte)randomBytes[i] % allowedCharCount)];
+                chars[i] = _allowedChars[(randomBytes[i] % allowedCharCount)];
             }
 
             return new string(chars);
@@ -456,7 +456,7 @@ namespace Talvenia.Security
             for (int i = 0; i < PasswordLength; i++)
             {
                 // convert the random number to a randome character from the allowed chars
-                chars[i] = _allowedChars[((byte)randomBytes[i] % allowedCharCount)];
+                chars[i] = _allowedChars[(randomBytes[i] % allowedCharCount)];
             }
 
             return new string(chars);
@@ -484,7 +484,7 @@ namespace Talvenia.Security
             for (int i = 0; i < idealLength; i++)
             {
                 // convert the random number to a randome character from the allowed chars
-                chars[i] = validchars[((byte)randomBytes[i] % allowedCharCount)];
+                chars[i] = validchars[(randomBytes[i] % allowedCharCount)];
             }
 
             int res = Convert.ToInt32(new string(chars));

@@ -22,7 +22,7 @@ namespace Talvenia.Win32
 		/// </summary>
 		public static void PlayWavResource(string wav)
 		{
-			string AppName=Assembly.GetExecutingAssembly().GetName().Name.ToString();		
+			string AppName=Assembly.GetExecutingAssembly().GetName().Name;		
 			System.IO.Stream str=Assembly.GetExecutingAssembly().GetManifestResourceStream(AppName+"."+wav);
 			if (str==null)return;
             

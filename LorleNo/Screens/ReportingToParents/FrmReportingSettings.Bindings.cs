@@ -446,9 +446,9 @@ namespace LorleNo.Screens.ReportingToParents
         {
             // Only the two admin roles may switch online reporting either way. The message words
             // "enable" or "disable" from the current state.
-            if (mUV.intUserRole != (int)UserGroup.SchoolAdmin
+            if (mUV.intUserRole != UserGroup.SchoolAdmin
             &&
-            mUV.intUserRole != (int)UserGroup.MultiUserAdmin)
+            mUV.intUserRole != UserGroup.MultiUserAdmin)
             {
                 Talvenia.General.MessageBox.ShowSimpleAlertBox(this, string.Format("Unfortunately, you do not have permission to {0} Online reporting. " +
                     "Please ask your School Administrator user to do this for you.",
