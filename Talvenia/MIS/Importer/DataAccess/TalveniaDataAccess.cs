@@ -73,9 +73,7 @@ namespace Talvenia.MIS.Importer.DataAccess
 
     public ImportSettings LockForImportAndGetSettings()
     {
-      var settings = this.syncGateway.LockImportAndGetSettings(this.credentials);
-
-      return settings;
+      return this.syncGateway.LockImportAndGetSettings(this.credentials);
     }
 
     public bool ShouldRunSingleThreaded()
@@ -85,9 +83,7 @@ namespace Talvenia.MIS.Importer.DataAccess
 
     public bool IsOlrEnabled()
     {
-      var olrEnabled = this.syncGateway.IsOlrEnabled(this.credentials);
-
-      return olrEnabled;
+      return this.syncGateway.IsOlrEnabled(this.credentials);
     }
 
     /// <summary>
@@ -95,9 +91,7 @@ namespace Talvenia.MIS.Importer.DataAccess
     /// </summary>
     public DatasetToSync GetDatasetToSync()
     {
-      var dataset = this.syncGateway.GetDatasetsToSync(this.credentials).FirstOrDefault(ds => ds.DataSetID == 1);
-
-      return dataset;
+      return this.syncGateway.GetDatasetsToSync(this.credentials).FirstOrDefault(ds => ds.DataSetID == 1);
     }
 
     /// <summary>
@@ -393,9 +387,7 @@ namespace Talvenia.MIS.Importer.DataAccess
     /// </summary>
     public List<OptedOutMember> GetOptedOutMembers()
     {
-      var response = this.syncGateway.GetOptedOutmembers(this.credentials);
-
-      return response;
+      return this.syncGateway.GetOptedOutmembers(this.credentials);
     }
 
     public void UploadImportStatistics(List<ImportStatistics> importStatistics)
