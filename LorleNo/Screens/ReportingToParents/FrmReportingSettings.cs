@@ -567,20 +567,20 @@ namespace LorleNo.Screens.ReportingToParents
 
             achievementReadSince.DataBindings.Add(achievementReadSinceBinding);
 
-            var panachievementImportAllAchievements1Binding = new Binding("Enabled",
+            var achievementImportAllAchievementsBinding = new Binding("Enabled",
                 this.reportingToParentsBindingSource, "AchievementEntriesAndPointsStudents", true,
                 DataSourceUpdateMode.Never);
 
-            panachievementImportAllAchievements1Binding.Format += this.IsAchievementImportAllAchievementsEnabled;
+            achievementImportAllAchievementsBinding.Format += this.IsAchievementImportAllAchievementsEnabled;
 
-            achievementImportAllAchievements.DataBindings.Add(panachievementImportAllAchievements1Binding);
+            achievementImportAllAchievements.DataBindings.Add(achievementImportAllAchievementsBinding);
 
-            var radioButton1Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
+            var achievementImportSelectedAchievementTypesBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
                 "AchievementEntriesAndPointsStudents", true, DataSourceUpdateMode.Never);
 
-            radioButton1Binding.Format += this.IsAchievementImportSelectedAchievementsEnabled;
+            achievementImportSelectedAchievementTypesBinding.Format += this.IsAchievementImportSelectedAchievementsEnabled;
 
-            achievementImportSelectedAchievementTypes.DataBindings.Add(radioButton1Binding);
+            achievementImportSelectedAchievementTypes.DataBindings.Add(achievementImportSelectedAchievementTypesBinding);
 
             // Despite the variable name, this decides whether the achievement type list is
             // enabled.
@@ -637,16 +637,16 @@ namespace LorleNo.Screens.ReportingToParents
 
             assessmentNotificationsGradeStudents.DataBindings.Add(checkedBinding);
 
-            var checkbox15Binding = new Binding(
+            var assessmentMarksheetStudentsBinding = new Binding(
                 "Enabled",
                 this.reportingToParentsBindingSource,
                 "",
                 true,
                 DataSourceUpdateMode.Never);
 
-            checkbox15Binding.Format += this.IsAssessmentMarksheetEnabled;
+            assessmentMarksheetStudentsBinding.Format += this.IsAssessmentMarksheetEnabled;
 
-            assessmentMarksheetStudents.DataBindings.Add(checkbox15Binding);
+            assessmentMarksheetStudents.DataBindings.Add(assessmentMarksheetStudentsBinding);
 
             // Whether each text box is enabled follows the send route. A disabled text box skips
             // the template check when saving.
@@ -657,42 +657,42 @@ namespace LorleNo.Screens.ReportingToParents
 
             assessmentAppNotificationText.DataBindings.Add(panassessmentAppNotificationBinding);
 
-            var textBox10Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
+            var assessmentSmsNotificationTextBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
                 "NotificationsTextMessageSendRouteID", true, DataSourceUpdateMode.Never);
 
-            textBox10Binding.Format += this.IsAssessmentSmsNotificationEnabled;
+            assessmentSmsNotificationTextBinding.Format += this.IsAssessmentSmsNotificationEnabled;
 
-            assessmentSmsNotificationText.DataBindings.Add(textBox10Binding);
+            assessmentSmsNotificationText.DataBindings.Add(assessmentSmsNotificationTextBinding);
 
             // The marksheet list, read-since date and update radios all follow the same student
             // marksheet property. Their handlers decide the actual state.
-            var checkedListBox1Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
+            var assessmentMarksheetsToReadFromSymetroBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
                 "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
-            checkedListBox1Binding.Format += this.IsAssessmentMarksheetsReadFromSymetroEnabled;
+            assessmentMarksheetsToReadFromSymetroBinding.Format += this.IsAssessmentMarksheetsReadFromSymetroEnabled;
 
-            assessmentMarksheetsToReadFromSymetro.DataBindings.Add(checkedListBox1Binding);
+            assessmentMarksheetsToReadFromSymetro.DataBindings.Add(assessmentMarksheetsToReadFromSymetroBinding);
 
-            var dateTimePicker1Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
+            var assessmentReadSinceBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
                 "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
-            dateTimePicker1Binding.Format += this.IsAssessmentMarksheetsReadFromSymetroEnabled;
+            assessmentReadSinceBinding.Format += this.IsAssessmentMarksheetsReadFromSymetroEnabled;
 
-            this.assessmentReadSince.DataBindings.Add(dateTimePicker1Binding);
+            this.assessmentReadSince.DataBindings.Add(assessmentReadSinceBinding);
 
-            var radioButton2Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
+            var assessmentUpdateMarksheetsOnImportBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
                 "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
-            radioButton2Binding.Format += this.IsAssessmentUpdateOnImportEnabled;
+            assessmentUpdateMarksheetsOnImportBinding.Format += this.IsAssessmentUpdateOnImportEnabled;
 
-            this.assessmentUpdateMarksheetsOnImport.DataBindings.Add(radioButton2Binding);
+            this.assessmentUpdateMarksheetsOnImport.DataBindings.Add(assessmentUpdateMarksheetsOnImportBinding);
 
-            var radioButton3Binding = new Binding("Enabled", this.reportingToParentsBindingSource,
+            var assessmentDontUpdateMarksheetsBinding = new Binding("Enabled", this.reportingToParentsBindingSource,
                 "AssessmentMarksheetAndResultsStudent", true, DataSourceUpdateMode.Never);
 
-            radioButton3Binding.Format += this.IsAssessmentUpdateOnImportEnabled;
+            assessmentDontUpdateMarksheetsBinding.Format += this.IsAssessmentUpdateOnImportEnabled;
 
-            this.assessmentDontUpdateMarksheets.DataBindings.Add(radioButton3Binding);
+            this.assessmentDontUpdateMarksheets.DataBindings.Add(assessmentDontUpdateMarksheetsBinding);
         }
 
         /// <summary>
