@@ -131,6 +131,14 @@ namespace LorleNo
                 CurrentStatus = "Uploading school members";
                 uploadMemberResults = UploadMembers(schoolImportMemberDetailsFromCSV);
 
+                // A member upload the server refused has been reported; no groups are sent after it.
+                if (uploadMemberResults == null)
+                {
+                    CurrentStatus = "Import failed";
+                    CurrentProgressPercentage = 0;
+                    return;
+                }
+
                 // Cancellation is checked between the two upload phases as well as inside them, so
                 // a cancel during member upload never goes on to send groups.
                 if (CancellationPending)
@@ -139,9 +147,11 @@ namespace LorleNo
                     return;
                 }
 
-                if (groupDetailsBeingUploaded != null)
+                if (groupDetailsBeingUploaded != null && !UploadGroups(groupDetailsBeingUploaded))
                 {
-                    UploadGroups(groupDetailsBeingUploaded);
+                    CurrentStatus = "Import failed";
+                    CurrentProgressPercentage = 0;
+                    return;
                 }
 
                 if (CancellationPending)
@@ -204,7 +214,7 @@ namespace LorleNo
         /// <summary>
         /// Sends members to the server in chunks of 30. The last argument tells the server when the
         /// final chunk is being sent. With 65 members, chunks start at 0, 30 and 60, and only the
-        /// third has 60 + 30 &gt;= 65, so only it is flagged as last.
+        /// third has 60 + 30 &gt;= 65, so only it is flagged as last. Null when a chunk fails.
         /// </summary>
         private object[] UploadMembers(ImportDetailsCollection schoolMembers)
         {
@@ -232,18 +242,20 @@ namespace LorleNo
             catch (SoapException se)
             {
                 ehObject.fHandleSoapException(se, "frmImportFromSIMSorCSV_Activated", false);
+                ret = null;
             }
             catch (Exception ex)
             {
                 ehObject.fHandleOtherException(ex, "frmImportFromSIMSorCSV_Activated", false);
+                ret = null;
             }
             return ret;
         }
         /// <summary>
         /// Sends groups in chunks of 10, with the same last-chunk flag rule as the member upload.
-        /// Empty groups are dropped first so they are neither sent nor counted.
+        /// Empty groups are dropped first so they are neither sent nor counted. False when a chunk fails.
         /// </summary>
-        private void UploadGroups(GroupDetailsCollection groupDetails)
+        private bool UploadGroups(GroupDetailsCollection groupDetails)
         {
 
             try
@@ -260,7 +272,7 @@ namespace LorleNo
 
                     // Cancellation is checked before each chunk, so a chunk already sent is never
                     // rolled back.
-                    if (CancellationPending) return;
+                    if (CancellationPending) return true;
 
                     DisplayPercentageComplete(groupDetails.Count, chunkCounter);
 
@@ -274,11 +286,14 @@ namespace LorleNo
             catch (SoapException se)
             {
                 ehObject.fHandleSoapException(se, "UploadGroups", false);
+                return false;
             }
             catch (Exception ex)
             {
                 ehObject.fHandleOtherException(ex, "UploadGroups", false);
+                return false;
             }
+            return true;
         }
         /// <summary>
         /// Each row must have exactly 6 columns: MIS ID, forename, surname, reg group, year group

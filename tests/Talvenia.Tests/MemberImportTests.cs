@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -28,15 +29,26 @@ namespace Talvenia.Tests
             Directory.CreateDirectory(folder);
         }
 
-        /// <summary>Runs the worker on a CSV file of these lines; returns its result.</summary>
+        private ImportMembersAndGroupsWorker worker;
+        private int alerts;
+
+        /// <summary>Runs the worker on a CSV file of these lines, answering the alerts it shows; returns its result.</summary>
         private object RunWorker(string csv)
         {
             string file = Path.Combine(folder, "members.csv");
             File.WriteAllText(file, csv);
-            ImportMembersAndGroupsWorker worker = new ImportMembersAndGroupsWorker(userVariables, folder);
+            worker = new ImportMembersAndGroupsWorker(userVariables, folder);
             RunWorkerCompletedEventArgs completed = null;
             worker.RunWorkerCompleted += (s, e) => completed = e;
-            WindowThread.RunAndWaitFor(() => worker.RunWorkerAsync(file), () => completed != null);
+            WindowThread.RunAndWaitFor(() => worker.RunWorkerAsync(file), () =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                {
+                    alerts++;
+                    box.DialogResult = DialogResult.OK;
+                }
+                return completed != null;
+            });
             Assert.Null(completed.Error);
             return completed.Result;
         }
@@ -71,6 +83,23 @@ namespace Talvenia.Tests
 
             // The worker's download: every student in three groups, the four staff in none.
             Assert.Equal(32 * 3 + 4, userVariables.dvFullListGroupsMembers.Count);
+        }
+
+        [Fact]
+        public void AnUploadTheServerRefusesIsShownAndEndsTheImportAsFailed()
+        {
+            string csv = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "members.csv"));
+            Server.Store.MemberImports = null;
+            Assert.Null(RunWorker(csv));
+            Assert.Equal("Import failed", worker.CurrentStatus);
+            Assert.Empty(Server.Store.Groups);
+
+            Server.Store.MemberImports = new List<MemberImport>();
+            Server.Store.Groups = null;
+            Assert.Null(RunWorker(csv));
+            Assert.Equal("Import failed", worker.CurrentStatus);
+            Assert.Equal(36, SchoolMembers);
+            Assert.Equal(2, alerts);
         }
 
         [Fact]
