@@ -827,8 +827,11 @@ namespace BravoNix.Processes
                 }
                 catch (Exception exc)
                 {
-                    // Other failures are shown, and the loop continues with the result unchanged.
+                    // Other failures are shown. A first pass with the supplied credentials would
+                    // repeat the same call, so it ends as OtherError; after the form, the form is
+                    // shown again.
                     MessageBox.Show(exc.ToString()); 
+                    if (result == Talvenia.InternalEntities.SYMETROConnectionResultEnum.CheckLoginCredentials) result = Talvenia.InternalEntities.SYMETROConnectionResultEnum.OtherError;
                 }
                 finally
                 {

@@ -128,6 +128,21 @@ namespace Talvenia.Tests
         }
 
         [Fact]
+        public void ALoginTheServiceCannotAnswerEndsAfterShowingTheError()
+        {
+            AppSettingsManager config = new UserVariables().appConfigFile;
+            config.Remove("SymetroControlUrl");
+            config.AddValue("SymetroControlUrl", server.Url("wsSCMManagement"));
+            config.Save();
+            object credentials = Credential("Admin2026");
+            System.Threading.Thread login = new System.Threading.Thread(() => Answering(() => plugin.Login(ref credentials))) { IsBackground = true };
+            login.Start();
+            Assert.True(login.Join(TimeSpan.FromSeconds(60)), "the login did not end");
+            Assert.Equal(new[] { "alert" }, dialogs);
+            Assert.Empty(Server.Store.Sessions);
+        }
+
+        [Fact]
         public void SendInsertsTheMessageAndLaunchesTalvenia()
         {
             ImportTheSchool();
