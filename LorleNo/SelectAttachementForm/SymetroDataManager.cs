@@ -265,14 +265,13 @@ namespace LorleNo.SelectAttachementForm
                                                          Name = report.Name,
                                                        });
         }
-
-        // This hide runs only when nothing above throws or returns early. The finally block
-        // re-enables the form in every case.
-        mUV.fHideStatusMessage();
-        System.Windows.Forms.Application.DoEvents();
       }
       finally
       {
+        // The status message is hidden and the form re-enabled in every case, also when the
+        // login fails or the fetch throws.
+        mUV.fHideStatusMessage();
+        System.Windows.Forms.Application.DoEvents();
         form.Enabled = true;
       }
     }
