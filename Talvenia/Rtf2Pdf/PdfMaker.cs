@@ -191,14 +191,17 @@ namespace Talvenia.Rtf2Pdf
 
         private string[ , ] DataSet2Array(DataSet aDataSet)
         {
-            // Requires a table named "wildcards" with columns "wildcard" and "value"; with no rows
-            // the array is empty and the text is copied unchanged.
-            string[ , ] wildCards = new string[aDataSet.Tables["wildcards"].Rows.Count, 2];
+            // Reads a table named "wildcards" with columns "wildcard" and "value"; with no such
+            // table (no wildcard file given or read) or no rows the array is empty and the text
+            // is copied unchanged.
+            DataTable table = aDataSet.Tables["wildcards"];
+            if (table == null) return new string[0, 2];
+            string[ , ] wildCards = new string[table.Rows.Count, 2];
             // Wild cards is a two column table with the first column containing references 
             // (what will be replaced) and the second column containing values (what will be inserted)
 
             int loopCount = 0;
-            foreach(DataRow row in aDataSet.Tables["wildcards"].Rows){
+            foreach(DataRow row in table.Rows){
                 wildCards[loopCount, 0] = row["wildcard"].ToString();
                 wildCards[loopCount, 1] = row["value"].ToString();
                 loopCount++;
