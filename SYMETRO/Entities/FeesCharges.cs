@@ -33,11 +33,12 @@ namespace SYMETRO.Entities
 		/// <param name="dataTable">dataTable</param>
 		public override void Populate(System.Data.DataTable dataTable)
 		{
-			// One empty charge is added per data row; no field is read from the row, so only the
-			// count of rows carries over.
+			// One charge is added per data row, populated from the row's columns.
 			foreach (System.Data.DataRow dataRow in dataTable.Rows)
 			{
-				this.List.Add(new FeesCharge());
+				FeesCharge charge = new FeesCharge();
+				charge.Populate(dataRow);
+				this.List.Add(charge);
 			}
 			// Change flags are cleared so that the newly loaded items are not seen as edits.
 			this.ClearChangeFlags();
@@ -81,11 +82,12 @@ namespace SYMETRO.Entities
 		/// <summary>Assign the entered object to this collection</summary>
 		public void Assign(FeesCharges summarys)
 		{
-			// Assign adds one new, empty charge for each source item and copies none of its
-			// values; existing items are kept.
+			// Assign adds one new charge for each source item, cloned from it; existing items are
+			// kept.
 			foreach (FeesCharge orig in summarys)
 			{
 				FeesCharge newOrig = new FeesCharge();
+				orig.CloneTo(newOrig);
 				this.Add(newOrig);
 			}
 		}
