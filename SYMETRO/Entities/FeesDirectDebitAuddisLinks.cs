@@ -87,7 +87,7 @@ namespace SYMETRO.Entities
 				// Each array becomes one row, and its positions are paired with the names returned
 				// by GetXmlColumnName.
 				object[] values = new object[]
-				{entity.PayerPayForLinkId, entity.PayerName, entity.PupilName, null};	
+				{entity.PayerPayForLinkId, entity.PayerName, entity.PupilName, entity.SortCode, entity.AccountNo, entity.AccountName};	
 				
 				xmlParam.AppendData(values);
 			}
