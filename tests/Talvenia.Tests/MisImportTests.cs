@@ -124,12 +124,25 @@ namespace Talvenia.Tests
         [Fact]
         public void TheDataSamplerSendsWhichAreasHoldDataForAStudentOfEachYear()
         {
+            // The sampler looks for meals in the week before today; the sample school's statements (read from files,
+            // the data interface's offline mode) are moved so that their last day, 10 December 2026, is yesterday.
+            var data = Path.Combine(Path.GetTempPath(), "talvenia-mis-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            foreach (var file in Directory.GetFiles(Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data"), "*.xml"))
+                File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+            var statements = Path.Combine(data, "30.xml");
+            var shift = DateTime.Today.AddDays(-1) - new DateTime(2026, 12, 10);
+            File.WriteAllText(statements, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(statements), "<Date>([0-9-]+)</Date>",
+                m => "<Date>" + DateTime.Parse(m.Groups[1].Value).Add(shift).ToString("yyyy-MM-dd") + "</Date>"));
+            SymetroToTalvenia.Current.OfflineDataPath = data;
             var sampler = new DataSamplerWorker(SyncGatewayService.Address, false, SymetroDataInterfaceTests.SymetroFolder, SignIn(),
                 new Talvenia.SYMETROLinking.SYMETROCredentials { Username = SymetroDataInterfaceTests.User, Password = SymetroDataInterfaceTests.Password }, null);
             var done = new ManualResetEvent(false);
             sampler.RunWorkerCompleted += (s, e) => done.Set();
             sampler.RunWorkerAsync();
             Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)));
+            SYMETRODataInterface.OfflineDataPath = null;
+            Directory.Delete(data, true);
 
             // One student of each year group (the first of it); each area says whether SYMETRO holds data for them.
             var samples = School.Samples.Where(s => s.IsDataPresent).GroupBy(s => "Year " + s.SampleYearGroup + " (" + s.SampleMisID + ")")
