@@ -43,6 +43,16 @@ namespace Talvenia.Tests
 
         private static SyncSchool School => Server.Store.SyncSchools[1];
 
+        /// <summary>A temporary folder holding a copy of the sample school's datasets, for the data interface's offline mode.</summary>
+        private static string CopyOfTheSchoolsData()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "talvenia-mis-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            foreach (var file in Directory.GetFiles(Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data"), "*.xml"))
+                File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+            return data;
+        }
+
         private static string[] Held(string type) => School.All(type).Select(SyncGatewayService.Key).OrderBy(k => k).ToArray();
 
         [Fact]
@@ -76,10 +86,7 @@ namespace Talvenia.Tests
         public void ASecondRunSendsJustTheChangeAndDeletesAStudentWhoLeft()
         {
             // The school's datasets read from files (the data interface's offline mode), so the test can change them.
-            var data = Path.Combine(Path.GetTempPath(), "talvenia-mis-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(data);
-            foreach (var file in Directory.GetFiles(Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data"), "*.xml"))
-                File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+            var data = CopyOfTheSchoolsData();
             var students = Path.Combine(data, "13.xml");
             try
             {
@@ -126,10 +133,7 @@ namespace Talvenia.Tests
         {
             // The sampler looks for meals in the week before today; the sample school's statements (read from files,
             // the data interface's offline mode) are moved so that their last day, 10 December 2026, is yesterday.
-            var data = Path.Combine(Path.GetTempPath(), "talvenia-mis-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(data);
-            foreach (var file in Directory.GetFiles(Path.Combine(SymetroDataInterfaceTests.SymetroFolder, "Data"), "*.xml"))
-                File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+            var data = CopyOfTheSchoolsData();
             var statements = Path.Combine(data, "30.xml");
             var shift = DateTime.Today.AddDays(-1) - new DateTime(2026, 12, 10);
             File.WriteAllText(statements, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(statements), "<Date>([0-9-]+)</Date>",
